@@ -1,0 +1,49 @@
+using System;
+using System.Drawing;
+using System.Drawing.Text;
+using 微信支付宝收款语音播报.Properties;
+
+namespace 收钱快报
+{
+    public class 资源
+    {
+        private static FontFamily lEDfontFamily;
+        /// <summary>
+        /// Loaded once on first access. A race can load it twice, and the last value written wins.
+        /// </summary>
+        public static FontFamily LEDfontFamily => lEDfontFamily ?? (lEDfontFamily = ResoruceToFontFamily(Resources.Ni7seg));
+
+        public static Bitmap 微信收款助手 = new Bitmap(Resources.微信收款助手);
+        public static Bitmap 微信支付 = new Bitmap(Resources.微信支付);
+        public static Bitmap 微信 = new Bitmap(Resources.微信);
+        public static Bitmap QQ钱包 = new Bitmap(Resources.QQ钱包);
+        public static Bitmap 支付宝 = new Bitmap(Resources.支付宝);
+        public static Bitmap 收益增长 = new Bitmap(Resources.收益增长);
+        public static Bitmap 红包 = new Bitmap(Resources.红包);
+        public static Bitmap 查找 = new Bitmap(Resources.查找);
+        public static Bitmap 保存 = new Bitmap(Resources.保存);
+        public static Bitmap 转账 = new Bitmap(Resources.转账);
+        public static Bitmap 会员 = new Bitmap(Resources.会员1);
+        public static Bitmap 花呗 = new Bitmap(Resources.花呗);
+
+
+         
+        /// <summary>
+        /// The byte array is pinned only while AddMemoryFont copies it. The font collection is kept
+        /// alive only through the returned family.
+        /// </summary>
+        unsafe public static FontFamily ResoruceToFontFamily(byte[] bytes)
+        {
+            PrivateFontCollection pfc = new PrivateFontCollection();
+            fixed (byte* pFont = bytes)
+            {
+                //第一个参数是byte * 所以需要强制转换
+                //第二个参数指定字体文件长度
+                pfc.AddMemoryFont((IntPtr)pFont, bytes.Length);
+            }
+            // Assumes the resource holds at least one font family, since index 0 throws on an
+            // empty collection.
+            return pfc.Families[0];
+        }
+    }
+}
