@@ -35,12 +35,12 @@ namespace 数据库 {
         /// </summary>
         public string 备份数据库()
         {
-            var 源文件 = "数据库\\数据库.sqlite";
+            var 源文件 = Path.Combine("数据库", "数据库.sqlite");
             if (File.Exists(源文件))
                 if (需要备份数据库)
                 {
                     var 主文件长度 = 获取文件大小(源文件);
-                    var 备份文件 = "数据库\\数据库_备份.sqlite";
+                    var 备份文件 = Path.Combine("数据库", "数据库_备份.sqlite");
                     // A backup larger than the live file is kept aside rather than overwritten.
                     var sdelen = 获取文件大小(备份文件);//备份库不能更大
                     if (sdelen > 主文件长度)
@@ -57,7 +57,7 @@ namespace 数据库 {
                     {//备份库不能更大，所以不能覆盖备份库
                         // When the first backup file still exists, the copy goes to the second
                         // name, which is cleared first.
-                        备份文件 = "数据库\\数据库_备份2.sqlite";
+                        备份文件 = Path.Combine("数据库", "数据库_备份2.sqlite");
                         if (File.Exists(备份文件)) File.Delete(备份文件);
                     }
 
@@ -127,13 +127,13 @@ namespace 数据库 {
         }
         public int CreateTables<T>()
         {
-            return cnn.CreateTable<T>(CreateFlags.None);
+            return (int)cnn.CreateTable<T>(CreateFlags.None);
         }
         public int CreateTables(Type type)
         {
             try
             {
-                return cnn.CreateTable(type, CreateFlags.None);
+                return (int)cnn.CreateTable(type, CreateFlags.None);
             }
             catch (Exception)
             {
@@ -141,7 +141,7 @@ namespace 数据库 {
 
             // Any table creation failure deletes the whole database file and recreates it empty.
             重置数据库();
-            return cnn.CreateTable(type, CreateFlags.None);
+            return (int)cnn.CreateTable(type, CreateFlags.None);
         }
         //删除数据库文件并重新建立连接
         void 重置数据库()
@@ -378,7 +378,7 @@ namespace 数据库 {
             SQLiteHelper.数据库目录 = 数据库目录;
             // Opens the main file and 次要数据库.sqlite in the same folder.
             main = new SQLiteHelper(v, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create);
-            SQLiteHelper.次要 = new SQLiteHelper(数据库目录 + @"\次要数据库.sqlite", SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create);
+            SQLiteHelper.次要 = new SQLiteHelper(Path.Combine(数据库目录, "次要数据库.sqlite"), SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create);
         }
         /// <summary>
         /// 打开数据库
@@ -388,7 +388,7 @@ namespace 数据库 {
         public static SQLiteHelper 打开数据库(string name, string mm)
         {
             SQLiteHelper a;
-            var dbPath = 数据库目录 + @"\" + name + ".sqlite";
+            var dbPath = Path.Combine(数据库目录, name + ".sqlite");
             try
             {
                 a = new SQLiteHelper(dbPath, SQLiteOpenFlags.ReadWrite);

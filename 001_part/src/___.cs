@@ -46,7 +46,7 @@ namespace 数据库 {
                 if (!Directory.Exists(工作目录缓存)) {
                     try {
                         // Goes through the setter, which also makes the folder current.
-                        工作文件夹 = common.基础功能.读注册项值("RALVANEX", "工作文件夹");
+                        工作文件夹 = 基础功能.读注册项值("RALVANEX", "工作文件夹");
                         if (Directory.Exists(工作目录缓存)) return 工作目录缓存;
                     }
                     catch (Exception) {
@@ -83,7 +83,7 @@ namespace 数据库 {
             // failure is rethrown.
             while (tryCount < 5) {
                 try {
-                    路径 = dir + "\\数据库.sqlite";
+                    路径 = Path.Combine(dir, "数据库.sqlite");
                     SQLiteHelper.打开(dir, 路径);
                     return;
                 }

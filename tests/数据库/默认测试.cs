@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using System.Linq;
+using SQLite;
+using Xunit;
+using 数据库;
+
+namespace 测试.数据库测试
+{
+    public class 测试记录 : SQLiteHelper.存储类型
+    {
+        public string 名称 { get; set; }
+        public decimal 金额 { get; set; }
+    }
+
+    [Collection("数据库")]
+    public class 默认测试
+    {
+        [Fact]
+        public void 打开建表插入查询修改与备份()
+        {
+            默认.工作文件夹 = Path.Combine(Path.GetTempPath(), "数据库测试" + Guid.NewGuid().ToString("N"));
+            默认.打开数据库();
+            默认.删除表<测试记录>();
+            默认.CreateTables<测试记录>();
+
+            var 记录 = new 测试记录 { 名称 = "张三", 金额 = 12.5m };
+            Assert.Equal(1, 默认.保存(记录));
+            Assert.NotEqual(0, 记录.编号);
+            记录.金额 = 20m;
+            默认.保存(记录);
+            默认.Set(记录, "名称", "李四");
+
+            var 找到 = 默认.查找<测试记录>("编号", 记录.编号.ToString());
+            Assert.Equal("李四", 找到.名称);
+            Assert.Equal(20m, 找到.金额);
+
+            Assert.Equal(Path.Combine(默认.工作文件夹, "数据库", "数据库.sqlite"), 默认.立即备份数据库());
+            var 备份 = new SQLiteConnection(Path.Combine(默认.工作文件夹, "数据库", "数据库_备份.sqlite"));
+            Assert.Equal("李四", 备份.Query<测试记录>("select * from 测试记录").Single().名称);
+            备份.Close();
+        }
+    }
+}
