@@ -1,6 +1,5 @@
 using SQLite;
 using System.Collections.Generic;
-using common;
 
 namespace 数据库
 {

@@ -14,14 +14,10 @@ using 收钱快报.窗口;
 using c = System.Char;
 using System.ServiceModel;
 using 收钱快报;
-using 收钱快报.收款播报;
-using 收钱快报.收款播报.店铺;
-using 窗口贴边类;
-using 收钱快报.悬浮窗口;
 using System.IO;
-using 微信支付;
-using 微信支付对像;
 using System.Threading;
+using static 收钱快报.收款播报;
+using static 收钱快报.悬浮窗口;
 
 public class 收款界面 : 控件列表
 {

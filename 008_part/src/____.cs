@@ -5,8 +5,8 @@ using System.IO.Ports;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Runtime.Remoting;
-using static renvonix.公共功能;
-using static renvonix.在线服务;
+using static 收钱快报.公共功能;
+using static 收钱快报.在线服务;
 
 namespace 虚拟串口
 {

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using 数据类型;
 
 namespace 控件
 {

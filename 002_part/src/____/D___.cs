@@ -13,17 +13,12 @@ using System.Drawing;
 using System.Collections.Generic;
 using query;
 using Bend.Util;
-using 文本编辑器;
 using 收钱快报.窗口.控件;
 using System.Configuration;
 using System.Threading.Tasks;
-using 收钱快报.文字转语音;
 using System.ServiceModel;
 using System.Collections.Concurrent;
-using 收钱快报.窗口.高级;
-using 收钱快报.其它收款接口;
-using F2FPay;
-using static 公共功能;
+using static 收钱快报.公共功能;
 using static 文本;
 
 namespace 收钱快报

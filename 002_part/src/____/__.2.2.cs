@@ -4,16 +4,9 @@ using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
 using 收钱快报;
-using 收钱快报.Http服务;
 using 收钱快报.窗口;
 using 收钱快报.窗口.控件;
-using 收钱快报窗口;
-using garridex.接口;
 using 微信支付宝收款语音播报.Properties;
-using 微信支付宝收款语音播报窗口.控件;
-using 公共 = 功能函数.公共函数;
-using 到账播报窗口 = 窗口.控件.到账播报窗口;
-using 刷脸 = 收钱快报.窗口.控件.刷脸;
 
 namespace 收钱快报
 {

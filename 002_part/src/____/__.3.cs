@@ -145,7 +145,7 @@ namespace 收钱快报
 
         public static void 运行(string wx,收款播报.notify notify,收款播报.onlineStatus onlineStatus)
         {
-            Console.SetOut(new 公共功能.日志记录.ConsoleWriter());
+            Console.SetOut(new ConsoleWriter());
             // Order matters here: the helper delegates and the WCF callback must be wired before
             // the database opens, because 打开数据库 reports errors through 主窗口类.提示/提醒.
             初始化();

@@ -1,4 +1,4 @@
-using static 数据显示.类信息类;
+using static 收钱快报.数据显示.类信息类;
 
 namespace 收钱快报
 {

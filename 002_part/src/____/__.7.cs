@@ -4,7 +4,6 @@ using System.Text;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using 收钱快报.ServiceReference1;
 using 数据库;
 
 

@@ -6,9 +6,7 @@ using System.Windows.Forms;
 using SQLite;
 using System.Drawing;
 using 数据库;
-using numberHelper;
 using 收钱快报;
-using 文本类;
 using 微信支付宝收款语音播报.Properties;
 
 namespace 收钱快报

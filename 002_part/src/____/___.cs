@@ -4,9 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using SQLite;
 using 数据库;
-using 接口;
-using 内存数据;
-using 天历;
 using 微信支付宝收款语音播报.Properties;
 
 namespace 收钱快报{

@@ -13,7 +13,7 @@ using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
 using 微信支付宝收款语音播报.Properties;
-using 功能函数;
+using static 收钱快报.功能函数;
 using 收钱快报.ServiceReference2;
 using SQLite;
 using 顾客ID = System.UInt64;
@@ -809,7 +809,7 @@ namespace 收钱快报
 
 							if(long.TryParse(文本.取中间字段(微信消息, "<pub_time>", "<"), out long pub_time))
 							{
-								收款通道.更新时间 = 功能函数.时间.秒到DateTime((ulong)pub_time);
+								收款通道.更新时间 = 时间.秒到DateTime((ulong)pub_time);
 							}
 							else 收款通道.更新时间 = 网络时间.Now;
 
@@ -1257,7 +1257,7 @@ namespace 收钱快报
 			{
 				DateTime 付款时间;
 				if(ulong.TryParse(文本.取中间字段(mag, "<timestamp>", "<"), out ulong a))
-					付款时间 = 功能函数.时间.秒到DateTime(a);
+					付款时间 = 时间.秒到DateTime(a);
 				else
 					付款时间 = 网络时间.Now;
 
@@ -1363,7 +1363,7 @@ namespace 收钱快报
 					{
 						收款记录.订单号 = 文本.取中间字段计算字段末尾位置(mag, "<outtradeno>", "<", ref 起点);
 						收款记录.备注 = 接口实现.到账通知((float)收款记录.金额, 付款人wxid, 顾客昵称s, 到账类型.微信到账);
-						收款记录.到账时间 = 功能函数.时间.秒到DateTime(a);
+						收款记录.到账时间 = 时间.秒到DateTime(a);
 
 						收款记录.类型 = 类型微信收款到账;
 						收款记录.付款方式 = null;
@@ -1426,7 +1426,7 @@ namespace 收钱快报
 			{
 				if(!ulong.TryParse(文本.取中间字段(微信消息, "<" + 字段名称 + "><![CDATA[", "]]"), out ulong a))
 					return default(DateTime);
-				return 功能函数.时间.秒到DateTime(a);
+				return 时间.秒到DateTime(a);
 			}
 
 			public static bool 处理微信转账(string 微信消息, 微信账号 所属微信, string 消息发送者id, string 昵称)

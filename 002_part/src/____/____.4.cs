@@ -4,9 +4,6 @@ using System.Drawing;
 using System.Linq.Expressions;
 using System.Reflection;
 using System.Windows.Forms;
-using BrightIdeasSoftware;
-using Masuit.Tools.Reflection;
-using Masuit.Tools.Systems;
 namespace 收钱快报
 {
     public class 数据显示

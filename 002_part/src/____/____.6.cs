@@ -5,11 +5,9 @@ using System.Windows.Forms;
 using System.Drawing;
 using 数据库;
 using System.Diagnostics;
-using 数据显示;
-using 功能函数;
+using static 收钱快报.数据显示;
+using static 收钱快报.功能函数;
 using System.Reflection;
-using 数据显示;
-using 容器扩展;
 
 namespace 收钱快报
 {

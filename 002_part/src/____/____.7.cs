@@ -7,12 +7,9 @@ using System.Windows.Forms;
 using System.Threading;
 using 微信支付宝收款语音播报.Properties;
 using 收钱快报.窗口;
-using 微信支付;
-using 开放接口功能函数;
 using 收钱快报.弹窗;
 using 数据库;
 using 收钱快报.ServiceReference2;
-using 开放接口;
 
 namespace 收钱快报
 {

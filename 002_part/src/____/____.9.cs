@@ -12,7 +12,6 @@ using 收钱快报;
 using System.Diagnostics;
 using 收钱快报.弹窗;
 using 收钱快报.微信窗口;
-using 收钱快报.win;
 
 namespace 收钱快报
 {

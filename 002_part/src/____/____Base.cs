@@ -1,4 +1,3 @@
-using Masuit.Tools.Reflection;
 using SQLite;
 using System;
 using System.Collections.Generic;
@@ -13,11 +12,11 @@ using System.Reflection;
 using System.Windows.Forms;
 using 微信支付宝收款语音播报.Properties;
 using 收钱快报.窗口;
-using 功能函数;
-using 收款播报;
-using static 数据显示;
+using static 收钱快报.功能函数;
+using static 收钱快报.数据显示;
 using static 收钱快报.数据表格Base0.分组类;
-using static 数据显示.类信息类;
+using static 收钱快报.数据显示.类信息类;
+using static 收钱快报.收款播报;
 
 namespace 收钱快报
 {
@@ -601,7 +600,7 @@ namespace 收钱快报
             列类型信息s = new List<PropertyInfo>(属性信息.Length);
             foreach (PropertyInfo 属性 in 属性信息)
             {
-                var attribute = Masuit.Tools.Reflection.ReflectionUtil.GetAttribute<可视Attribute>(属性);
+                var attribute = 属性.GetCustomAttribute<可视Attribute>();
                 if (attribute != null)
                 {
                     if (!attribute.Browsable)

@@ -1,14 +1,7 @@
 using System;
-using 收钱快报控制台;
-using 功能函数;
-using static 功能函数.公共函数;
-using 公共 = 功能函数.公共函数;
-using 收钱快报.Http服务;
+using static 收钱快报.功能函数;
 using 微信支付宝收款语音播报.Properties;
 using 收钱快报.窗口;
-using 微信支付宝收款语音播报窗口;
-using garridex.接口;
-using 微信支付宝收款语音播报.窗口;
 using NAudio.Wave;
 
 namespace 收钱快报

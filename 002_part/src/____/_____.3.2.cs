@@ -8,20 +8,9 @@ using NAudio.Wave;
 using NAudio.Wave.SampleProviders;
 using 收钱快报;
 using 微信支付宝收款语音播报.Properties;
-using 公共 = 功能函数.公共函数;
-using 功能函数;
-using 微信支付宝收款语音播报窗口.Http服务;
+using static 收钱快报.功能函数;
 using SQLite;
-using 收钱快报.Http服务;
-using 微信支付宝收款语音播报.窗口;
-using static 功能函数.公共函数;
 using 收钱快报.窗口.控件;
-using 收钱快报窗口.控件;
-using garridex.接口;
-using 刷脸 = 收钱快报.窗口.控件.刷脸;
-using 收钱快报窗口;
-using 窗口.控件;
-using 播放 = 窗口.控件.播放;
 
 namespace 收钱快报
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.IO;
-using 基础功能;
 
 namespace 收钱快报
 {

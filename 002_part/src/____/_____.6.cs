@@ -1,4 +1,3 @@
-using Masuit.Tools.Reflection;
 using SQLite;
 using System;
 using System.Collections.Generic;
@@ -11,8 +10,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using 收钱快报;
 using 收钱快报.ServiceReference2;
-using 内存数据;
-using 基础功能;
 
 namespace 收钱快报
 {

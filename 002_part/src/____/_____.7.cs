@@ -1,7 +1,7 @@
 namespace 收钱快报
 {
     using System;
-    using 功能函数;
+    using static 收钱快报.功能函数;
     using NAudio.Wave;
 
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using Win32API;
 using CoreAudioApi;
 namespace 收钱快报
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using 微信支付宝收款语音播报.窗口.控件;
-using 收钱快报窗口.控件;
 using 收钱快报.窗口;
 
 namespace 收钱快报

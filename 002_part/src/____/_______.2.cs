@@ -1,4 +1,3 @@
-using 微信支付宝收款语音播报.窗口.控件;
 using 收钱快报.控件;
 using NAudio.Wave;
 using System;

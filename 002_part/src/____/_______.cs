@@ -5,8 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using 数据库;
-using Masuit.Tools.Reflection;
-using Masuit.Tools;
 namespace 收钱快报
 {
 	public class sql查询类

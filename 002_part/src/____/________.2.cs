@@ -2,8 +2,7 @@ using System;
 using System.Windows.Automation;
 using System.Windows.Forms;
 using 数据库;
-using 微信截图识别;
-using static 功能函数;
+using static 收钱快报.功能函数;
 
 
 namespace 收钱快报

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using 数据库;
-using 功能函数;
-using 基础功能;
-using 窗口类库;
+using static 收钱快报.功能函数;
 using System.Threading.Tasks;
 using System.Threading;
-using 顾客;
 using 微信支付宝收款语音播报.Properties;
 using System.IO;
 

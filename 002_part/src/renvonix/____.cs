@@ -3,11 +3,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using renvonix.主窗口类;
 using static renvonix.主窗口类.Def;
 
 using System.Drawing.Drawing2D;
-using renvonix.数据表格类;
 
 namespace renvonix
 {

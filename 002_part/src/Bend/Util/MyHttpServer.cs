@@ -1,4 +1,3 @@
-using HTTPLibrary;
 using System;
 using System.Collections.Generic;
 using System.IO;

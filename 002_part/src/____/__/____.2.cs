@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using 收钱快报;
-using 收钱快报.数据表格Base0;
+using static 收钱快报.数据表格Base0;
 
 namespace 收钱快报.窗口
 {

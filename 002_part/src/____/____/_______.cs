@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using 记事本同步;
 
 namespace 收钱快报.微信窗口
 {

@@ -4,9 +4,9 @@ using System.Linq;
 using System.Windows.Forms;
 using 收钱快报.控件;
 using 收钱快报.窗口.控件;
-using 收钱快报.语音;
-using 收钱快报.语音播报系统;
 using NAudio.Wave;
+using static 收钱快报.语音播报系统;
+using static 收钱快报.语音;
 
 namespace 收钱快报.窗口.二级窗口
 {
