@@ -103,7 +103,11 @@ namespace 数据库 {
             主.Backup(p);
             return p;
         }
-        SQLiteConnection cnn = null;
+        internal SQLiteConnection cnn = null;
+        /// <summary>
+        /// 时间按 SQLite 的 datetime() 的格式存，代码里的 datetime('…') 条件才比较得对
+        /// </summary>
+        const string 时间格式 = "yyyy-MM-dd HH:mm:ss";
         public SQLiteHelper(string dbPath, SQLiteOpenFlags F = SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create)
         {
             lock (ConnDic)
@@ -112,7 +116,7 @@ namespace 数据库 {
                 // connections.
                 if (!ConnDic.TryGetValue(dbPath, out cnn))
                 {
-                    cnn = new SQLiteConnection(dbPath, F, false);
+                    cnn = new SQLiteConnection(new SQLiteConnectionString(dbPath, F, false, dateTimeStringFormat: 时间格式));
                     ConnDic.Add(dbPath, cnn);
                 }
             }
@@ -135,11 +139,12 @@ namespace 数据库 {
             {
                 return (int)cnn.CreateTable(type, CreateFlags.None);
             }
-            catch (Exception)
+            catch (SQLiteException)
             {
             }
 
-            // Any table creation failure deletes the whole database file and recreates it empty.
+            // A SQLite failure to create the table deletes the whole database file and recreates
+            // it empty; other failures (such as an unsupported column type) are thrown.
             重置数据库();
             return (int)cnn.CreateTable(type, CreateFlags.None);
         }
@@ -150,7 +155,7 @@ namespace 数据库 {
             Close();//先关闭连接，然后删除文件
             var s = cnn.DatabasePath;
             File.Delete(s);
-            cnn = new SQLiteConnection(s, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create, false);
+            cnn = new SQLiteConnection(new SQLiteConnectionString(s, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create, false, dateTimeStringFormat: 时间格式));
             ConnDic.Add(s, cnn);
         }
         public int Delete(object obj)
@@ -442,7 +447,7 @@ namespace 数据库 {
             string sql = "select * from " + tp.Name;
             return cnn.Query<T>(sql);
         }
-        public List<T> 恢复ListAll<T>(Func<IEnumerable<object>> 缺省初始化) where T : new()
+        public List<T> 恢复ListAll<T>(Func<IEnumerable<object>> 缺省初始化 = null) where T : new()
         {
             List<T> r;
             try

@@ -218,7 +218,7 @@ namespace 数据库 {
             return SQLiteHelper.主.ToListAll<T>();
         }
 
-        public static List<T> 恢复ListAll<T>(Func<IEnumerable<object>> 缺省初始化) where T : new() {
+        public static List<T> 恢复ListAll<T>(Func<IEnumerable<object>> 缺省初始化 = null) where T : new() {
             return SQLiteHelper.主.恢复ListAll<T>(缺省初始化);
         }
 

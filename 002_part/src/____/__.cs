@@ -33,7 +33,17 @@ namespace 收钱快报
         public string 名称 { get; set; }
         [Description("可以先手动设置")]
         [System.ComponentModel.Category("信息")]
+        [SQLite.Ignore]
         public Image 头像 { get; set; }
+        /// <summary>
+        /// 头像在数据库里存为 PNG 字节（sqlite-net 不认 Image）
+        /// </summary>
+        [Browsable(false), 可视(false), SQLite.Column("头像")]
+        public byte[] 头像数据
+        {
+            get { if (头像 == null) return null; using (var m = new System.IO.MemoryStream()) { 头像.Save(m, System.Drawing.Imaging.ImageFormat.Png); return m.ToArray(); } }
+            set => 头像 = value == null ? null : Image.FromStream(new System.IO.MemoryStream(value));
+        }
         [Description("用于语音播报昵称")]
         [System.ComponentModel.Category("信息")]
         public string 备注昵称 { get; set; }

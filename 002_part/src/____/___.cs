@@ -52,7 +52,7 @@ namespace 收钱快报{
         [System.ComponentModel.Browsable(false)]
         [PrimaryKeyAttribute]
         [AutoIncrementAttribute]
-        public int id { get; internal set; }
+        public int id { get; set; }
 
         [System.ComponentModel.Browsable(false)]
         [IgnoreAttribute]
@@ -325,10 +325,10 @@ namespace 收钱快报{
         public DateTime 到账时间 { get; set; }
         [System.ComponentModel.Description("")]
         [System.ComponentModel.Category("交易单号")]
-        public string 订单号 {  get; internal set; }
+        public string 订单号 {  get; set; }
         [System.ComponentModel.Description("")]
         [System.ComponentModel.Category("消息信息")]
-        public string 标题 { get; internal set; }
+        public string 标题 { get; set; }
         [System.ComponentModel.Description("早班,晚班")]
         [System.ComponentModel.Category("附加信息")]
         public string 时段 { get; set; }
@@ -377,11 +377,11 @@ namespace 收钱快报{
                 }
             }
         }
-        public string 收款方id { get; internal set; }
+        public string 收款方id { get; set; }
         [System.ComponentModel.Description("")]
         [System.ComponentModel.Category("交易单号")]
-        public string 流水号 { get; internal set; }
-        public DateTime 修改时间 { get; internal set; }
+        public string 流水号 { get; set; }
+        public DateTime 修改时间 { get; set; }
 
         [System.ComponentModel.Browsable(false)]
         public DateTime 过期时间 { get; set; }
@@ -390,7 +390,7 @@ namespace 收钱快报{
         public string 消息发送者昵称 { get; set; }
         [System.ComponentModel.Description("")]
         [System.ComponentModel.Category("消息信息")]
-        public string 消息发送者id { get; internal set; }
+        public string 消息发送者id { get; set; }
 
         [System.ComponentModel.Description("")]
         [System.ComponentModel.Category("金额信息")]

@@ -9,7 +9,6 @@ using System.Security.Principal;
 using System.Runtime.InteropServices;
 using 收钱快报.ServiceReference2;
 using 收钱快报.窗口;
-using CoreAudioApi;
 
 namespace 收钱快报
 {

@@ -88,10 +88,22 @@ namespace 收钱快报
 
         [Description("字体颜色,值[1,1,1,1]无效")]
         [Category("界面设计")]
-        public Color 前景色 { get; set; } = Color.Transparent;
+        [SQLite.Ignore]
+        public Color 前景色 { get => Color.FromArgb(前景色Argb); set => 前景色Argb = value.ToArgb(); }
+        /// <summary>
+        /// 前景色 在数据库里存为 ARGB 整数（sqlite-net 不认 Color）
+        /// </summary>
+        [Browsable(false), 可视(false), SQLite.Column("前景色")]
+        public int 前景色Argb { get; set; } = (Color.Transparent).ToArgb();
         [Description("值[1,1,1,1]无效")]
         [Category("界面设计")]
-        public Color 背景色 { get; set; } = Color.Transparent;
+        [SQLite.Ignore]
+        public Color 背景色 { get => Color.FromArgb(背景色Argb); set => 背景色Argb = value.ToArgb(); }
+        /// <summary>
+        /// 背景色 在数据库里存为 ARGB 整数（sqlite-net 不认 Color）
+        /// </summary>
+        [Browsable(false), 可视(false), SQLite.Column("背景色")]
+        public int 背景色Argb { get; set; } = (Color.Transparent).ToArgb();
     }
 
     public class 表格列属性类 : 表格行属性类
@@ -138,11 +150,23 @@ namespace 收钱快报
 
         [Description("方便浏览行,值[1,1,1,1]无效")]
         [Category("界面设计")]
-        public Color 间隔行背景色 { get; set; } = Color.Transparent;
+        [SQLite.Ignore]
+        public Color 间隔行背景色 { get => Color.FromArgb(间隔行背景色Argb); set => 间隔行背景色Argb = value.ToArgb(); }
+        /// <summary>
+        /// 间隔行背景色 在数据库里存为 ARGB 整数（sqlite-net 不认 Color）
+        /// </summary>
+        [Browsable(false), 可视(false), SQLite.Column("间隔行背景色")]
+        public int 间隔行背景色Argb { get; set; } = (Color.Transparent).ToArgb();
 
         [Description("选定行的背景色")]
         [Category("界面设计")]
-        public Color 选定背景色 { get; set; } = Color.FromArgb(253, 232, 181);
+        [SQLite.Ignore]
+        public Color 选定背景色 { get => Color.FromArgb(选定背景色Argb); set => 选定背景色Argb = value.ToArgb(); }
+        /// <summary>
+        /// 选定背景色 在数据库里存为 ARGB 整数（sqlite-net 不认 Color）
+        /// </summary>
+        [Browsable(false), 可视(false), SQLite.Column("选定背景色")]
+        public int 选定背景色Argb { get; set; } = (Color.FromArgb(253, 232, 181)).ToArgb();
 
     }
 

@@ -466,16 +466,16 @@ namespace 收钱快报
 			}
 
 			[DataMember]
-			public ServiceReference2.收款通道列表.通道类型 类型 { get; internal set; }
+			public ServiceReference2.收款通道列表.通道类型 类型 { get; set; }
 
 			[DataMember]
 			[System.ComponentModel.Browsable(false)]
-			public string 所属wxid { get; internal set; }
+			public string 所属wxid { get; set; }
 
 			[DataMember]
 			[System.ComponentModel.Browsable(false)]
 			[PrimaryKey]
-			public string 消息标题_wxid { get; internal set; }
+			public string 消息标题_wxid { get; set; }
 
 			[Ignore]
 			public string 消息标题
@@ -527,7 +527,7 @@ namespace 收钱快报
 			public bool 开启监控并记录 { get; set; }
 
 			[DataMember]
-			public string 来源昵称 { get; internal set; }
+			public string 来源昵称 { get; set; }
 
 
 			public Image 获取来源头像()
@@ -536,16 +536,16 @@ namespace 收钱快报
 			}
 
 			[DataMember]
-			public string 摘要标题 { get; internal set; }
+			public string 摘要标题 { get; set; }
 
 			[DataMember]
-			public string 未解析原消息 { get; internal set; }
+			public string 未解析原消息 { get; set; }
 
 			[DataMember]
-			public string 已解析原消息 { get; internal set; }
+			public string 已解析原消息 { get; set; }
 
 			[DataMember]
-			public DateTime 更新时间 { get; internal set; }
+			public DateTime 更新时间 { get; set; }
 
 			internal static List<收款通道列表> 创建()
 			{

@@ -580,7 +580,7 @@ namespace 收钱快报
                 {
                     公共功能.记录异常(ex);
                 }
-                if (SQLite.Orm.Is自增key(属性))
+                if (SQLite.Orm.IsAutoInc(属性))
                     列.Visible = false;
                 // The column is added before its Name is set; Name is assigned last, and lookups
                 // by property name rely on it.

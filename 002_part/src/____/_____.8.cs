@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using CoreAudioApi;
+using NAudio.CoreAudioApi;
 namespace 收钱快报
 {
 	public static class 音量控制类
@@ -14,7 +14,7 @@ namespace 收钱快报
 			try
 			{
 				MM = new MMDeviceEnumerator();
-				默认音频设备 = MM.GetDefaultAudioEndpoint(EDataFlow.eRender, ERole.eCommunications);
+				默认音频设备 = MM.GetDefaultAudioEndpoint(DataFlow.Render, Role.Communications);
 			}
 			catch (Exception ex)
 			{
@@ -39,12 +39,12 @@ namespace 收钱快报
 				音量api.waveOutSetVolume(IntPtr.Zero, uint.MaxValue);
 				if (系统.xp以上)
 				{
-					var 输出设备 = 默认音频设备 = MM.GetDefaultAudioEndpoint(EDataFlow.eRender, ERole.eCommunications);
+					var 输出设备 = 默认音频设备 = MM.GetDefaultAudioEndpoint(DataFlow.Render, Role.Communications);
 					for (var i = 输出设备.AudioSessionManager.Sessions.Count - 1; i >= 0; i--)
 					{
 						var Sessions = 输出设备.AudioSessionManager.Sessions[i];
 						var SVolume = Sessions.SimpleAudioVolume;
-						SVolume.MasterVolume = 1;
+						SVolume.Volume = 1;
 						SVolume.Mute = false;
 					}
 					输出设备.AudioEndpointVolume.MasterVolumeLevelScalar = 1.0f;
@@ -81,25 +81,25 @@ namespace 收钱快报
 			{
 				try
 				{
-					var 输出设备 = 音量控制类.默认音频设备 = MM.GetDefaultAudioEndpoint(EDataFlow.eRender, ERole.eCommunications);
+					var 输出设备 = 音量控制类.默认音频设备 = MM.GetDefaultAudioEndpoint(DataFlow.Render, Role.Communications);
 					for (var i = 输出设备.AudioSessionManager.Sessions.Count - 1; i >= 0; i--)
 					{
 						var Sessions = 输出设备.AudioSessionManager.Sessions[i];
-						if (Sessions.SessionIdentifier.Contains("Bandicam"))
+						if (Sessions.GetSessionIdentifier.Contains("Bandicam"))
 						{
 							continue;
 						}
 						var 记录 = new 记录音量();
 						记录.SVolume = Sessions.SimpleAudioVolume;
-						记录.音量 = 记录.SVolume.MasterVolume;
+						记录.音量 = 记录.SVolume.Volume;
 						Sessions记录.Add(记录);
-						if ((uint)Sessions.ProcessID == CurrentProcessId)
+						if (Sessions.GetProcessID == CurrentProcessId)
 						{
 							if (记录.SVolume.Mute == true)
 								记录.SVolume.Mute = false;
 						}
 						else
-							记录.SVolume.MasterVolume = 记录.音量 * 其它音量比;
+							记录.SVolume.Volume = 记录.音量 * 其它音量比;
 					}
 
 				}
@@ -116,7 +116,7 @@ namespace 收钱快报
 					{
 						try
 						{
-							记录.SVolume.MasterVolume = 记录.音量;
+							记录.SVolume.Volume = 记录.音量;
 						}
 						catch (Exception ex)
 						{
