@@ -498,11 +498,11 @@ public class 收钱快报数据库
 	private static void 迁移顾客数据for头像(List<收款记录类> 收款记录s)
 	{
 		var ct = 数据库.默认.CreateTables<顾客>();
-		if (店铺顾客.顾客s.Count > 0)
+		if (店铺.店铺顾客.顾客s.Count > 0)
 		{
-			lock (店铺顾客.顾客s)
+			lock (店铺.店铺顾客.顾客s)
 			{
-				foreach (var item in 店铺顾客.顾客s)
+				foreach (var item in 店铺.店铺顾客.顾客s)
 				{
 					var 收款记录 = 收款记录s.Find(a => a.wxid == item.id && a.收款方id != null);
 					if (收款记录 != null)
@@ -514,7 +514,7 @@ public class 收钱快报数据库
 				// filled in, replaces every row.
 				数据库.默认.删除表<顾客>();
 				数据库.默认.CreateTables<顾客>();
-				数据库.默认.InsertAll(店铺顾客.顾客s);
+				数据库.默认.InsertAll(店铺.店铺顾客.顾客s);
 			}
 		}
 	}
@@ -545,9 +545,9 @@ public class 收钱快报数据库
 
 	private static void 删除顾客昵称特殊符号()
 	{
-		lock (店铺顾客.顾客s)
+		lock (店铺.店铺顾客.顾客s)
 		{
-			foreach (var item in 店铺顾客.顾客s)
+			foreach (var item in 店铺.店铺顾客.顾客s)
 			{
 				if (item.名称 != null)
 					item.Set名称(item.名称);
@@ -556,7 +556,7 @@ public class 收钱快报数据库
 			}
 		}
 		数据库.默认.CreateTables<顾客>();
-		数据库.默认.UpdateAll(店铺顾客.顾客s);
+		数据库.默认.UpdateAll(店铺.店铺顾客.顾客s);
 		if (Directory.Exists(@".\用于程序加速(可删除)\语音"))
 			new DirectoryInfo(@".\用于程序加速(可删除)\语音").批量删除文件(
 			   s =>

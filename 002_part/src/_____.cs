@@ -339,7 +339,7 @@ class 消息处理
         {
             if (GetInternetConStatus.IsConnected == false)
             {
-                窗口类.添加唯一空闲执行(new Action(主窗口类.Def.关闭断网通知按钮.Show));
+                收钱快报窗口类.添加唯一空闲执行(new Action(主窗口类.Def.关闭断网通知按钮.Show));
                 for (int i = 1; true; ++i)
                 {
                     主窗口类.提醒("没有网络");
@@ -353,7 +353,7 @@ class 消息处理
         }
         finally
         {
-            窗口类.添加唯一空闲执行(new Action(主窗口类.Def.关闭断网通知按钮.Hide));
+            收钱快报窗口类.添加唯一空闲执行(new Action(主窗口类.Def.关闭断网通知按钮.Hide));
         }
         
         return false;

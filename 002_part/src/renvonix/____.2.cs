@@ -1,4 +1,4 @@
-namespace renvonix
+namespace 收钱快报
 {
     internal class 对象属性 : 窗口.属性
     {

@@ -9,7 +9,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using 微信支付宝收款语音播报.Properties;
 
-namespace renvonix
+namespace 收钱快报
 {
     /// <summary>
     /// Edge-docking notice window. All instances share one static history list, so the main window

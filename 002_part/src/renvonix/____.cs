@@ -3,11 +3,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using static renvonix.主窗口类.Def;
+using static 收钱快报.主窗口类;
 
 using System.Drawing.Drawing2D;
 
-namespace renvonix
+namespace 收钱快报
 {
 	public class 汇总控件:UserControl,I汇总控件
 	{
@@ -119,8 +119,8 @@ namespace renvonix
 		{
 			if(!Visible)
 			{
-				if(renvonix.主窗口类.Def.查询工具条.ContainsFocus)
-					renvonix.主窗口类.Def.显示汇总工具条();
+				if(收钱快报.主窗口类.Def.查询工具条.ContainsFocus)
+					收钱快报.主窗口类.Def.显示汇总工具条();
 			}
 
 			// 调整隐藏 reads this flag to hide tiles with no payments.
@@ -230,13 +230,13 @@ namespace renvonix
 		private void InitializeComponent()
 		{
 			this.标题容器 = new System.Windows.Forms.FlowLayoutPanel();
-			this.标题标签 = new renvonix.无边标签();
-			this.笔数标签 = new renvonix.数值向上跑马灯();
-			this.笔 = new renvonix.无边标签();
+			this.标题标签 = new 收钱快报.无边标签();
+			this.笔数标签 = new 收钱快报.数值向上跑马灯();
+			this.笔 = new 收钱快报.无边标签();
 			this.金额容器 = new System.Windows.Forms.FlowLayoutPanel();
-			this.共计标签 = new renvonix.无边标签();
-			this.金额标签 = new renvonix.数值向上跑马灯();
-			this.元标签 = new renvonix.无边标签();
+			this.共计标签 = new 收钱快报.无边标签();
+			this.金额标签 = new 收钱快报.数值向上跑马灯();
+			this.元标签 = new 收钱快报.无边标签();
 			this.标题容器.SuspendLayout();
 			this.金额容器.SuspendLayout();
 			this.SuspendLayout();
@@ -384,9 +384,9 @@ namespace renvonix
 			{
 				// The period name is set before base.set, and it is put in front of Text only
 				// after base.set has built it.
-				时间名称.Text=renvonix.数据表格主.时间段名称;
+				时间名称.Text=收钱快报.数据表格主.时间段名称;
 				base.set(标题, 笔数, 金额);
-				Text=renvonix.数据表格主.时间段名称+Text;
+				Text=收钱快报.数据表格主.时间段名称+Text;
 			}
 		}
 	}
@@ -446,8 +446,8 @@ namespace renvonix
 
 		public void set(string 标题, int 笔数, double 金额)
 		{
-			文本=string.Format("{0}{1}{2}笔", renvonix.数据表格主.时间段名称, 标题, 笔数);
-			if(!renvonix.主窗口类.隐藏总收款汇总)
+			文本=string.Format("{0}{1}{2}笔", 收钱快报.数据表格主.时间段名称, 标题, 笔数);
+			if(!收钱快报.主窗口类.隐藏总收款汇总)
 				文本+=string.Format(",共{0:0.##}元", 金额);
 
 			base.Text=文本;
@@ -470,7 +470,7 @@ namespace renvonix
 		//[Win]刷新汇总标签字体
 		public void 刷新汇总累计标签字体()
 		{
-			Font=renvonix.主题.字体;
+			Font=收钱快报.主题.字体;
 			SizeF size;
 			while(true)
 			{
@@ -506,7 +506,7 @@ namespace renvonix
 				(s, e)=>{
 					// The overall tile shows every channel again. Each channel tile hides the
 					// other two channels.
-					视图列表.选择("收款记录");
+					Def.视图列表.选择("收款记录");
 
 					其它收款汇总控件.Visible
 					=支付宝汇总控件.Visible
@@ -516,7 +516,7 @@ namespace renvonix
 			WinControl.绑定点击事件(
 				微信汇总控件,
 				(s, e)=>{
-					视图列表.选择("微信收款");
+					Def.视图列表.选择("微信收款");
 					其它收款汇总控件.Visible
 					=支付宝汇总控件.Visible=false;
 				});
@@ -524,7 +524,7 @@ namespace renvonix
 			WinControl.绑定点击事件(
 				支付宝汇总控件,
 				(s, e)=>{
-					视图列表.选择("支付宝收款");
+					Def.视图列表.选择("支付宝收款");
 					其它收款汇总控件.Visible
 					=微信汇总控件.Visible=false;
 				});
@@ -532,7 +532,7 @@ namespace renvonix
 			WinControl.绑定点击事件(
 				其它收款汇总控件,
 				(s, e)=>{
-					视图列表.选择("其它收款");
+					Def.视图列表.选择("其它收款");
 					支付宝汇总控件.Visible
 					=微信汇总控件.Visible=false;
 				});
@@ -579,14 +579,14 @@ namespace renvonix
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.汇总控件容器框 = new renvonix.控件容器框();
-			this.全部汇总控件 = new renvonix.汇总控件.main();
-			this.等号标签 = new renvonix.分隔符标签();
-			this.微信汇总控件 = new renvonix.汇总控件();
-			this.符号标签3 = new renvonix.分隔符标签();
-			this.支付宝汇总控件 = new renvonix.汇总控件();
-			this.符号标签2 = new renvonix.分隔符标签();
-			this.其它收款汇总控件 = new renvonix.汇总控件();
+			this.汇总控件容器框 = new global::控件容器框();
+			this.全部汇总控件 = new 收钱快报.汇总控件.main();
+			this.等号标签 = new 收钱快报.分隔符标签();
+			this.微信汇总控件 = new 收钱快报.汇总控件();
+			this.符号标签3 = new 收钱快报.分隔符标签();
+			this.支付宝汇总控件 = new 收钱快报.汇总控件();
+			this.符号标签2 = new 收钱快报.分隔符标签();
+			this.其它收款汇总控件 = new 收钱快报.汇总控件();
 			this.汇总控件容器框.SuspendLayout();
 			this.SuspendLayout();
 			//

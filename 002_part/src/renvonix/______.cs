@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace renvonix
+namespace 收钱快报
 {
     public class 查询软件用户 : 收钱快报窗口类
     {
@@ -49,7 +49,7 @@ namespace renvonix
             // This changes only the returned object, so the property view shows a quoted notice
             // instead of the current account's own ID.
             if (它.推荐人wxid == 在线服务.id) 它.推荐人wxid = "\"是您自己的用户了!\"";
-            renvonix.窗口.属性 g = new 窗口.属性(它);
+            收钱快报.窗口.属性 g = new 窗口.属性(它);
             g.对象属性1.自动排列容器1.Visible = false;
             切换窗口(g);
         }
@@ -79,9 +79,9 @@ namespace renvonix
         private void InitializeComponent()
         {
             this.textBox1 = new System.Windows.Forms.TextBox();
-            this.按钮1 = new renvonix.按钮();
-            this.按钮修改推荐人为自己 = new renvonix.按钮();
-            this.标签1 = new renvonix.标签();
+            this.按钮1 = new 收钱快报.按钮();
+            this.按钮修改推荐人为自己 = new 收钱快报.按钮();
+            this.标签1 = new 收钱快报.标签();
             this.SuspendLayout();
             // 
             // textBox1

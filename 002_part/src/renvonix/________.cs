@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-namespace renvonix
+namespace 收钱快报
 {
     public class 手机页面广告设置 : 收钱快报窗口类
     {
@@ -94,9 +94,9 @@ namespace renvonix
 
         private void InitializeComponent()
         {
-            this.保存 = new renvonix.按钮();
+            this.保存 = new 收钱快报.按钮();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
-            this.上传图片 = new renvonix.按钮();
+            this.上传图片 = new 收钱快报.按钮();
             this.panel1 = new System.Windows.Forms.Panel();
             this.propertyGridCn1 = new global::PropertyGridCn();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();

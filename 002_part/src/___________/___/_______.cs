@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using 微信支付宝收款语音播报.Properties;
+using 收钱快报;
 
 namespace 微信支付宝收款语音播报.支付宝
 {
