@@ -9,11 +9,314 @@
 #include <string.h>
 #include <fcntl.h>
 #include <unistd.h>
+#include <errno.h>
+#include <dirent.h>
+#include <pthread.h>
+#include <signal.h>
+#include <sys/socket.h>
+#include <sys/stat.h>
+#include <sys/time.h>
+#include <sys/un.h>
 
 /* ---------- kernel32 ---------- */
 
 /* 设置 DLL 搜索目录：这里没有别的目录可设，照常返回成功 */
 int32_t SetDllDirectory(const void *路径) { (void)路径; return 1; }
+/* 没有 Windows 的 DLL 可以加载 */
+int32_t LoadLibrary(const char *名) { (void)名; return 0; }
+void *GetProcAddress(intptr_t 模块, const char *名) { (void)模块; (void)名; return NULL; }
+int32_t FreeLibrary(intptr_t 模块) { (void)模块; return 0; }
+int32_t GetLastError(void) { return 0; }
+
+/* ---------- user32：窗口与消息 ----------
+ * 只有本程序自己注册的窗口存在，别的窗口（微信、收银软件……）都没有。
+ * 每个窗口在目录 $WIN32STUB_DIR（缺省 /tmp/win32stub-<uid>）里登记为文件 <句柄>.win（类名\0标题\0），
+ * 句柄 = 进程号 << 12 | 序号；每个有窗口的进程在 <进程号>.sock 上收别的进程 SendMessage/PostMessage 来的消息。
+ * 这样第二次启动的程序用 FindWindow 能找到第一个程序的窗口，并把 WM_COPYDATA 送到它的消息循环里。 */
+
+#define WM_QUIT 0x12
+#define WM_COPYDATA 0x4A
+typedef int32_t (*窗口过程)(uintptr_t, uint32_t, uintptr_t, intptr_t);
+typedef struct { uintptr_t hwnd; uint32_t message; uintptr_t wParam; intptr_t lParam; uint32_t time; int32_t x, y; } MSG;
+typedef struct { uintptr_t dwData; uint32_t cbData; void *lpData; } COPYDATASTRUCT;
+typedef struct { uint32_t style; 窗口过程 lpfnWndProc; int32_t cbClsExtra, cbWndExtra; void *hInstance, *hIcon, *hCursor, *hbrBackground; const uint16_t *lpszMenuName, *lpszClassName; } WNDCLASSW;
+
+typedef struct { char 名[256]; 窗口过程 过程; } 窗口类;
+typedef struct { uintptr_t 句柄; char 类名[256], 标题[256]; 窗口过程 过程; } 窗口;
+typedef struct 消息项 { struct 消息项 *下一个; int 送达; int 回复; MSG 消息; uintptr_t dwData; uint32_t 长度; char *数据; } 消息项;
+typedef struct { uint32_t 送达, message, 长度, 空; uint64_t hwnd, wParam, lParam, dwData; } 请求头;
+
+static pthread_mutex_t 锁 = PTHREAD_MUTEX_INITIALIZER;
+static pthread_cond_t 有消息 = PTHREAD_COND_INITIALIZER;
+static 窗口类 类们[32]; static int 类数;
+static 窗口 窗口们[64]; static int 窗口数;
+static 消息项 *队头, *队尾;
+static int 监听已开;
+
+static void 转UTF8(const uint16_t *w, char *out, size_t n)
+{
+    size_t o = 0;
+    if (!w) { out[0] = 0; return; }
+    for (; *w && o + 4 < n; w++) {
+        uint32_t c = *w;
+        if (c >= 0xD800 && c < 0xDC00 && w[1] >= 0xDC00 && w[1] < 0xE000) { c = 0x10000 + ((c - 0xD800) << 10) + (w[1] - 0xDC00); w++; }
+        if (c < 0x80) out[o++] = (char)c;
+        else if (c < 0x800) { out[o++] = (char)(0xC0 | c >> 6); out[o++] = (char)(0x80 | (c & 0x3F)); }
+        else if (c < 0x10000) { out[o++] = (char)(0xE0 | c >> 12); out[o++] = (char)(0x80 | (c >> 6 & 0x3F)); out[o++] = (char)(0x80 | (c & 0x3F)); }
+        else { out[o++] = (char)(0xF0 | c >> 18); out[o++] = (char)(0x80 | (c >> 12 & 0x3F)); out[o++] = (char)(0x80 | (c >> 6 & 0x3F)); out[o++] = (char)(0x80 | (c & 0x3F)); }
+    }
+    out[o] = 0;
+}
+static int 转UTF16(const char *s, uint16_t *out, int n)
+{
+    int o = 0;
+    const unsigned char *p = (const unsigned char *)s;
+    while (*p && o + 2 < n) {
+        uint32_t c;
+        if (*p < 0x80) c = *p++;
+        else if ((*p & 0xE0) == 0xC0) { c = (p[0] & 0x1F) << 6 | (p[1] & 0x3F); p += 2; }
+        else if ((*p & 0xF0) == 0xE0) { c = (p[0] & 0x0F) << 12 | (p[1] & 0x3F) << 6 | (p[2] & 0x3F); p += 3; }
+        else { c = (p[0] & 0x07) << 18 | (p[1] & 0x3F) << 12 | (p[2] & 0x3F) << 6 | (p[3] & 0x3F); p += 4; }
+        if (c >= 0x10000) { c -= 0x10000; out[o++] = (uint16_t)(0xD800 + (c >> 10)); out[o++] = (uint16_t)(0xDC00 + (c & 0x3FF)); }
+        else out[o++] = (uint16_t)c;
+    }
+    out[o] = 0;
+    return o;
+}
+static const char *目录(void)
+{
+    static char d[512];
+    if (!d[0]) {
+        const char *e = getenv("WIN32STUB_DIR");
+        if (e && *e) snprintf(d, sizeof d, "%s", e); else snprintf(d, sizeof d, "/tmp/win32stub-%u", (unsigned)getuid());
+        mkdir(d, 0700);
+    }
+    return d;
+}
+static int 进程在(pid_t pid) { return pid > 0 && (kill(pid, 0) == 0 || errno == EPERM); }
+
+/* 按句柄读登记的窗口（任何进程的）；找到返回 1 */
+static int 查窗口(uintptr_t h, 窗口 *w)
+{
+    if (!h || !进程在((pid_t)(h >> 12))) return 0;
+    char p[600];
+    snprintf(p, sizeof p, "%s/%lx.win", 目录(), (unsigned long)h);
+    FILE *f = fopen(p, "rb");
+    if (!f) return 0;
+    char buf[512] = {0};
+    size_t n = fread(buf, 1, sizeof buf - 1, f);
+    fclose(f);
+    (void)n;
+    w->句柄 = h;
+    snprintf(w->类名, sizeof w->类名, "%s", buf);
+    snprintf(w->标题, sizeof w->标题, "%s", buf + strlen(buf) + 1);
+    return 1;
+}
+static 窗口 *本进程窗口(uintptr_t h)
+{
+    for (int i = 0; i < 窗口数; i++) if (窗口们[i].句柄 == h) return &窗口们[i];
+    return NULL;
+}
+/* 登记目录里在 after 之后、类名和标题相符（NULL 表示不限）的第一个窗口 */
+static uintptr_t 找窗口(uintptr_t after, const uint16_t *类, const uint16_t *标题)
+{
+    char c[256], t[256];
+    转UTF8(类, c, sizeof c); 转UTF8(标题, t, sizeof t);
+    DIR *d = opendir(目录());
+    if (!d) return 0;
+    uintptr_t best = 0;
+    struct dirent *e;
+    while ((e = readdir(d))) {
+        uintptr_t h; 窗口 w;
+        if (sscanf(e->d_name, "%lx.win", (unsigned long *)&h) != 1 || !strstr(e->d_name, ".win")) continue;
+        if (h <= after || (best && h >= best) || !查窗口(h, &w)) continue;
+        if ((类 && strcmp(c, w.类名)) || (标题 && strcmp(t, w.标题))) continue;
+        best = h;
+    }
+    closedir(d);
+    return best;
+}
+
+static void 入队(消息项 *m)
+{
+    pthread_mutex_lock(&锁);
+    m->下一个 = NULL;
+    if (队尾) 队尾->下一个 = m; else 队头 = m;
+    队尾 = m;
+    pthread_cond_signal(&有消息);
+    pthread_mutex_unlock(&锁);
+}
+static int 读满(int fd, void *b, size_t n) { size_t o = 0; while (o < n) { ssize_t r = read(fd, (char *)b + o, n - o); if (r <= 0) return 0; o += (size_t)r; } return 1; }
+static void *监听(void *arg)
+{
+    int s = (int)(intptr_t)arg;
+    for (;;) {
+        int c = accept(s, NULL, NULL);
+        if (c < 0) continue;
+        请求头 头;
+        if (!读满(c, &头, sizeof 头)) { close(c); continue; }
+        消息项 *m = calloc(1, sizeof *m);
+        m->送达 = 头.送达; m->消息.hwnd = 头.hwnd; m->消息.message = 头.message;
+        m->消息.wParam = 头.wParam; m->消息.lParam = (intptr_t)头.lParam; m->dwData = 头.dwData; m->长度 = 头.长度;
+        m->数据 = malloc(头.长度 + 2);
+        if (头.长度 && !读满(c, m->数据, 头.长度)) { free(m->数据); free(m); close(c); continue; }
+        if (头.送达) m->回复 = c; else { m->回复 = -1; close(c); }
+        入队(m);
+    }
+    return NULL;
+}
+static void 开监听(void)
+{
+    if (监听已开) return;
+    监听已开 = 1;
+    char p[600];
+    snprintf(p, sizeof p, "%s/%d.sock", 目录(), (int)getpid());
+    unlink(p);
+    int s = socket(AF_UNIX, SOCK_STREAM, 0);
+    struct sockaddr_un a = { .sun_family = AF_UNIX };
+    snprintf(a.sun_path, sizeof a.sun_path, "%s", p);
+    if (bind(s, (struct sockaddr *)&a, sizeof a) || listen(s, 16)) { close(s); return; }
+    pthread_t t;
+    pthread_create(&t, NULL, 监听, (void *)(intptr_t)s);
+    pthread_detach(t);
+}
+/* 把消息送到别的进程的窗口；送达 = 1 时等它的窗口过程的返回值 */
+static intptr_t 发到进程(uintptr_t h, uint32_t msg, uintptr_t wp, intptr_t lp, int 送达)
+{
+    char p[600];
+    snprintf(p, sizeof p, "%s/%d.sock", 目录(), (int)(h >> 12));
+    int s = socket(AF_UNIX, SOCK_STREAM, 0);
+    struct sockaddr_un a = { .sun_family = AF_UNIX };
+    snprintf(a.sun_path, sizeof a.sun_path, "%s", p);
+    struct timeval 超时 = { 10, 0 };
+    setsockopt(s, SOL_SOCKET, SO_RCVTIMEO, &超时, sizeof 超时);
+    if (connect(s, (struct sockaddr *)&a, sizeof a)) { close(s); return 0; }
+    请求头 头 = { (uint32_t)送达, msg, 0, 0, h, wp, (uint64_t)lp, 0 };
+    const COPYDATASTRUCT *cd = NULL;
+    if (msg == WM_COPYDATA && lp) { cd = (const COPYDATASTRUCT *)lp; 头.长度 = cd->cbData; 头.dwData = cd->dwData; 头.lParam = 0; }
+    int64_t r = 0;
+    if (write(s, &头, sizeof 头) == (ssize_t)sizeof 头 && (!cd || !cd->cbData || write(s, cd->lpData, cd->cbData) == (ssize_t)cd->cbData) && 送达)
+        if (!读满(s, &r, sizeof r)) r = 0;
+    close(s);
+    return (intptr_t)r;
+}
+static intptr_t 调用(消息项 *m)
+{
+    pthread_mutex_lock(&锁);
+    窗口 *w = 本进程窗口(m->消息.hwnd);
+    窗口过程 过程 = w ? w->过程 : NULL;
+    pthread_mutex_unlock(&锁);
+    if (!过程) return 0;
+    if (m->消息.message == WM_COPYDATA && m->数据) {
+        COPYDATASTRUCT cd = { m->dwData, m->长度, m->数据 };
+        return 过程(m->消息.hwnd, m->消息.message, m->消息.wParam, (intptr_t)&cd);
+    }
+    return 过程(m->消息.hwnd, m->消息.message, m->消息.wParam, m->消息.lParam);
+}
+
+uint16_t RegisterClassW(const WNDCLASSW *wc)
+{
+    pthread_mutex_lock(&锁);
+    int i = 类数 < 32 ? 类数++ : 31;
+    转UTF8(wc->lpszClassName, 类们[i].名, sizeof 类们[i].名);
+    类们[i].过程 = wc->lpfnWndProc;
+    pthread_mutex_unlock(&锁);
+    return (uint16_t)(i + 1);
+}
+uintptr_t CreateWindowExW(uint32_t ex, const uint16_t *类, const uint16_t *标题, uint32_t 样式, int x, int y, int w, int h, uintptr_t 父, void *菜单, void *实例, void *参数)
+{
+    (void)ex; (void)样式; (void)x; (void)y; (void)w; (void)h; (void)父; (void)菜单; (void)实例; (void)参数;
+    char c[256];
+    转UTF8(类, c, sizeof c);
+    pthread_mutex_lock(&锁);
+    窗口过程 过程 = NULL;
+    for (int i = 0; i < 类数; i++) if (!strcmp(类们[i].名, c)) 过程 = 类们[i].过程;
+    if (!过程 || 窗口数 >= 64) { pthread_mutex_unlock(&锁); return 0; }
+    窗口 *n = &窗口们[窗口数++];
+    n->句柄 = (uintptr_t)getpid() << 12 | (uintptr_t)窗口数;
+    snprintf(n->类名, sizeof n->类名, "%s", c);
+    转UTF8(标题, n->标题, sizeof n->标题);
+    n->过程 = 过程;
+    char p[600];
+    snprintf(p, sizeof p, "%s/%lx.win", 目录(), (unsigned long)n->句柄);
+    FILE *f = fopen(p, "wb");
+    if (f) { fwrite(n->类名, 1, strlen(n->类名) + 1, f); fwrite(n->标题, 1, strlen(n->标题) + 1, f); fclose(f); }
+    uintptr_t r = n->句柄;
+    pthread_mutex_unlock(&锁);
+    开监听();
+    return r;
+}
+uintptr_t FindWindowW(const uint16_t *类, const uint16_t *标题) { return 找窗口(0, 类, 标题); }
+uintptr_t FindWindowExW(uintptr_t 父, uintptr_t after, const uint16_t *类, const uint16_t *标题) { return 父 ? 0 : 找窗口(after, 类, 标题); }
+int32_t GetMessageW(MSG *msg, uintptr_t h, uint32_t 最小, uint32_t 最大)
+{
+    (void)h; (void)最小; (void)最大;
+    for (;;) {
+        pthread_mutex_lock(&锁);
+        while (!队头) pthread_cond_wait(&有消息, &锁);
+        消息项 *m = 队头;
+        队头 = m->下一个;
+        if (!队头) 队尾 = NULL;
+        pthread_mutex_unlock(&锁);
+        if (m->送达) {
+            /* 别的进程 SendMessage 来的：在这里直接交给窗口过程，把返回值送回去 */
+            int64_t r = 调用(m);
+            if (m->回复 >= 0) { if (write(m->回复, &r, sizeof r) < 0) {} close(m->回复); }
+            free(m->数据); free(m);
+            continue;
+        }
+        *msg = m->消息;
+        free(m->数据); free(m);
+        return msg->message == WM_QUIT ? 0 : 1;
+    }
+}
+int32_t TranslateMessage(const MSG *m) { (void)m; return 0; }
+intptr_t DispatchMessageW(const MSG *m) { 消息项 t = { .消息 = *m }; return 调用(&t); }
+intptr_t DefWindowProcW(uintptr_t h, uint32_t msg, uintptr_t wp, intptr_t lp) { (void)h; (void)msg; (void)wp; (void)lp; return 0; }
+void PostQuitMessage(int32_t 退出码) { 消息项 *m = calloc(1, sizeof *m); m->消息.message = WM_QUIT; m->消息.wParam = (uintptr_t)退出码; 入队(m); }
+intptr_t SendMessageW(uintptr_t h, uint32_t msg, uintptr_t wp, intptr_t lp)
+{
+    pthread_mutex_lock(&锁);
+    int 本进程 = 本进程窗口(h) != NULL;
+    pthread_mutex_unlock(&锁);
+    if (本进程) { 消息项 t = { .消息 = { h, msg, wp, lp, 0, 0, 0 } }; return 调用(&t); }
+    窗口 w;
+    return 查窗口(h, &w) ? 发到进程(h, msg, wp, lp, 1) : 0;
+}
+int32_t PostMessageW(uintptr_t h, uint32_t msg, uintptr_t wp, intptr_t lp)
+{
+    pthread_mutex_lock(&锁);
+    int 本进程 = 本进程窗口(h) != NULL;
+    pthread_mutex_unlock(&锁);
+    if (本进程) { 消息项 *m = calloc(1, sizeof *m); m->消息 = (MSG){ h, msg, wp, lp, 0, 0, 0 }; 入队(m); return 1; }
+    窗口 w;
+    if (!查窗口(h, &w) || msg == WM_COPYDATA) return 0;
+    发到进程(h, msg, wp, lp, 0);
+    return 1;
+}
+int32_t GetWindowTextLengthW(uintptr_t h) { 窗口 w; uint16_t b[256]; return 查窗口(h, &w) ? 转UTF16(w.标题, b, 256) : 0; }
+int32_t GetWindowTextW(uintptr_t h, uint16_t *b, int32_t n) { 窗口 w; if (n > 0) b[0] = 0; return 查窗口(h, &w) && n > 0 ? 转UTF16(w.标题, b, n) : 0; }
+int32_t GetClassNameW(uintptr_t h, uint16_t *b, int32_t n) { 窗口 w; if (n > 0) b[0] = 0; return 查窗口(h, &w) && n > 0 ? 转UTF16(w.类名, b, n) : 0; }
+uint32_t GetWindowThreadProcessId(uintptr_t h, int32_t *pid) { 窗口 w; int 有 = 查窗口(h, &w); if (pid) *pid = 有 ? (int32_t)(h >> 12) : 0; return 有 ? 1 : 0; }
+/* 窗口都不显示在屏幕上：显示、激活、置顶只对存在的窗口回答成功 */
+int32_t ShowWindowAsync(uintptr_t h, int32_t 方式) { 窗口 w; (void)方式; return 查窗口(h, &w); }
+int32_t SetForegroundWindow(uintptr_t h) { 窗口 w; return 查窗口(h, &w); }
+int32_t SetWindowPos(uintptr_t h, uintptr_t 之后, int x, int y, int cx, int cy, uint32_t 标志) { 窗口 w; (void)之后; (void)x; (void)y; (void)cx; (void)cy; (void)标志; return 查窗口(h, &w); }
+int32_t IsIconic(uintptr_t h) { (void)h; return 0; }
+uintptr_t GetForegroundWindow(void) { return 0; }
+uintptr_t GetFocus(void) { return 0; }
+uintptr_t GetParent(uintptr_t h) { (void)h; return 0; }
+int32_t GetWindowLongA(uintptr_t h, int32_t i) { (void)h; (void)i; return 0; }
+int32_t ChangeWindowMessageFilter(uint32_t msg, int32_t 标志) { (void)msg; (void)标志; return 1; }
+/* 热键照常登记；这里没有键盘事件会触发它们 */
+int32_t RegisterHotKey(uintptr_t h, int32_t id, uint32_t 修饰, uint32_t 键) { (void)h; (void)id; (void)修饰; (void)键; return 1; }
+int32_t UnregisterHotKey(uintptr_t h, int32_t id) { (void)h; (void)id; return 1; }
+/* 没有可点击、可按键的东西 */
+void keybd_event(uint8_t 键, uint8_t 扫描码, uint32_t 标志, uintptr_t 附加) { (void)键; (void)扫描码; (void)标志; (void)附加; }
+void mouse_event(uint32_t 标志, int32_t dx, int32_t dy, uint32_t 数据, uintptr_t 附加) { (void)标志; (void)dx; (void)dy; (void)数据; (void)附加; }
+uint32_t MapVirtualKeyW(uint32_t 码, uint32_t 方式) { (void)码; (void)方式; return 0; }
+int32_t GetCursorPos(int32_t *点) { 点[0] = 点[1] = 0; return 1; }
+int32_t SetCursorPos(int32_t x, int32_t y) { (void)x; (void)y; return 1; }
 
 /* ---------- winmm：声卡替身 ----------
  * 没有声卡：每次 waveOutOpen 到 waveOutClose 之间写出的声音存成一个 WAV 文件，
