@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
+using 收钱快报;
 
 /// <summary>
 /// PropertyGrid whose name column is widened to fit the longest visible property name of the

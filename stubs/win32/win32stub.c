@@ -311,6 +311,9 @@ int32_t ChangeWindowMessageFilter(uint32_t msg, int32_t 标志) { (void)msg; (vo
 /* 热键照常登记；这里没有键盘事件会触发它们 */
 int32_t RegisterHotKey(uintptr_t h, int32_t id, uint32_t 修饰, uint32_t 键) { (void)h; (void)id; (void)修饰; (void)键; return 1; }
 int32_t UnregisterHotKey(uintptr_t h, int32_t id) { (void)h; (void)id; return 1; }
+/* 没有真的窗口可画：取不到窗口的设备上下文，调用方就不画 */
+void *GetWindowDC(uintptr_t h) { (void)h; return NULL; }
+int32_t ReleaseDC(uintptr_t h, void *dc) { (void)h; (void)dc; return 1; }
 /* 没有可点击、可按键的东西 */
 void keybd_event(uint8_t 键, uint8_t 扫描码, uint32_t 标志, uintptr_t 附加) { (void)键; (void)扫描码; (void)标志; (void)附加; }
 void mouse_event(uint32_t 标志, int32_t dx, int32_t dy, uint32_t 数据, uintptr_t 附加) { (void)标志; (void)dx; (void)dy; (void)数据; (void)附加; }

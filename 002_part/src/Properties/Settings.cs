@@ -15,6 +15,17 @@ namespace 微信支付宝收款语音播报.Properties {
         }
 
         /// <summary>
+        /// 厂商服务器的地址（主机:端口；推送连接用下一个端口）。默认是本机的替身服务器 stubs/供应商服务器
+        /// </summary>
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("127.0.0.1:8733")]
+        public string 服务器地址
+        {
+            get => ((string)(this["服务器地址"]));
+            set => this["服务器地址"] = value;
+        }
+
+        /// <summary>
         /// 保存到本用户的 user.config。
         /// Mono 保存时把还是默认值的设置写成空值，下次读回来就成了空文本、Color.Empty、DateTime.MinValue，
         /// Keys 更会让再次保存出错；所以先把这些设置按它们的默认值标成已改动，让 user.config 写进实际的值。

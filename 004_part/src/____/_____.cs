@@ -106,6 +106,19 @@ namespace 收钱快报
 
     public static class WinControl
     {
+        /// <summary>
+        /// 把勾选框的 Checked 绑定到 对象 的布尔属性 属性名：显示属性的值，勾选改变时立即写回属性。
+        /// 再次调用会换成新的绑定；对象没有这个可写的布尔属性时只去掉原来的绑定
+        /// </summary>
+        public static void 绑定CheckBox(this CheckBox checkBox, object 对象, string 属性名)
+        {
+            Binding 原绑定 = checkBox.DataBindings["Checked"];
+            if (原绑定 != null) checkBox.DataBindings.Remove(原绑定);
+            if (对象 == null || string.IsNullOrEmpty(属性名)) return;
+            System.ComponentModel.PropertyDescriptor 属性 = System.ComponentModel.TypeDescriptor.GetProperties(对象)[属性名];
+            if (属性 == null || 属性.IsReadOnly || 属性.PropertyType != typeof(bool)) return;
+            checkBox.DataBindings.Add("Checked", 对象, 属性名, true, DataSourceUpdateMode.OnPropertyChanged);
+        }
          public static void 绑定点击事件(this Control control, EventHandler 事件)
          {
              control.Click += 事件;
