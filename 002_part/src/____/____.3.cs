@@ -6,8 +6,7 @@ using System.Drawing;
 using 收钱快报.窗口.二级窗口;
 using 数据库;
 using 收钱快报.窗口.控件;
-using static 主窗口类;
-using static 数据库.数据库;
+using static 收钱快报.主窗口类;
 using Label = 收钱快报.标签;
 
 namespace 收钱快报

@@ -14,7 +14,6 @@ namespace 收钱快报
 		public static bool 正常运行 { get; set; } = true;
 		public static bool 默认收费 = true;
 
-		static bool 显示汇总 = false;
 
 		internal static 微信支付宝收款语音播报.Properties.Settings 软件设置 = 微信支付宝收款语音播报.Properties.Settings.Default;
 

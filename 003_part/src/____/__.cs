@@ -97,6 +97,7 @@ namespace 收钱快报
         [OperationContract]
         int Get进程Id();
 
+        [OperationContract(IsOneWay = true)]
         void 退出();
 
         [OperationContract(IsOneWay = true)]

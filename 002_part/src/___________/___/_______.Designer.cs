@@ -1,3 +1,5 @@
+using 收钱快报;
+
 namespace 微信支付宝收款语音播报.支付宝
 {
 	partial class 支付宝收款方案
