@@ -475,7 +475,7 @@ namespace 数据库 {
             // Defaults run both after an empty read and after recreating the table.
             if (缺省初始化 != null)
             {
-                var objs = 缺省初始化();
+                var objs = 缺省初始化().ToList();
                 // Every default object must be a T or the cast throws.
                 foreach (T item in objs) r.Add(item);
                 InsertAll(objs);

@@ -38,7 +38,7 @@ namespace 数据库 {
         /// <summary>
         /// 工作文件夹。
         /// </summary>
-        public static string 默认工作目录 { get => Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\收款语音播报\\"; }
+        public static string 默认工作目录 { get => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "收款语音播报"); }
 
         public static string 工作文件夹 {
             get {

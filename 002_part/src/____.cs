@@ -147,6 +147,14 @@ public class 收款界面 : 控件列表
 		}
 	}
 
+	/// <summary>
+	/// 金额从空白开始的收款界面
+	/// </summary>
+	internal static void Show收款界面() => Show(new 收款界面(""));
+	public 收款界面(string 金额)
+	{
+		初始化(金额);
+	}
 	internal static void Show收款界面(char c)
 	{
 		var ctl = new 收款界面(c);

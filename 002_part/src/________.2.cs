@@ -50,6 +50,6 @@ public class 登录成功
     static public void 初始化百度一下(object obj)
     {
         主窗口类.Def.开始执行(主窗口类.Def.button关闭广告.Show);
-        Application.Run(new 收钱快报.窗口.百度一下());
+        Application.Run(功能函数.创建唯一控件<收钱快报.窗口.百度一下>());
     }
 }

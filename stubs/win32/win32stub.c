@@ -314,6 +314,9 @@ int32_t UnregisterHotKey(uintptr_t h, int32_t id) { (void)h; (void)id; return 1;
 /* 没有真的窗口可画：取不到窗口的设备上下文，调用方就不画 */
 void *GetWindowDC(uintptr_t h) { (void)h; return NULL; }
 int32_t ReleaseDC(uintptr_t h, void *dc) { (void)h; (void)dc; return 1; }
+/* gdi32：没有调色板可选 */
+void *SelectPalette(void *dc, void *pal, int32_t 背景) { (void)dc; (void)pal; (void)背景; return NULL; }
+uint32_t RealizePalette(void *dc) { (void)dc; return 0; }
 /* 没有可点击、可按键的东西 */
 void keybd_event(uint8_t 键, uint8_t 扫描码, uint32_t 标志, uintptr_t 附加) { (void)键; (void)扫描码; (void)标志; (void)附加; }
 void mouse_event(uint32_t 标志, int32_t dx, int32_t dy, uint32_t 数据, uintptr_t 附加) { (void)标志; (void)dx; (void)dy; (void)数据; (void)附加; }

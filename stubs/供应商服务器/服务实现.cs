@@ -16,8 +16,8 @@ namespace 供应商服务器
         #region 登录与会话
         public 登陆返回值 登陆(string id, string 微信号, string 昵称, string 手机号, string 推荐人微信号, int 版本号)
         {
-            if (string.IsNullOrEmpty(id))
-                throw new FaultException("没有账号");
+            // 还没有绑定微信的软件（id 为空）也登记为一个用户，同样没有付费时长
+            id = id ?? "";
             var u = 服务器数据.登记用户(id, 微信号, 昵称, 手机号, 推荐人微信号, 版本号);
             var 上下文 = OperationContext.Current;
             var 旧会话 = 服务器数据.登记会话(id, 上下文.GetCallbackChannel<IServerCallback>(), 上下文.Channel);
@@ -150,6 +150,38 @@ namespace 供应商服务器
         }
 
         public void 取消充值(string id) => 服务器数据.取消订单(id);
+
+        /// <summary>
+        /// 这个替身不发充值卡，所有卡号都无效
+        /// </summary>
+        public string 卡号充值(string id, string 卡号)
+        {
+            要用户(id);
+            服务器数据.日志("卡号充值 " + id + " " + 卡号 + "：卡号无效（替身不发充值卡）");
+            return "卡号无效";
+        }
+
+        /// <summary>
+        /// 把剩余的会员时长转给对方；没有时长（替身上总是这样）时不转
+        /// </summary>
+        public string 转让会员(string id, string 对方微信号)
+        {
+            var u = 要用户(id);
+            var 对方 = 服务器数据.按微信号找用户(对方微信号);
+            if (对方 == null)
+                return "此微信未注册!";
+            lock (服务器数据.锁)
+            {
+                var 剩余 = u.使用期;
+                if (剩余 <= TimeSpan.Zero)
+                    return "没有可转让的会员时长";
+                var 现在 = DateTime.Now;
+                对方.到期时间 = (对方.到期时间 > 现在 ? 对方.到期时间 : 现在) + 剩余;
+                u.到期时间 = 现在;
+            }
+            服务器数据.日志("转让会员 " + id + " → " + 对方.wxid);
+            return "已把会员转让给" + 对方微信号;
+        }
         #endregion
 
         #region 推广与用户

@@ -23,6 +23,19 @@ namespace 收钱快报
         public static Type WPC类型转换为sql类型<T>()
             => 创造Type(typeof(T).Name, typeof(T).GetProperties().Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0)
                                                  .Select(p => new CustPropertyInfo(p.PropertyType, p.Name)).ToArray());
+        /// <summary>
+        /// 复制成另一个类型的对象：同名、同类型的可读写属性逐个复制
+        /// </summary>
+        public static object CloneObject(this object 源, Type 目标类型)
+        {
+            var 目标 = Activator.CreateInstance(目标类型);
+            foreach (var p in 目标类型.GetProperties().Where(p => p.CanWrite))
+            {
+                var q = 源.GetType().GetProperty(p.Name);
+                if (q != null && q.CanRead && p.PropertyType.IsAssignableFrom(q.PropertyType)) p.SetValue(目标, q.GetValue(源, null), null);
+            }
+            return 目标;
+        }
         public static Type 创造Type(string 类名, CustPropertyInfo[] 属性s)
         {
             var tb = 模块.DefineType(类名, System.Reflection.TypeAttributes.Public | System.Reflection.TypeAttributes.Class);

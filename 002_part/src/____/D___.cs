@@ -157,7 +157,7 @@ namespace 收钱快报
             else
             {
                 if (!微信.微信号.StartsWith("wxid_") && (软件设置.显示下载地址 || !(在线服务.登陆值.使用期.Days > 1)))
-                    Def.Text = $"收钱快报:" + 分享.取分享地址();
+                    Def.Text = $"收钱快报:" + 窗口.分享.取分享地址();
                 账号信息更新显示();
                 Def.微信状态button.Enabled = true;
                 Def.支付宝状态button.Visible = true;

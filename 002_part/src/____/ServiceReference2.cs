@@ -80,6 +80,18 @@ namespace 收钱快报.ServiceReference2
 
         [OperationContract]
         void 取消充值(string id);
+
+        /// <summary>
+        /// 用充值卡的卡号续费，返回给用户看的结果（时长记在服务器上，客户端再取会员时长）
+        /// </summary>
+        [OperationContract]
+        string 卡号充值(string id, string 卡号);
+
+        /// <summary>
+        /// 把本账号剩余的会员时长转给另一个微信号（微信号或 wxid），返回给用户看的结果
+        /// </summary>
+        [OperationContract]
+        string 转让会员(string id, string 对方微信号);
         #endregion
 
         #region 推广与用户
@@ -267,6 +279,8 @@ namespace 收钱快报.ServiceReference2
         public 充值选择表类 充值选择表(string id) => Channel.充值选择表(id);
         public 充值返回值 充值(string id, int 天数) => Channel.充值(id, 天数);
         public void 取消充值(string id) => Channel.取消充值(id);
+        public string 卡号充值(string id, string 卡号) => Channel.卡号充值(id, 卡号);
+        public string 转让会员(string id, string 对方微信号) => Channel.转让会员(id, 对方微信号);
         public 分享说明返回值 取分享说明(string id) => Channel.取分享说明(id);
         public 推广人数据 取推荐人数据(string id) => Channel.取推荐人数据(id);
         public 收益记录类[] 取收益记录(string id, DateTime 起始时间) => Channel.取收益记录(id, 起始时间);

@@ -16,7 +16,7 @@ using System.Windows.Automation;
 
 namespace 收钱快报
 {
-    public class 启动
+    public partial class 启动
     {
         private static 收款播报._notify _Notify;
         private static 收款播报._onlineStatus _OnlineStatus;
@@ -161,8 +161,10 @@ namespace 收钱快报
             收款播报.收款notify = notify;
             收款播报.运行状态通知 = onlineStatus;
             初始化程序();
+            启动器健康报告.报告核心就绪();
             
             创建主窗口();
+            ((Form)主窗口类.Def).Shown += (发送者, 事件) => 业务窗口已显示();
             if (notify != null)
             {
                 在线服务.推荐人微信号 = wx;

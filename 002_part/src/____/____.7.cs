@@ -949,8 +949,10 @@ namespace 收钱快报
         private void 列表调节_FontChanged(object sender, EventArgs e)
         {
             // The table-tuning panel uses 80% of the form font, truncated to a whole size.
-            // Example: 9 pt gives 7.2, which truncates to 7.
-            列表调节.Font = new Font(Font.FontFamily, (int)(Font.Size * 0.8));
+            // Example: 9 pt gives 7.2, which truncates to 7. Setting an equal font raises no
+            // FontChanged on .NET; Mono raises it for any new Font object, so it is compared here.
+            var 字体 = new Font(Font.FontFamily, (int)(Font.Size * 0.8));
+            if (!字体.Equals(列表调节.Font)) 列表调节.Font = 字体;
         }
 
         private void 选项卡_MouseMove(object sender, MouseEventArgs e)

@@ -604,6 +604,19 @@ namespace 收钱快报
 
         }
         /// <summary>
+        /// 在自己的线程里用高亮框选出屏幕上的控件，记下它的信息并显示在 对接控件项 里
+        /// </summary>
+        static void 选择目标控件(object 按钮)
+        {
+            var 单项 = (按钮 as Control)?.Tag as 窗口.控件.对接控件项;
+            var a = new 控件选择框窗口类();
+            if (a.ShowDialog() == DialogResult.OK && 单项 != null && a.a目标控件 != null)
+            {
+                var 控件信息 = 保存控件信息(a.a目标控件, 单项.名称标签.Tag as string);
+                主窗口类.Def.开始执行(() => 填写显示(单项, 控件信息));
+            }
+        }
+        /// <summary>
         /// 截图，然后返回图片
         /// </summary>
         /// <param name="f"></param>

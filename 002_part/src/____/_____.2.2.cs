@@ -27,7 +27,7 @@ namespace 收钱快报
                 // clip is heard clearly. The UI update is posted for idle time.
                 if (Settings.Default.暂停播放快捷键) 语音.暂停播放其它软件();
                 if (Settings.Default.播报时调整音量) 公共语音类.音量控制器.开始(Settings.Default.其它软件音量 / 100f);
-                global::收钱快报窗口类.添加唯一空闲执行(() => 主窗口类.Def.开始语音());
+                收钱快报窗口类.添加唯一空闲执行(() => 主窗口类.Def.开始语音());
             }
             catch (Exception) { };
             base.开始处理();
@@ -40,7 +40,7 @@ namespace 收钱快报
             {
                 if (Settings.Default.暂停播放快捷键) 语音.继续播放其它软件();
                 if (Settings.Default.播报时调整音量) 公共语音类.音量控制器.结束();
-                global::收钱快报窗口类.添加唯一空闲执行(() => 主窗口类.Def.结束语音());
+                收钱快报窗口类.添加唯一空闲执行(() => 主窗口类.Def.结束语音());
                 base.暂停处理();
             }
             catch (Exception) { };

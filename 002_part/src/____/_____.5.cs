@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.IO;
+using 数据库;
 
 namespace 收钱快报
 {

@@ -359,7 +359,7 @@ namespace 收钱快报
                 }
 
 
-                if (global::TabControl扩展.def != null)
+                if (TabControl扩展.def != null)
                 {
                     刷新选择列列表(TabControl扩展.Def.搜索选择列列表);
                     刷新选择列列表(数据表格分组.列列表);

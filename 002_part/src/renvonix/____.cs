@@ -202,7 +202,7 @@ namespace 收钱快报
 		}
 
 		// 隐藏=非零, 真=始终显示, 假/null=非零时显示
-		internal void 调整隐藏(bool? 隐藏)
+		internal void 调整隐藏(bool? 隐藏 = null)
 		{
 			if(!隐藏.HasValue)
 				Visible=非零;

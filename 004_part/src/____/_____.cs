@@ -107,6 +107,14 @@ namespace 收钱快报
     public static class WinControl
     {
         /// <summary>
+        /// 按控件的文本和字体调整控件尺寸，文本完整显示
+        /// </summary>
+        public static void 根据文本内容调整控件的尺寸(this Control 控件)
+        {
+            var 尺寸 = TextRenderer.MeasureText(控件.Text, 控件.Font, new Size(控件.Parent?.ClientSize.Width ?? int.MaxValue, int.MaxValue), TextFormatFlags.WordBreak);
+            控件.Size = new Size(尺寸.Width + 控件.Padding.Horizontal, 尺寸.Height + 控件.Padding.Vertical);
+        }
+        /// <summary>
         /// 把勾选框的 Checked 绑定到 对象 的布尔属性 属性名：显示属性的值，勾选改变时立即写回属性。
         /// 再次调用会换成新的绑定；对象没有这个可写的布尔属性时只去掉原来的绑定
         /// </summary>

@@ -1,0 +1,8 @@
+// 替身：代替 Windows UI 自动化的 UIAutomationClient.dll（这里的桌面上没有可自动化的东西）。
+// 程序按 UIAutomationClient, Version=4.0.0.0 引用它；Mono 没有这个程序集，就从程序所在文件夹加载这个替身。
+using System.Reflection;
+
+[assembly: AssemblyTitle("UIAutomationClient（替身）")]
+[assembly: AssemblyDescription("Windows UI 自动化的替身：桌面上没有可自动化的东西")]
+[assembly: AssemblyVersion("4.0.0.0")]
+[assembly: AssemblyFileVersion("4.0.0.0")]

@@ -1,0 +1,87 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using 收钱快报;
+using Xunit;
+
+namespace 测试.主程序
+{
+    /// <summary>
+    /// 按 README 的启动方式运行：先开厂商服务器替身，再在本进程的 STA 线程里走 启动.运行（和 Program.Main 一样），
+    /// 等主窗口登录完成。声卡替身把播放的声音写到 声音目录。
+    /// </summary>
+    public sealed class 程序实例 : IDisposable
+    {
+        public static readonly string bin = AppDomain.CurrentDomain.BaseDirectory;
+        public readonly string 声音目录 = Path.Combine(Path.GetTempPath(), "声卡" + Guid.NewGuid().ToString("N"));
+        public readonly Process 厂商服务器;
+        readonly Thread 界面线程;
+
+        public 程序实例()
+        {
+            Directory.CreateDirectory(声音目录);
+            Environment.SetEnvironmentVariable("SQKB_AUDIO_OUT", 声音目录);
+            厂商服务器 = 启动进程("供应商服务器.exe", "--数据目录 \"" + Path.Combine(声音目录, "服务器") + "\"");
+            等到(() => 端口开着(8733), 30, "厂商服务器替身没有监听 8733");
+            界面线程 = new Thread(() => 启动.运行(new string[0]));
+            界面线程.SetApartmentState(ApartmentState.STA);
+            界面线程.IsBackground = true;
+            界面线程.Start();
+            等到(() => 主窗口类.Def != null && 主窗口类.Def.IsHandleCreated && 主窗口类.a语音 != null && 在线服务.已登陆, 60, "主窗口没有登录");
+        }
+
+        public static Process 启动进程(string 程序, string 参数)
+        {
+            var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(bin, 程序) + "\" " + 参数)
+            { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = bin };
+            var p = Process.Start(psi);
+            p.OutputDataReceived += (s, e) => { };
+            p.ErrorDataReceived += (s, e) => { };
+            p.BeginOutputReadLine();
+            p.BeginErrorReadLine();
+            return p;
+        }
+        /// <summary>
+        /// 运行一个替身程序（如 微信钩子.exe）到结束，返回退出码
+        /// </summary>
+        public static int 运行(string 程序, string 参数)
+        {
+            using (var p = 启动进程(程序, 参数))
+            {
+                Assert.True(p.WaitForExit(30000), 程序 + " 没有结束");
+                return p.ExitCode;
+            }
+        }
+        static bool 端口开着(int 端口)
+        {
+            try { using (new TcpClient("127.0.0.1", 端口)) return true; }
+            catch (SocketException) { return false; }
+        }
+        public static void 等到(Func<bool> 条件, int 秒, string 说明)
+        {
+            var 到 = DateTime.Now.AddSeconds(秒);
+            while (!条件())
+            {
+                if (DateTime.Now > 到) throw new TimeoutException(说明);
+                Thread.Sleep(100);
+            }
+        }
+        /// <summary>
+        /// 在界面线程上执行并取结果
+        /// </summary>
+        public static T 界面<T>(Func<T> f) => (T)主窗口类.Def.Invoke(f);
+
+        public string[] 声音文件() => Directory.GetFiles(声音目录, "*.wav").OrderBy(f => f).ToArray();
+
+        public void Dispose()
+        {
+            try { 厂商服务器.Kill(); } catch { }
+        }
+    }
+
+    [CollectionDefinition("主程序", DisableParallelization = true)]
+    public class 主程序集合 : ICollectionFixture<程序实例> { }
+}
