@@ -318,6 +318,7 @@ namespace 供应商服务器
         {
             try
             {
+                服务器数据.日志("语音合成 " + 文本);
                 return 语音合成.合成(文本, 发音人, 语速, 音调, 音量);
             }
             catch (Exception ex) when (!(ex is FaultException))

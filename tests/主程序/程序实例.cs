@@ -18,27 +18,35 @@ namespace 测试.主程序
         public static readonly string bin = AppDomain.CurrentDomain.BaseDirectory;
         public readonly string 声音目录 = Path.Combine(Path.GetTempPath(), "声卡" + Guid.NewGuid().ToString("N"));
         public readonly Process 厂商服务器;
+        /// <summary>
+        /// 厂商服务器替身打印的日志行
+        /// </summary>
+        public readonly System.Collections.Concurrent.ConcurrentQueue<string> 服务器日志 = new System.Collections.Concurrent.ConcurrentQueue<string>();
         readonly Thread 界面线程;
 
         public 程序实例()
         {
             Directory.CreateDirectory(声音目录);
             Environment.SetEnvironmentVariable("SQKB_AUDIO_OUT", 声音目录);
-            厂商服务器 = 启动进程("供应商服务器.exe", "--数据目录 \"" + Path.Combine(声音目录, "服务器") + "\"");
+            厂商服务器 = 启动进程("供应商服务器.exe", "--数据目录 \"" + Path.Combine(声音目录, "服务器") + "\"", 服务器日志.Enqueue);
             等到(() => 端口开着(8733), 30, "厂商服务器替身没有监听 8733");
+            var 原输出 = Console.Out;
             界面线程 = new Thread(() => 启动.运行(new string[0]));
             界面线程.SetApartmentState(ApartmentState.STA);
             界面线程.IsBackground = true;
             界面线程.Start();
-            等到(() => 主窗口类.Def != null && 主窗口类.Def.IsHandleCreated && 主窗口类.a语音 != null && 在线服务.已登陆, 60, "主窗口没有登录");
+            等到(() => 主窗口类.Def != null, 60, "没有创建主窗口");
+            // 程序把控制台转进它的日志表；测试运行器还要用控制台
+            Console.SetOut(原输出);
+            等到(() => 主窗口类.Def.IsHandleCreated && 主窗口类.a语音 != null && 在线服务.已登陆, 60, "主窗口没有登录");
         }
 
-        public static Process 启动进程(string 程序, string 参数)
+        public static Process 启动进程(string 程序, string 参数, Action<string> 输出 = null)
         {
             var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(bin, 程序) + "\" " + 参数)
             { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = bin };
             var p = Process.Start(psi);
-            p.OutputDataReceived += (s, e) => { };
+            p.OutputDataReceived += (s, e) => { if (e.Data != null) 输出?.Invoke(e.Data); };
             p.ErrorDataReceived += (s, e) => { };
             p.BeginOutputReadLine();
             p.BeginErrorReadLine();

@@ -1,0 +1,23 @@
+#!/usr/bin/env bash
+# 在 Mono 下用 xunit 控制台运行器跑 bin/Tests.dll（xvfb 提供显示，HOME 用临时目录，注册表和设置不碰用户自己的）。
+# 测试在本进程里启动了主程序，它留下的前台线程会让 Mono 在运行器结束后不退出，
+# 所以看到运行器的总结行就结束它，按总结行判断成败。
+cd "$(dirname "$0")/../bin" || exit 1
+log=$(mktemp)
+HOME=$(mktemp -d) MONO_IOMAP=all setsid xvfb-run -a mono xunit.console.exe Tests.dll -noshadow -noappdomain -parallel none "$@" > "$log" 2>&1 &
+pid=$!
+tail -f "$log" --pid=$pid &
+while kill -0 $pid 2>/dev/null; do
+  grep -q "Tests  Total:" "$log" && { sleep 2; break; }
+  sleep 1
+done
+kill -- -$pid 2>/dev/null; wait $pid 2>/dev/null
+summary=$(grep "Tests  Total:" "$log")
+rm -f "$log"
+[ -n "$summary" ] || { echo "测试运行器没有给出总结"; exit 1; }
+total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")
+failed=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$summary")
+errors=$(sed -E 's/.*Errors: ([0-9]+).*/\1/' <<<"$summary")
+skipped=$(sed -E 's/.*Skipped: ([0-9]+).*/\1/' <<<"$summary")
+echo "$((total - failed - skipped)) passed, $((failed + errors)) failed, $skipped skipped"
+[ "$failed" = 0 ] && [ "$errors" = 0 ] && [ "$total" -gt 0 ]
