@@ -25,6 +25,9 @@ namespace 测试.主程序
         public void 微信收款消息存为收款记录并带免费版提示()
         {
             Assert.Equal(0, 程序实例.运行("微信钩子.exe", "登录 wxid_shoptest01 shoptest01 测试小店"));
+            // 新登录的微信要在微信列表里打开收款监控
+            程序实例.等到(() => 微信.微信账号信息s.Any(a => a.wxid == "wxid_shoptest01"), 30, "没有记下登录的微信");
+            微信.微信账号信息s.First(a => a.wxid == "wxid_shoptest01").监控收款 = true;
             Assert.Equal(0, 程序实例.运行("微信钩子.exe", "--账号=wxid_shoptest01 到账 12.5 wxid_payer001 张三 420000000001"));
             收款记录类 记录 = null;
             程序实例.等到(() => (记录 = 数据库.默认.ToList<收款记录类>("select * from 收款记录类 where 金额 = 12.5").FirstOrDefault()) != null, 30, "没有存下收款记录");

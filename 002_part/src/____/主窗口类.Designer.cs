@@ -45,6 +45,10 @@ namespace 收钱快报
         public FlowLayoutPanel 记录页工具条Panel, 查询工具条, 扩展工具条, 筛选容器, 底部panel, 列表调节, 付款时面板;
         public 数据表格主 主数据表格;
         public 查询视图列表 视图列表;
+        /// <summary>
+        /// 今天、昨天、本周……的时间段按钮
+        /// </summary>
+        public 时间段视图列表 时间段视图列表;
         public 汇总控件容器 汇总控件容器;
         public 汇总按钮 汇总累计标签;
         public 按钮 button查询, 收款记录按钮, 今日记录, button日志, 添加收款按钮, 微信状态button, 支付宝状态button, 设置监控公众号收款按钮, 提醒付款按钮,
@@ -100,6 +104,8 @@ namespace 收钱快报
         public 主窗口类()
         {
             InitializeComponent();
+            // 添加唯一空闲执行 排进来的事，在主窗口线程空闲时一件件做
+            Application.Idle += 空闲;
         }
 
         static 按钮 新按钮(string 名称, string 文本, EventHandler 点击)
@@ -197,7 +203,8 @@ namespace 收钱快报
             时间标语标签.Click += 时间标语标签_Click;
             提醒付款按钮.Visible = 按钮_启用商家支付宝.Visible = 关闭断网通知按钮.Visible = 设置监控公众号收款按钮.Visible = 设置按钮.Visible = false;
             扩展工具条.Controls.AddRange(new Control[] { 微信状态button, 支付宝状态button, 设置监控公众号收款按钮, 提醒付款按钮, 按钮_启用商家支付宝, 关闭断网通知按钮, 设置按钮 });
-            记录页工具条Panel.Controls.AddRange(new Control[] { 查询工具条, button查询, 收款记录按钮, 今日记录, button日志, 添加收款按钮, 时间标语标签 });
+            时间段视图列表 = new 时间段视图列表 { Name = "时间段视图列表" };
+            记录页工具条Panel.Controls.AddRange(new Control[] { 查询工具条, 时间段视图列表, button查询, 收款记录按钮, 今日记录, button日志, 添加收款按钮, 时间标语标签 });
 
             筛选容器 = 新容器("筛选容器", DockStyle.Top);
             筛选容器.Visible = false;
