@@ -1,0 +1,38 @@
+using System;
+using System.Linq;
+using Bend.Util;
+using 收钱快报;
+using Xunit;
+
+namespace 测试.主程序
+{
+    [Collection("主程序")]
+    public class 接收端测试
+    {
+        readonly 程序实例 程序;
+        public 接收端测试(程序实例 f) { 程序 = f; }
+
+        [Fact]
+        public void 另一台电脑发来的收款被记下且密钥不对时拒收()
+        {
+            var 配置 = 收款通知配置.one;
+            配置.接收端口号 = 18081;
+            配置.目标网址 = "http://127.0.0.1:18081/";
+            配置.密钥 = "店里的密钥";
+            MyHttpServer.开启(配置.接收端口号);
+            var 记录 = 收款记录类.创建();
+            记录.类型 = "支付宝收款";
+            记录.金额 = 66.6m;
+            记录.付款方昵称 = "王五";
+            记录.状态 = "成功";
+            记录.创建时间 = 记录.到账时间 = DateTime.Now;
+
+            // 发送端与接收端都是程序自己的代码：发送时带上按密钥算的 MD5
+            Assert.Equal("ok", 收款播报.发送收款记录.发送(记录).Trim());
+            程序实例.等到(() => 数据库.默认.ToList<收款记录类>("select * from 收款记录类 where 金额 = 66.6").Any(x => x.付款方昵称 == "王五"), 30, "接收端没有记下收款");
+
+            var 错误的 = 收款播报.发送收款记录.生成要Post的数据(记录) + "&MD5=" + 功能函数.计算MD5("别的密钥");
+            Assert.Equal("密匙错误", 收款播报.post(配置.目标网址, 错误的).Trim());
+        }
+    }
+}
