@@ -13,6 +13,9 @@ namespace 收钱快报
             base.Font = 主题.字体; }
         public static void 添加唯一空闲执行(Action a)
         {
+            // 后台线程也往这里排，和界面线程的 空闲 用同一把锁
+            lock (空闲事情s)
+            {
             if (空闲事情s.Count > 0)
             {
                 // Jobs match on both method and target, so a job queued again for the same
@@ -26,6 +29,7 @@ namespace 收钱快报
                 }
             }
             空闲事情s.Add(a);
+            }
         }
         /// <summary>
         /// Runs at most one job per idle event, oldest first. Exceptions are swallowed so one
@@ -33,9 +37,13 @@ namespace 收钱快报
         /// </summary>
         public static void 空闲(object sender, EventArgs e)
         {
-            if (空闲事情s.Count == 0) return;
-            var a = 空闲事情s[0];
-            空闲事情s.RemoveAt(0);
+            Action a;
+            lock (空闲事情s)
+            {
+                if (空闲事情s.Count == 0) return;
+                a = 空闲事情s[0];
+                空闲事情s.RemoveAt(0);
+            }
             try { a(); } catch (Exception) { }
         }
         static List<Action> 空闲事情s = new List<Action>();
