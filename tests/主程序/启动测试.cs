@@ -15,7 +15,9 @@ namespace 测试.主程序
         [Fact]
         public void 启动后主窗口登录为免费版()
         {
-            Assert.StartsWith("收钱快报 v", 程序实例.界面(() => 主窗口类.Def.Text));
+            // 启动时标题是“收钱快报 v版本”；免费版登录后程序把标题换成分享地址
+            var 标题 = 程序实例.界面(() => 主窗口类.Def.Text);
+            Assert.True(标题 == "收钱快报 v" + 在线服务.软件版本号 || 标题.StartsWith("收钱快报:"), 标题);
             Assert.True(在线服务.登陆值.使用期 < TimeSpan.Zero);
             程序实例.等到(() => 主窗口类.Def.收款语音托盘 != null, 30, "没有托盘图标");
             Assert.Same(主窗口类.Def.退出, 主窗口类.Def.收款语音托盘.ContextMenuStrip);
