@@ -456,6 +456,7 @@ namespace 收钱快报
                     List = new List<账户类>();
                 }
                 数据 = SQLiteHelper.重要;
+                数据.CreateTables<充值记录>();
 
 
             }
