@@ -148,9 +148,10 @@ public static class 文本
         return Array.FindAll(Array.ConvertAll(行s, a => a.Trim()), a => a != "");
     }
 
-    /// <summary>只保留字母（含汉字）、数字和下划线，去掉表情、标点、空白等特殊字符（用于昵称、语音文件名）</summary>
+    /// <summary>只保留字母（含汉字）、数字和下划线，去掉表情、标点、空白等特殊字符（用于昵称、语音文件名）；null（还不知道昵称）照旧是 null</summary>
     public static string 删除特殊字符_(this string s)
     {
+        if (s == null) return null;
         var 结果 = new System.Text.StringBuilder(s.Length);
         foreach (char c in s)
             if (is字字符(c)) 结果.Append(c);

@@ -128,10 +128,12 @@ namespace 供应商服务器
             {
                 case "收入":
                     {
-                        // 收入 <wxid> <类型> <流水号> <付款者id> <备注>
+                        // 收入 <wxid> <类型> <流水号> <付款者id> <备注>；wxid 为 - 时发给没有登记账号的连接
                         var p = 其余.Split(new[] { ' ' }, 5, StringSplitOptions.RemoveEmptyEntries);
                         if (p.Length < 4)
                             throw new ArgumentException("用法：收入 <wxid> <类型> <流水号> <付款者id> [备注]");
+                        if (p[0] == "-")
+                            p[0] = "";
                         int n = 推送服务.发送(p[0], 消息类型.一笔收入消息, p[1], p[2], p[3], p.Length > 4 ? p[4] : "");
                         服务器数据.日志(n > 0 ? "收入消息已推送给 " + p[0] : "账号 " + p[0] + " 没有推送连接");
                         break;
@@ -198,7 +200,7 @@ namespace 供应商服务器
                     try { 服务.Close(TimeSpan.FromSeconds(3)); } catch (Exception) { 服务.Abort(); }
                     return false;
                 case "帮助":
-                    Console.WriteLine("收入 <wxid> <类型> <流水号> <付款者id> [备注]   推送一笔收入消息");
+                    Console.WriteLine("收入 <wxid> <类型> <流水号> <付款者id> [备注]   推送一笔收入消息（wxid 为 - 时发给没有登记账号的连接）");
                     Console.WriteLine("扫码 <wxid> <类型>                              推送收款码扫码通知");
                     Console.WriteLine("扫码上传 <扫码id> <文件>                        把文件当作手机扫码上传的文件发给客户端");
                     Console.WriteLine("踢出 <wxid> [理由]                              要求客户端退出");
