@@ -2,9 +2,10 @@
 # 在 Mono 下用 xunit 控制台运行器跑 bin/Tests.dll（xvfb 提供显示，HOME 用临时目录，注册表和设置不碰用户自己的）。
 # 测试在本进程里启动了主程序，它留下的前台线程会让 Mono 在运行器结束后不退出，
 # 所以看到运行器的总结行就结束它，按总结行判断成败。
+# MONO_CONFIG：构建生成的 mono-config，让 SerialPort 能打开 socat 建的 pty（见 stubs/串口/serialstub.c）。
 cd "$(dirname "$0")/../bin" || exit 1
 log=$(mktemp)
-HOME=$(mktemp -d) MONO_IOMAP=all setsid xvfb-run -a mono xunit.console.exe Tests.dll -noshadow -noappdomain -parallel none "$@" > "$log" 2>&1 &
+HOME=$(mktemp -d) MONO_IOMAP=all MONO_CONFIG="$PWD/mono-config" setsid xvfb-run -a mono xunit.console.exe Tests.dll -noshadow -noappdomain -parallel none "$@" > "$log" 2>&1 &
 pid=$!
 tail -f "$log" --pid=$pid &
 while kill -0 $pid 2>/dev/null; do
