@@ -260,10 +260,10 @@ namespace 收钱快报
             // The indexes on 收款记录类 are dropped before cleanup and the copy, then recreated, so the
             // clipboard copy is taken without them.
             数据库.SQLiteHelper.主.cnn.DropIndex(nameof(收款记录类), 收款记录类.索引的列s);
-            主窗口类.悬浮窗.提示("正在清理垃圾,请稍等...");
+            主窗口类.悬浮窗?.提示("正在清理垃圾,请稍等...");
             数据库.默认.清理();
             CopyFileToClipboard(数据库.默认.立即备份数据库());
-            主窗口类.悬浮窗.提示("数据库文件已复制到剪切板");
+            主窗口类.悬浮窗?.提示("数据库文件已复制到剪切板");
             数据库.SQLiteHelper.主.cnn.CreateIndex(nameof(收款记录类), 收款记录类.索引的列s, false);
         }
 
