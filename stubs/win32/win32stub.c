@@ -13,6 +13,8 @@
 #include <dirent.h>
 #include <pthread.h>
 #include <signal.h>
+#include <time.h>
+#include <sys/file.h>
 #include <sys/socket.h>
 #include <sys/stat.h>
 #include <sys/time.h>
@@ -26,7 +28,11 @@ int32_t SetDllDirectory(const void *路径) { (void)路径; return 1; }
 int32_t LoadLibrary(const char *名) { (void)名; return 0; }
 void *GetProcAddress(intptr_t 模块, const char *名) { (void)模块; (void)名; return NULL; }
 int32_t FreeLibrary(intptr_t 模块) { (void)模块; return 0; }
-int32_t GetLastError(void) { return 0; }
+/* 最后的错误码（每个线程一个），由下面设了它的入口点设置。Mono 对 SetLastError=true 的调用在调用后取 errno
+ * 作为 Marshal.GetLastWin32Error()，所以同时也放进 errno */
+static __thread int32_t 最后错误;
+static void 设错误(int32_t 错误) { 最后错误 = 错误; errno = 错误; }
+int32_t GetLastError(void) { return 最后错误; }
 
 /* ---------- user32：窗口与消息 ----------
  * 只有本程序自己注册的窗口存在，别的窗口（微信、收银软件……）都没有。
@@ -323,6 +329,173 @@ void mouse_event(uint32_t 标志, int32_t dx, int32_t dy, uint32_t 数据, uintp
 uint32_t MapVirtualKeyW(uint32_t 码, uint32_t 方式) { (void)码; (void)方式; return 0; }
 int32_t GetCursorPos(int32_t *点) { 点[0] = 点[1] = 0; return 1; }
 int32_t SetCursorPos(int32_t x, int32_t y) { (void)x; (void)y; return 1; }
+
+/* ---------- kernel32：事件 ----------
+ * Windows 的内核事件（.NET 的 EventWaitHandle 就是它）。有名字的事件在登记目录里是 unix 套接字 <名字>.event：
+ * 建立它的进程（主人）bind 在上面，开一个线程监听；别的进程 CreateEventW/OpenEventW 同名事件时连得上它，
+ * 得到的是已存在的事件（GetLastError = 183）。别的进程 SetEvent 就连上去发一个字节，主人置位后回一个字节。
+ * 等待（WaitForSingleObject）只在主人那边：本程序只在建立事件的进程里等。主人 CloseHandle 时删掉套接字文件；
+ * 主人没关就退出时留下的文件连不上，下一个建立同名事件的进程删掉它重新 bind。
+ * 句柄是指向 事件 结构的指针；主人的结构不释放：关闭时还在等它的线程和 Windows 上一样等下去。 */
+
+#define ERROR_FILE_NOT_FOUND 2
+#define ERROR_INVALID_HANDLE 6
+#define ERROR_ALREADY_EXISTS 183
+#define WAIT_TIMEOUT 0x102
+#define WAIT_FAILED 0xFFFFFFFFu
+#define INFINITE 0xFFFFFFFFu
+#define 事件标记 0x45564E54u
+
+typedef struct { uint32_t 标记; int 主人, 手动复位, 已置位, 已关闭, 套接字; char 路径[600]; pthread_mutex_t 锁; pthread_cond_t 置位了; } 事件;
+
+static int 有效(const 事件 *e) { return e && e->标记 == 事件标记 && !e->已关闭; }
+static void 事件路径(const uint16_t *名, char *路径, size_t n)
+{
+    char 名8[256];
+    转UTF8(名, 名8, sizeof 名8);
+    for (char *p = 名8; *p; p++) if (*p == '/') *p = '_';
+    snprintf(路径, n, "%s/%s.event", 目录(), 名8);
+}
+/* 建立和删除事件文件时锁住登记目录，两个进程不会同时把留下的文件当成自己的 */
+static int 锁住事件目录(void)
+{
+    char p[600];
+    snprintf(p, sizeof p, "%s/事件.lock", 目录());
+    int fd = open(p, O_RDWR | O_CREAT, 0600);
+    if (fd >= 0) flock(fd, LOCK_EX);
+    return fd;
+}
+static int 连接事件(const char *路径)
+{
+    int s = socket(AF_UNIX, SOCK_STREAM, 0);
+    struct sockaddr_un a = { .sun_family = AF_UNIX };
+    snprintf(a.sun_path, sizeof a.sun_path, "%s", 路径);
+    struct timeval 超时 = { 10, 0 };
+    setsockopt(s, SOL_SOCKET, SO_RCVTIMEO, &超时, sizeof 超时);
+    if (connect(s, (struct sockaddr *)&a, sizeof a)) { close(s); return -1; }
+    return s;
+}
+static 事件 *新事件(int 主人, int 手动复位, int 初始状态, const char *路径)
+{
+    事件 *e = calloc(1, sizeof *e);
+    e->标记 = 事件标记; e->主人 = 主人; e->手动复位 = 手动复位; e->已置位 = 初始状态; e->套接字 = -1;
+    if (路径) snprintf(e->路径, sizeof e->路径, "%s", 路径);
+    pthread_mutex_init(&e->锁, NULL);
+    pthread_cond_init(&e->置位了, NULL);
+    return e;
+}
+static void 置位(事件 *e)
+{
+    pthread_mutex_lock(&e->锁);
+    e->已置位 = 1;
+    pthread_cond_broadcast(&e->置位了);
+    pthread_mutex_unlock(&e->锁);
+}
+/* 主人的监听线程：每个连接读一个字节就置位并回一个字节；只连一下看主人在不在的连接什么也不发 */
+static void *事件监听(void *arg)
+{
+    事件 *e = arg;
+    for (;;) {
+        int c = accept(e->套接字, NULL, NULL);
+        if (c < 0) { if (errno == EINTR || errno == ECONNABORTED) continue; break; }
+        struct timeval 超时 = { 2, 0 };
+        setsockopt(c, SOL_SOCKET, SO_RCVTIMEO, &超时, sizeof 超时);
+        char b;
+        if (read(c, &b, 1) == 1) { 置位(e); if (write(c, &b, 1) < 0) {} }
+        close(c);
+    }
+    close(e->套接字);
+    return NULL;
+}
+/* 在事件文件上 bind 并监听：成功返回 1；文件在、主人也在返回 0；失败返回 -1 */
+static int 占用事件(事件 *e)
+{
+    for (int 次 = 0; 次 < 2; 次++) {
+        int s = socket(AF_UNIX, SOCK_STREAM, 0);
+        struct sockaddr_un a = { .sun_family = AF_UNIX };
+        snprintf(a.sun_path, sizeof a.sun_path, "%s", e->路径);
+        if (!bind(s, (struct sockaddr *)&a, sizeof a) && !listen(s, 16)) { e->套接字 = s; return 1; }
+        close(s);
+        int c = 连接事件(e->路径);
+        if (c >= 0) { close(c); return 0; }
+        unlink(e->路径);
+    }
+    return -1;
+}
+void *CreateEventW(void *安全属性, int32_t 手动复位, int32_t 初始状态, const uint16_t *名)
+{
+    (void)安全属性;
+    if (!名 || !*名) { 事件 *e = 新事件(1, 手动复位, 初始状态, NULL); 设错误(0); return e; }
+    char 路径[600];
+    事件路径(名, 路径, sizeof 路径);
+    事件 *e = 新事件(1, 手动复位, 初始状态, 路径);
+    int 目录锁 = 锁住事件目录();
+    int r = 占用事件(e);
+    if (目录锁 >= 0) close(目录锁);
+    if (r < 0) { e->标记 = 0; free(e); 设错误(ERROR_FILE_NOT_FOUND); return NULL; }
+    if (r == 0) { e->主人 = 0; 设错误(ERROR_ALREADY_EXISTS); return e; }
+    pthread_t t;
+    pthread_create(&t, NULL, 事件监听, e);
+    pthread_detach(t);
+    设错误(0);
+    return e;
+}
+void *OpenEventW(uint32_t 访问, int32_t 继承, const uint16_t *名)
+{
+    (void)访问; (void)继承;
+    char 路径[600];
+    if (!名 || !*名) { 设错误(ERROR_FILE_NOT_FOUND); return NULL; }
+    事件路径(名, 路径, sizeof 路径);
+    int c = 连接事件(路径);
+    if (c < 0) { 设错误(ERROR_FILE_NOT_FOUND); return NULL; }
+    close(c);
+    事件 *e = 新事件(0, 0, 0, 路径);
+    设错误(0);
+    return e;
+}
+int32_t SetEvent(事件 *e)
+{
+    if (!有效(e)) { 设错误(ERROR_INVALID_HANDLE); return 0; }
+    if (e->主人) { 置位(e); return 1; }
+    /* 主人已经关掉了事件：没有谁会再等它，置位也就没有下文，照 Windows 回答成功 */
+    int c = 连接事件(e->路径);
+    if (c < 0) return 1;
+    char b = 1;
+    if (write(c, &b, 1) != 1 || read(c, &b, 1) != 1) { close(c); 设错误(ERROR_INVALID_HANDLE); return 0; }
+    close(c);
+    return 1;
+}
+uint32_t WaitForSingleObject(事件 *e, uint32_t 毫秒)
+{
+    if (!e || e->标记 != 事件标记 || !e->主人) { 设错误(ERROR_INVALID_HANDLE); return WAIT_FAILED; }
+    struct timespec 到;
+    clock_gettime(CLOCK_REALTIME, &到);
+    到.tv_sec += 毫秒 / 1000;
+    到.tv_nsec += (long)(毫秒 % 1000) * 1000000;
+    if (到.tv_nsec >= 1000000000) { 到.tv_sec++; 到.tv_nsec -= 1000000000; }
+    pthread_mutex_lock(&e->锁);
+    int r = 0;
+    while (!e->已置位 && r != ETIMEDOUT)
+        r = 毫秒 == INFINITE ? pthread_cond_wait(&e->置位了, &e->锁) : pthread_cond_timedwait(&e->置位了, &e->锁, &到);
+    uint32_t 结果 = e->已置位 ? 0 : WAIT_TIMEOUT;
+    if (e->已置位 && !e->手动复位) e->已置位 = 0;
+    pthread_mutex_unlock(&e->锁);
+    return 结果;
+}
+int32_t CloseHandle(事件 *e)
+{
+    if (!有效(e)) { 设错误(ERROR_INVALID_HANDLE); return 0; }
+    if (!e->主人) { e->标记 = 0; free(e); return 1; }
+    e->已关闭 = 1;
+    if (e->套接字 >= 0) {
+        int 目录锁 = 锁住事件目录();
+        unlink(e->路径);
+        if (目录锁 >= 0) close(目录锁);
+        /* 让监听线程的 accept 返回，线程关掉套接字后结束 */
+        shutdown(e->套接字, SHUT_RDWR);
+    }
+    return 1;
+}
 
 /* ---------- winmm：声卡替身 ----------
  * 没有声卡：每次 waveOutOpen 到 waveOutClose 之间写出的声音存成一个 WAV 文件，
