@@ -32,6 +32,8 @@ namespace 测试.主程序
             等到(() => 端口开着(8733), 30, "厂商服务器替身没有监听 8733");
             // 像已经设置过“自动运行微信”的店：启动时不弹出“是否启用个人微信收款播报?”的询问
             微信支付宝收款语音播报.Properties.Settings.Default.自动运行微信程序 = true;
+            // 也看过了微信的引导提示（否则它作为模式窗口挡住主窗口）
+            微信支付宝收款语音播报.Properties.Settings.Default.微信引导提示 = false;
             var 原输出 = Console.Out;
             界面线程 = new Thread(() => 启动.运行(new string[0]));
             界面线程.SetApartmentState(ApartmentState.STA);
