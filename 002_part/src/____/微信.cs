@@ -167,13 +167,15 @@ namespace 收钱快报
                 if (a != null)
                     return a;
                 a = 默认微信;
-                if (a.编号 != 0 || 文本.is非空(a.wxid))
+                if (文本.is非空(a.wxid))
                 {
                     // 默认微信已经是别的账号：新账号要在微信列表里打开收款监控
                     a = new 微信账号();
                 }
                 a.wxid = 账号wxid;
-                数据库.默认.Add(a);
+                // 软件登录后（处理登陆结果 的保存组）还没有 wxid 的默认微信可能已存进表里：填上 wxid 改那一行
+                if (a.编号 == 0) 数据库.默认.Add(a);
+                else 数据库.默认.Update(a);
                 if (!微信账号信息s.Contains(a))
                     微信账号信息s.Add(a);
                 return a;
