@@ -317,6 +317,10 @@ int32_t ChangeWindowMessageFilter(uint32_t msg, int32_t 标志) { (void)msg; (vo
 /* 热键照常登记；这里没有键盘事件会触发它们 */
 int32_t RegisterHotKey(uintptr_t h, int32_t id, uint32_t 修饰, uint32_t 键) { (void)h; (void)id; (void)修饰; (void)键; return 1; }
 int32_t UnregisterHotKey(uintptr_t h, int32_t id) { (void)h; (void)id; return 1; }
+/* 窗口事件钩子（管理员助手的 窗口监视器）：照常登记；桌面上没有别的程序的窗口出现，所以从不回调 */
+uintptr_t SetWinEventHook(uint32_t 最小, uint32_t 最大, uintptr_t 模块, void *回调, uint32_t 进程, uint32_t 线程, uint32_t 标志)
+{ static uintptr_t 下一个 = 1; (void)最小; (void)最大; (void)模块; (void)回调; (void)进程; (void)线程; (void)标志; return __atomic_fetch_add(&下一个, 1, __ATOMIC_RELAXED); }
+int32_t UnhookWinEvent(uintptr_t 钩子) { return 钩子 != 0; }
 /* 没有真的窗口可画：取不到窗口的设备上下文，调用方就不画 */
 void *GetWindowDC(uintptr_t h) { (void)h; return NULL; }
 int32_t ReleaseDC(uintptr_t h, void *dc) { (void)h; (void)dc; return 1; }

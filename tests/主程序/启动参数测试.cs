@@ -1,0 +1,221 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+
+namespace 测试.主程序
+{
+    /// <summary>
+    /// 启动参数：收钱快报.exe un（卸载模式）与管理员助手的 安装千牛。
+    /// 都在子进程里跑，HOME、窗口登记目录、厂商服务器替身都是自己的：不碰本进程里运行的程序，
+    /// 也不在它的服务器上用同一个账号登录（那会把它挤出）
+    /// </summary>
+    public sealed class 启动参数测试 : IDisposable
+    {
+        readonly string 目录 = Path.Combine(Path.GetTempPath(), "启动参数" + Guid.NewGuid().ToString("N"));
+        string home => Path.Combine(目录, "home");
+        string 工作文件夹 => Path.Combine(目录, "工作");
+        string 注册表文件 => Path.Combine(home, ".mono", "registry", "CurrentUser", "software", "ralvanex", "values.xml");
+        readonly List<Process> 进程们 = new List<Process>();
+        readonly ConcurrentQueue<string> 服务器日志 = new ConcurrentQueue<string>();
+
+        public 启动参数测试()
+        {
+            Directory.CreateDirectory(home);
+        }
+
+        static string xdotool(string 参数)
+        {
+            var psi = new ProcessStartInfo("xdotool", 参数) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            using (var p = Process.Start(psi))
+            {
+                p.ErrorDataReceived += (s, e) => { };
+                p.BeginErrorReadLine();
+                var 输出 = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return 输出;
+            }
+        }
+        static string[] 可见窗口() =>
+            xdotool("search --onlyvisible --name .").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+        /// <summary>
+        /// 名称是 名称 的可见窗口（Mono 的每个控件都是一个 X 窗口，名称是它的文字；xdotool 按中文名称搜不到，逐个取名称比较）
+        /// </summary>
+        static string[] 叫做(string 名称, ICollection<string> 除去) =>
+            可见窗口().Where(w => !除去.Contains(w) && xdotool("getwindowname " + w).TrimEnd('\n') == 名称).ToArray();
+
+        static void 点(string 窗口) => xdotool("mousemove --window " + 窗口 + " 5 5 click 1");
+
+        static int 空闲端口()
+        {
+            while (true)
+            {
+                var l = new TcpListener(IPAddress.Loopback, 0);
+                l.Start();
+                var 端口 = ((IPEndPoint)l.LocalEndpoint).Port;
+                l.Stop();
+                if (端口 < 65000 && 空闲(端口 + 1) && 空闲(端口 + 2)) return 端口;
+            }
+        }
+        static bool 空闲(int 端口)
+        {
+            try { using (new TcpClient("127.0.0.1", 端口)) return false; }
+            catch (SocketException) { return true; }
+        }
+
+        /// <summary>
+        /// 在子进程里运行 bin 里的 程序，HOME 和窗口登记目录是自己的
+        /// </summary>
+        Process 运行(string 程序, string 参数, bool 读错误输出 = false)
+        {
+            var 当前目录 = Path.Combine(目录, "当前目录");
+            Directory.CreateDirectory(当前目录);
+            Directory.CreateDirectory(Path.Combine(目录, "win32stub"));
+            var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(程序实例.bin, 程序) + "\" " + 参数)
+            { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = 当前目录 };
+            psi.EnvironmentVariables["HOME"] = home;
+            psi.EnvironmentVariables["WIN32STUB_DIR"] = Path.Combine(目录, "win32stub");
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            psi.EnvironmentVariables["MONO_CONFIG"] = Path.Combine(程序实例.bin, "mono-config");
+            var p = Process.Start(psi);
+            进程们.Add(p);
+            p.OutputDataReceived += (s, e) => { };
+            p.BeginOutputReadLine();
+            if (!读错误输出)
+            {
+                p.ErrorDataReceived += (s, e) => { };
+                p.BeginErrorReadLine();
+            }
+            return p;
+        }
+
+        /// <summary>
+        /// 自己的厂商服务器替身（另找端口），并写子进程的 user.config 让程序连它。
+        /// Mono 的设置提供程序把 user.config 放在 本地应用数据/入口类的命名空间/程序名_Url_代码库地址的SHA1/ 下
+        /// </summary>
+        string 开自己的厂商服务器()
+        {
+            var 端口 = 空闲端口();
+            进程们.Add(程序实例.启动进程("供应商服务器.exe", "--端口 " + 端口 + " --数据目录 \"" + Path.Combine(目录, "服务器") + "\"", 服务器日志.Enqueue));
+            程序实例.等到(() => !空闲(端口), 30, "厂商服务器替身没有监听 " + 端口);
+
+            var 程序集 = typeof(收钱快报.主窗口类).Assembly;
+            string 哈希;
+            using (var sha = SHA1.Create())
+                哈希 = string.Concat(sha.ComputeHash(Encoding.UTF8.GetBytes(程序集.EscapedCodeBase)).Select(b => b.ToString("x2")));
+            var 设置文件 = Path.Combine(home, ".local", "share", 程序集.EntryPoint.DeclaringType.Namespace.Split('.')[0],
+                Path.GetFileName(程序集.Location) + "_Url_" + 哈希, "user.config");
+            Directory.CreateDirectory(Path.GetDirectoryName(设置文件));
+            const string 节 = "微信支付宝收款语音播报.Properties.Settings";
+            File.WriteAllText(设置文件,
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n  <configSections>\n" +
+                "    <sectionGroup name=\"userSettings\" type=\"System.Configuration.UserSettingsGroup, System, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089\">\n" +
+                "      <section name=\"" + 节 + "\" type=\"System.Configuration.ClientSettingsSection, System, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089\" allowExeDefinition=\"MachineToLocalUser\" requirePermission=\"false\" />\n" +
+                "    </sectionGroup>\n  </configSections>\n  <userSettings>\n    <" + 节 + ">\n" +
+                "      <setting name=\"服务器地址\" serializeAs=\"String\">\n        <value>127.0.0.1:" + 端口 + "</value>\n      </setting>\n" +
+                "    </" + 节 + ">\n  </userSettings>\n</configuration>\n", new UTF8Encoding(false));
+            return 设置文件;
+        }
+
+        [Fact]
+        public void 卸载模式登录后弹出卸载窗口勾选删除数据后卸载()
+        {
+            // HKCU\Software\RALVANEX 的 工作文件夹（Mono 的注册表文件）
+            Directory.CreateDirectory(Path.GetDirectoryName(注册表文件));
+            File.WriteAllText(注册表文件, "<values>\n<value name=\"工作文件夹\"\ntype=\"string\">" + 工作文件夹 + "</value>\n</values>\n", new UTF8Encoding(false));
+            var 设置文件 = 开自己的厂商服务器();
+            var 原有窗口 = new HashSet<string>(可见窗口());
+
+            运行("收钱快报.exe", "un");
+            程序实例.等到(() => 服务器日志.Any(行 => 行.Contains(" 登录 ")), 90, "程序没有在自己的厂商服务器上登录");
+            string 卸载窗口 = null;
+            程序实例.等到(() => (卸载窗口 = 叫做("卸载收钱快报", 原有窗口).FirstOrDefault()) != null, 60, "登录后没有弹出卸载窗口");
+            Assert.True(Directory.Exists(Path.Combine(工作文件夹, "数据库")));
+
+            // 勾选“同时删除软件设置和收款记录等数据”，点“卸载”
+            Thread.Sleep(1000);
+            点(叫做("同时删除软件设置和收款记录等数据", 原有窗口).Single());
+            Thread.Sleep(500);
+            // 主窗口上也有“卸载”按钮；卸载窗口的建得晚，窗口号大
+            var 卸载按钮 = 叫做("卸载", 原有窗口).OrderBy(long.Parse).Last();
+            程序实例.等到(() =>
+            {
+                点(卸载按钮);
+                Thread.Sleep(300);
+                return !可见窗口().Contains(卸载窗口);
+            }, 10, "点了卸载，卸载窗口没有关");
+
+            // 告诉服务器卸载了，删除设置文件、工作文件夹里的数据和记着工作文件夹的注册表项
+            程序实例.等到(() => 服务器日志.Any(行 => Regex.IsMatch(行, @"^\d\d:\d\d:\d\d 卸载 ")), 10, "没有告诉服务器卸载");
+            程序实例.等到(() => !Directory.Exists(Path.Combine(工作文件夹, "数据库")), 10, "工作文件夹里的数据库没有删除");
+            Assert.False(File.ReadAllText(注册表文件).Contains("工作文件夹"), "注册表里还记着工作文件夹");
+            Assert.False(File.Exists(设置文件), "设置文件没有删除");
+        }
+
+        [Fact]
+        public void 管理员助手安装千牛走到打开千牛安装程序()
+        {
+            // 它要驱动的千牛安装程序（程序旁边的 千牛安装程序.exe）这里没有：打开它时失败，助手带着这个错误退出
+            Assert.False(File.Exists(Path.Combine(程序实例.bin, "千牛安装程序.exe")));
+            var p = 运行("收钱快报需要管理员权限.exe", "安装千牛", true);
+            var 错误输出 = p.StandardError.ReadToEnd();
+            Assert.True(p.WaitForExit(60000), "管理员助手没有退出");
+            Assert.NotEqual(0, p.ExitCode);
+            Assert.Contains("Win32Exception", 错误输出);
+            Assert.Matches(@"at 收钱快报\.功能函数\.打开千牛安装程序 \(\)[^\n]*\n\s*at 安装程序\.安装千牛 \(\)", 错误输出);
+        }
+
+        [Fact]
+        public void 窗口监视器在替身上登记和撤销前景窗口钩子()
+        {
+            // 管理员助手的 窗口监视器（安装千牛 时监视安装程序弹出的窗口）：user32 的 SetWinEventHook/UnhookWinEvent 经 dllmap 到替身库
+            var 窗口监视器 = Assembly.LoadFrom(Path.Combine(程序实例.bin, "收钱快报需要管理员权限.exe")).GetType("窗口监视器", true);
+            窗口监视器.GetMethod("监视窗口出现").Invoke(null, new object[] { new Action<IntPtr>(h => { }) });
+            Assert.NotEqual(IntPtr.Zero, (IntPtr)窗口监视器.GetField("_winEventHook", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
+            窗口监视器.GetMethod("停止监视窗口出现").Invoke(null, null);
+        }
+
+        /// <summary>
+        /// 进程 的子进程（按 /proc/*/stat 的父进程号）
+        /// </summary>
+        static IEnumerable<int> 子进程(int 进程号)
+        {
+            foreach (var d in Directory.GetDirectories("/proc"))
+            {
+                int id;
+                string stat;
+                if (!int.TryParse(Path.GetFileName(d), out id)) continue;
+                try { stat = File.ReadAllText(Path.Combine(d, "stat")); }
+                catch (Exception) { continue; }
+                var 字段 = stat.Substring(stat.LastIndexOf(')') + 2).Split(' ');
+                if (字段.Length > 1 && 字段[1] == 进程号.ToString()) yield return id;
+            }
+        }
+        static void 结束(int 进程号)
+        {
+            foreach (var 子 in 子进程(进程号).ToList()) 结束(子);
+            try { using (var p = Process.GetProcessById(进程号)) { p.Kill(); p.WaitForExit(10000); } }
+            catch (Exception) { }
+        }
+
+        public void Dispose()
+        {
+            foreach (var p in 进程们)
+            {
+                try { if (!p.HasExited) 结束(p.Id); } catch (Exception) { }
+                p.Dispose();
+            }
+            try { Directory.Delete(目录, true); } catch (Exception) { }
+        }
+    }
+}
