@@ -50,6 +50,13 @@ namespace 供应商服务器
         public DateTime 关闭期限 = DateTime.MinValue;
 
         public bool 通道可用 => 通道.State == CommunicationState.Opened;
+
+        /// <summary>
+        /// 这次调用是不是从这个会话的连接来的。Mono 每次调用给的 OperationContext.Channel 是新的对象，
+        /// 同一连接的 SessionId 不变
+        /// </summary>
+        public bool 同一连接(IContextChannel 调用的通道)
+            => ReferenceEquals(通道, 调用的通道) || (通道.SessionId != null && 通道.SessionId == 调用的通道.SessionId);
     }
 
     class 充值订单
@@ -174,7 +181,7 @@ namespace 供应商服务器
             lock (锁)
             {
                 会话s.TryGetValue(id, out var 旧);
-                if (旧 != null && ReferenceEquals(旧.通道, 通道))
+                if (旧 != null && 旧.同一连接(通道))
                 {
                     旧.回调 = 回调;
                     旧.最后心跳 = DateTime.Now;

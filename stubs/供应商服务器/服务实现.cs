@@ -43,7 +43,7 @@ namespace 供应商服务器
         public int 心跳(string id)
         {
             var h = 服务器数据.找会话(id);
-            if (h != null && ReferenceEquals(h.通道, OperationContext.Current.Channel))
+            if (h != null && h.同一连接(OperationContext.Current.Channel))
                 h.最后心跳 = DateTime.Now;
             return 服务器数据.心跳间隔毫秒;
         }
@@ -53,7 +53,7 @@ namespace 供应商服务器
         public void 退出(string id)
         {
             var h = 服务器数据.找会话(id);
-            if (h != null && ReferenceEquals(h.通道, OperationContext.Current.Channel))
+            if (h != null && h.同一连接(OperationContext.Current.Channel))
                 服务器数据.移除会话(h);
         }
 
