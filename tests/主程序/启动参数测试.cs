@@ -56,7 +56,7 @@ namespace 测试.主程序
 
         static void 点(string 窗口) => xdotool("mousemove --window " + 窗口 + " 5 5 click 1");
 
-        static int 空闲端口()
+        internal static int 空闲端口()
         {
             while (true)
             {
@@ -100,8 +100,7 @@ namespace 测试.主程序
         }
 
         /// <summary>
-        /// 自己的厂商服务器替身（另找端口），并写子进程的 user.config 让程序连它。
-        /// Mono 的设置提供程序把 user.config 放在 本地应用数据/入口类的命名空间/程序名_Url_代码库地址的SHA1/ 下
+        /// 自己的厂商服务器替身（另找端口），并写子进程的 user.config 让程序连它
         /// </summary>
         string 开自己的厂商服务器()
         {
@@ -109,6 +108,15 @@ namespace 测试.主程序
             进程们.Add(程序实例.启动进程("供应商服务器.exe", "--端口 " + 端口 + " --数据目录 \"" + Path.Combine(目录, "服务器") + "\"", 服务器日志.Enqueue));
             程序实例.等到(() => !空闲(端口), 30, "厂商服务器替身没有监听 " + 端口);
 
+            return 写服务器地址设置(home, 端口);
+        }
+
+        /// <summary>
+        /// 写子进程（HOME 是 home）的 user.config，让程序连 127.0.0.1:端口 的厂商服务器。
+        /// Mono 的设置提供程序把 user.config 放在 本地应用数据/入口类的命名空间/程序名_Url_代码库地址的SHA1/ 下
+        /// </summary>
+        internal static string 写服务器地址设置(string home, int 端口)
+        {
             var 程序集 = typeof(收钱快报.主窗口类).Assembly;
             string 哈希;
             using (var sha = SHA1.Create())

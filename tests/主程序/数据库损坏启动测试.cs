@@ -38,6 +38,8 @@ namespace 测试.主程序
             new Random().NextBytes(坏内容);
             File.WriteAllBytes(工作库, 坏内容);
             原有OK按钮 = new HashSet<string>(可见窗口("^OK$"));
+            // 重启后的程序会登录：让它连一个没有服务器的端口，免得用同一个（空的）账号把本进程里的程序挤出
+            启动参数测试.写服务器地址设置(home, 启动参数测试.空闲端口());
 
             var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(程序实例.bin, "收钱快报.exe") + "\"")
             { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = 程序实例.bin };
