@@ -34,7 +34,10 @@ namespace 测试.主程序
             Directory.CreateDirectory(home);
         }
 
-        static string xdotool(string 参数)
+        /// <summary>
+        /// 运行 xdotool（在 Xvfb 里找窗口、点按钮），返回它的输出
+        /// </summary>
+        internal static string xdotool(string 参数)
         {
             var psi = new ProcessStartInfo("xdotool", 参数) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             using (var p = Process.Start(psi))

@@ -54,18 +54,7 @@ namespace 测试.主程序
             进程们.Add(p);
         }
 
-        static string xdotool(string 参数)
-        {
-            var psi = new ProcessStartInfo("xdotool", 参数) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-            using (var p = Process.Start(psi))
-            {
-                p.ErrorDataReceived += (s, e) => { };
-                p.BeginErrorReadLine();
-                var 输出 = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                return 输出;
-            }
-        }
+        static string xdotool(string 参数) => 启动参数测试.xdotool(参数);
         /// <summary>
         /// 名称符合正则的可见窗口（Mono 的每个控件都是一个 X 窗口，名称是它的文字）。
         /// xdotool 只认得出 ASCII 的名称

@@ -8,6 +8,7 @@ using 收钱快报;
 using 收钱快报.窗口;
 using 微信支付宝收款语音播报.Properties;
 using Xunit;
+using static 测试.主程序.窗口操作;
 
 namespace 测试.主程序
 {
@@ -26,80 +27,7 @@ namespace 测试.主程序
             程序实例.等到(() => 程序实例.界面(() => 主.视图列表 != null), 60, "主窗口没有做完登录后的初始化");
         }
 
-        static 主窗口类 主 => 主窗口类.Def;
-
-        static void 界面(Action a) => 程序实例.界面(() => { a(); return true; });
-
-        /// <summary>
-        /// 投递到界面线程上执行、不等它：点击会打开模态窗口，要等窗口关掉才返回
-        /// </summary>
-        static void 稍后(Action a)
-        {
-            界面异常 = null;
-            主.BeginInvoke(new Action(() =>
-            {
-                try { a(); }
-                catch (Exception e) { 界面异常 = e; }
-            }));
-        }
-        /// <summary>
-        /// 稍后 执行时抛出的异常
-        /// </summary>
-        static Exception 界面异常;
-
-        /// <summary>
-        /// 等到 T 窗口显示出来（在界面线程上查 Application.OpenForms）
-        /// </summary>
-        static T 等到窗口<T>() where T : Form
-        {
-            T 窗口 = null;
-            try
-            {
-                程序实例.等到(() =>
-                {
-                    if (界面异常 != null)
-                        throw new InvalidOperationException("打开 " + typeof(T).Name + " 时出错", 界面异常);
-                    return (窗口 = 程序实例.界面(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible))) != null;
-                }, 30, "");
-            }
-            catch (TimeoutException)
-            {
-                throw new TimeoutException("没有打开 " + typeof(T).Name + "，开着的窗口：" + 开着的窗口());
-            }
-            return 窗口;
-        }
-
-        static void 等到关掉(Form 窗口) => 程序实例.等到(() => 程序实例.界面(() => 窗口.IsDisposed || !窗口.Visible), 30, 窗口.Text + " 没有关掉");
-
-        static string 开着的窗口() => 程序实例.界面(() => string.Join("，", Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.Text)));
-
-        /// <summary>
-        /// 点主窗口上的按钮。登录后程序弹出模态的引导提示（启用微信收款前）没人回答，主窗口这时不可用、
-        /// PerformClick 不起作用，所以直接发 Click（和用户点它走同一个处理程序）
-        /// </summary>
-        static void 点击(Button 按钮) => typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(按钮, new object[] { EventArgs.Empty });
-
-        /// <summary>
-        /// 测试结束时关掉还开着的 T 窗口（模态窗口关掉后它的打开者才返回）
-        /// </summary>
-        static void 关掉<T>() where T : Form
-        {
-            界面(() =>
-            {
-                foreach (var f in Application.OpenForms.OfType<T>().ToList())
-                    f.Close();
-            });
-        }
-
-        static T 控件<T>(Form 窗口, string 名称) where T : Control => (T)窗口.Controls.Find(名称, true).Single();
-
         static ToolStripItem 右键菜单项(string 文本) => 主.表格右键菜单.Items.Cast<ToolStripItem>().Single(i => i.Text == 文本);
-
-        /// <summary>
-        /// 在框里按下一个键（带修饰键），走控件的 KeyDown
-        /// </summary>
-        static void 按键(Control 框, Keys 键) =>
-            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(框, new object[] { new KeyEventArgs(键) });
 
         [Fact]
         public void 添加收款窗口加的收款列在表格里()
@@ -404,7 +332,7 @@ namespace 测试.主程序
                     }
                     窗口.Close();
                 });
-                Assert.True(打开.Wait(30000), "充值窗口关掉后 软件运行.充值 没有返回");
+                等到返回(打开, "充值窗口关掉后 软件运行.充值 没有返回");
             }
             finally
             {
@@ -442,7 +370,7 @@ namespace 测试.主程序
                     Assert.Equal("完成", 完成.Text);
                     完成.PerformClick();
                 });
-                Assert.True(打开.Wait(30000), "充值窗口没有关掉");
+                等到返回(打开, "充值窗口没有关掉");
                 Assert.True(在线服务.登陆值.使用期 < TimeSpan.Zero, "没付款却有了会员时长");
             }
             finally

@@ -10,6 +10,7 @@ using 收钱快报.会员营销;
 using 收钱快报.窗口;
 using 微信支付宝收款语音播报;
 using Xunit;
+using static 测试.主程序.窗口操作;
 using 设置类 = 微信支付宝收款语音播报.Properties.Settings;
 
 namespace 测试.主程序
@@ -29,78 +30,7 @@ namespace 测试.主程序
             程序实例.等到(() => 程序实例.界面(() => 主.视图列表 != null), 60, "主窗口没有做完登录后的初始化");
         }
 
-        static 主窗口类 主 => 主窗口类.Def;
         static 设置类 设置 => 设置类.Default;
-
-        static void 界面(Action a) => 程序实例.界面(() => { a(); return true; });
-
-        /// <summary>
-        /// 稍后 执行时抛出的异常
-        /// </summary>
-        static Exception 界面异常;
-
-        /// <summary>
-        /// 投递到界面线程上执行、不等它：点击会打开模态窗口，要等窗口关掉才返回
-        /// </summary>
-        static void 稍后(Action a)
-        {
-            界面异常 = null;
-            主.BeginInvoke(new Action(() =>
-            {
-                try { a(); }
-                catch (Exception e) { 界面异常 = e; }
-            }));
-        }
-
-        /// <summary>
-        /// 等到 T 窗口显示出来（在界面线程上查 Application.OpenForms）
-        /// </summary>
-        static T 等到窗口<T>() where T : Form
-        {
-            T 窗口 = null;
-            try
-            {
-                程序实例.等到(() =>
-                {
-                    if (界面异常 != null)
-                        throw new InvalidOperationException("打开 " + typeof(T).Name + " 时出错", 界面异常);
-                    return (窗口 = 程序实例.界面(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible))) != null;
-                }, 30, "");
-            }
-            catch (TimeoutException)
-            {
-                throw new TimeoutException("没有打开 " + typeof(T).Name + "，开着的窗口：" +
-                    程序实例.界面(() => string.Join("，", Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.Text))));
-            }
-            return 窗口;
-        }
-
-        static void 等到关掉(Form 窗口) => 程序实例.等到(() => 程序实例.界面(() => 窗口.IsDisposed || !窗口.Visible), 30, 窗口.Text + " 没有关掉");
-
-        /// <summary>
-        /// 测试结束时关掉还开着的 T 窗口
-        /// </summary>
-        static void 关掉<T>() where T : Form
-        {
-            界面(() =>
-            {
-                foreach (var f in Application.OpenForms.OfType<T>().ToList())
-                    f.Close();
-            });
-        }
-
-        /// <summary>
-        /// 点按钮：直接发 Click（和用户点它走同一个处理程序）
-        /// </summary>
-        static void 点击(Button 按钮) => typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(按钮, new object[] { EventArgs.Empty });
-
-        static T 控件<T>(Control 窗口, string 名称) where T : Control => (T)窗口.Controls.Find(名称, true).Single();
-
-        /// <summary>
-        /// 在框里按下一个键（带修饰键），走控件的 KeyDown
-        /// </summary>
-        static void 按键(Control 框, Keys 键) =>
-            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(框, new object[] { new KeyEventArgs(键) });
 
         [Fact]
         public void 充值活动设置_开关活动_加删档位后按充值金额存下()
@@ -321,7 +251,7 @@ namespace 测试.主程序
                 等到关掉(窗口);
                 Assert.False(设置.禁止自动更新);
                 界面(() => 充值窗口.Close());
-                Assert.True(打开.Wait(30000), "充值窗口没有关掉");
+                等到返回(打开, "充值窗口没有关掉");
             }
             finally
             {

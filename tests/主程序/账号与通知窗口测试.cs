@@ -8,6 +8,7 @@ using Bend.Util;
 using 收钱快报;
 using 收钱快报.窗口;
 using Xunit;
+using static 测试.主程序.窗口操作;
 
 namespace 测试.主程序
 {
@@ -25,62 +26,6 @@ namespace 测试.主程序
             // 等主窗口做完登录后的初始化（见 窗口测试）
             程序实例.等到(() => 程序实例.界面(() => 主.视图列表 != null), 60, "主窗口没有做完登录后的初始化");
         }
-
-        static 主窗口类 主 => 主窗口类.Def;
-
-        static void 界面(Action a) => 程序实例.界面(() => { a(); return true; });
-
-        static Exception 界面异常;
-        /// <summary>
-        /// 投递到界面线程上执行、不等它（会打开模态窗口的点击）
-        /// </summary>
-        static void 稍后(Action a)
-        {
-            界面异常 = null;
-            主.BeginInvoke(new Action(() =>
-            {
-                try { a(); }
-                catch (Exception e) { 界面异常 = e; }
-            }));
-        }
-
-        static T 等到窗口<T>(Func<T, bool> 条件 = null) where T : Form
-        {
-            T 窗口 = null;
-            try
-            {
-                程序实例.等到(() =>
-                {
-                    if (界面异常 != null)
-                        throw new InvalidOperationException("打开 " + typeof(T).Name + " 时出错", 界面异常);
-                    return (窗口 = 程序实例.界面(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && !f.IsDisposed && (条件 == null || 条件(f))))) != null;
-                }, 30, "");
-            }
-            catch (TimeoutException)
-            {
-                throw new TimeoutException("没有打开 " + typeof(T).Name + "，开着的窗口：" +
-                    程序实例.界面(() => string.Join("，", Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.Text))));
-            }
-            return 窗口;
-        }
-
-        static void 等到关掉(Form 窗口) => 程序实例.等到(() => 程序实例.界面(() => 窗口.IsDisposed || !窗口.Visible), 30, 窗口.Text + " 没有关掉");
-
-        static void 关掉<T>() where T : Form
-        {
-            界面(() =>
-            {
-                foreach (var f in Application.OpenForms.OfType<T>().ToList())
-                    f.Close();
-            });
-        }
-
-        /// <summary>
-        /// 发 Click（和用户点它走同一个处理程序；按钮在没选中的选项卡上时 PerformClick 不起作用）
-        /// </summary>
-        static void 点击(Control 按钮) => typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(按钮, new object[] { EventArgs.Empty });
-
-        static T 控件<T>(Control 窗口, string 名称) where T : Control => (T)窗口.Controls.Find(名称, true).Single();
 
         /// <summary>
         /// 像用户那样勾选：控件先得到焦点（处理程序只理会有焦点的勾选框）
@@ -230,7 +175,7 @@ namespace 测试.主程序
                     框.Text = " " + 编号 + " ";
                     点击(控件<Button>(窗口, "确定按钮"));
                 });
-                Assert.True(配置.Wait(30000), "确定后账号窗口没有关掉");
+                等到返回(配置, "确定后账号窗口没有关掉");
                 Assert.Equal(编号, 授权信息.商户编号);
                 Assert.Equal(编号, 数据库.默认.ToList<账号.授权信息类>("select * from 授权信息类").Single().商户编号);
                 // 有了商户编号就不再打开
@@ -397,7 +342,7 @@ namespace 测试.主程序
                 Assert.True(在线服务.登陆值.使用期 < TimeSpan.Zero, "卡号无效却有了会员时长");
                 // 关掉充值卡号窗口，充值窗口也跟着关掉
                 界面(() => 窗口.Close());
-                Assert.True(打开.Wait(30000), "充值卡号窗口关掉后 软件运行.充值 没有返回");
+                等到返回(打开, "充值卡号窗口关掉后 软件运行.充值 没有返回");
             }
             finally
             {
