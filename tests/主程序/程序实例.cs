@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -6,6 +7,9 @@ using System.Net.Sockets;
 using System.Threading;
 using 收钱快报;
 using Xunit;
+using Xunit.Abstractions;
+
+[assembly: TestCollectionOrderer("测试.主程序.主程序最后", "Tests")]
 
 namespace 测试.主程序
 {
@@ -72,19 +76,43 @@ namespace 测试.主程序
             try { using (new TcpClient("127.0.0.1", 端口)) return true; }
             catch (SocketException) { return false; }
         }
+        /// <summary>
+        /// 等到条件成立；等了一秒以上时每隔两秒挪一下鼠标（见 挪鼠标）
+        /// </summary>
         public static void 等到(Func<bool> 条件, int 秒, string 说明)
         {
             var 到 = DateTime.Now.AddSeconds(秒);
-            while (!条件())
+            for (int 次 = 1; !条件(); 次++)
             {
                 if (DateTime.Now > 到) throw new TimeoutException(说明);
                 Thread.Sleep(100);
+                if (次 % 20 == 10)
+                    挪鼠标();
             }
         }
+        static int 鼠标位置;
         /// <summary>
-        /// 在界面线程上执行并取结果
+        /// 界面线程在等 X 事件、没被投递唤醒时（Mono 只让一个线程等它的唤醒套接字），挪一下鼠标给它一个 X 事件：
+        /// 用户那里总有鼠标移动等事件
         /// </summary>
-        public static T 界面<T>(Func<T> f) => (T)主窗口类.Def.Invoke(f);
+        static void 挪鼠标() => 启动参数测试.xdotool("mousemove " + (++鼠标位置 % 2 * 10 + 5) + " 5");
+        /// <summary>
+        /// 在界面线程上执行并取结果；界面线程一分钟不处理时失败（不让整轮测试挂住）
+        /// </summary>
+        public static T 界面<T>(Func<T> f)
+        {
+            var 主 = 主窗口类.Def;
+            if (!主.InvokeRequired)
+                return f();
+            var r = 主.BeginInvoke(f);
+            for (int 秒 = 1; !r.AsyncWaitHandle.WaitOne(1000); 秒++)
+            {
+                if (秒 == 60)
+                    throw new TimeoutException("界面线程一分钟没有处理");
+                挪鼠标();
+            }
+            return (T)主.EndInvoke(r);
+        }
 
         public string[] 声音文件() => Directory.GetFiles(声音目录, "*.wav").OrderBy(f => f).ToArray();
 
@@ -96,4 +124,13 @@ namespace 测试.主程序
 
     [CollectionDefinition("主程序", DisableParallelization = true)]
     public class 主程序集合 : ICollectionFixture<程序实例> { }
+
+    /// <summary>
+    /// 主程序集合最后运行：它在本进程里启动的程序一直运行到测试结束，
+    /// 数据库测试换掉 数据库.默认 的工作文件夹，不能在程序运行时做
+    /// </summary>
+    public class 主程序最后 : ITestCollectionOrderer
+    {
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> 集合s) => 集合s.OrderBy(c => c.DisplayName == "主程序" ? 1 : 0);
+    }
 }

@@ -261,7 +261,8 @@ namespace 测试.主程序
                 程序实例.等到(() => 数.汇总记录.Count > 原条数, 30, "到点没有自动交班");
                 var 汇总 = 数.汇总记录[数.汇总记录.Count - 1];
                 Assert.StartsWith("早班张三；时间：", 汇总);
-                Assert.InRange(数.起始时间, 时间.AddSeconds(-1), DateTime.Now.AddSeconds(1));
+                // 新班从交班时的网络时间算起（与本机时钟可差一两秒）
+                Assert.InRange(数.起始时间, 时间.AddSeconds(-2), global::网络时间.Now.AddSeconds(1));
                 // 取消勾选：不再定时
                 界面(() =>
                 {
@@ -364,12 +365,8 @@ namespace 测试.主程序
                 界面(() => 二维码窗口.Close());
                 等到关掉(二维码窗口);
                 程序实例.等到(() => 程序.服务器日志.Any(l => l.Contains("充值订单 " + 订单号 + " 已取消")), 30, "关掉二维码窗口没有取消订单");
-                界面(() =>
-                {
-                    var 完成 = 控件<Button>(窗口, "button3");
-                    Assert.Equal("完成", 完成.Text);
-                    完成.PerformClick();
-                });
+                程序实例.等到(() => 程序实例.界面(() => 控件<Button>(窗口, "button3").Text) == "完成", 30, "二维码窗口关掉后“免费获得”没有变成“完成”");
+                界面(() => 控件<Button>(窗口, "button3").PerformClick());
                 等到返回(打开, "充值窗口没有关掉");
                 Assert.True(在线服务.登陆值.使用期 < TimeSpan.Zero, "没付款却有了会员时长");
             }

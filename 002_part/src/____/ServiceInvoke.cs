@@ -7,11 +7,13 @@ namespace 收钱快报
 {
     /// <summary>
     /// 调用厂商服务器（ServiceReference2）：共用一个双工客户端（回调是 在线服务.服务端回调），
-    /// 连接断开或出错后，下一次调用时重新连接
+    /// 连接断开或出错后，下一次调用时重新连接。
+    /// 一次只发一个请求：Mono 的双工通道上同时等着的两个请求会拿错对方的回复
     /// </summary>
     public static class ServiceInvoke
     {
         static readonly object 锁 = new object();
+        static readonly object 请求锁 = new object();
         static ServerClient 客户端;
 
         /// <summary>
@@ -62,6 +64,12 @@ namespace 收钱快报
         /// 调用服务器，失败时抛出异常
         /// </summary>
         internal static T 调用<T>(Func<服务客户端, T> 操作)
+        {
+            lock (请求锁)
+                return 调用一次(操作);
+        }
+
+        static T 调用一次<T>(Func<服务客户端, T> 操作)
         {
             var c = 取客户端();
             try
