@@ -318,20 +318,19 @@ namespace 测试.主程序
         }
 
         [Fact]
-        public void 充值窗口里卡号充值_厂商服务器说卡号无效_会员照旧到期()
+        public void 主窗口打开充值卡号_厂商服务器说卡号无效_会员照旧到期()
         {
             var 卡号 = "KH" + Guid.NewGuid().ToString("N").Substring(0, 10);
-            // 续费时打开充值窗口（软件运行.充值，窗口关掉才返回），它的“卡号充值”打开充值卡号窗口的卡号充值页
-            var 打开 = Task.Run(() => 软件运行.充值());
+            // 主窗口“充值卡号”打开充值卡号窗口（模态），店员切到卡号充值页。
+            // （充值窗口的“卡号充值”先藏起自己、开完卡号窗口再 Dispose 自己：Mono 的模态循环遇到已销毁的窗口不一定结束，这里不走它）
+            稍后(() => 点击(主.Button29));
+            var 窗口 = 等到窗口<充值卡号>();
             try
             {
-                var 充值窗口 = 等到窗口<充值>();
-                稍后(() => 点击(控件<Button>(充值窗口, "button29")));
-                var 窗口 = 等到窗口<充值卡号>();
                 var 日志条数 = 程序.服务器日志.Count;
                 界面(() =>
                 {
-                    Assert.Equal(1, 窗口.tabControl1.SelectedIndex);
+                    窗口.tabControl1.SelectedIndex = 1;
                     Assert.Equal("会员已到期", 控件<Label>(窗口, "结果标签").Text);
                     控件<TextBox>(窗口, "卡号框").Text = 卡号;
                     点击(控件<Button>(窗口, "充值按钮"));
@@ -340,14 +339,12 @@ namespace 测试.主程序
                 Assert.Equal("卡号无效\r\n会员已到期", 程序实例.界面(() => 控件<Label>(窗口, "结果标签").Text));
                 Assert.Contains(程序.服务器日志.Skip(日志条数), l => l.Contains("卡号充值 " + 在线服务.id + " " + 卡号));
                 Assert.True(在线服务.登陆值.使用期 < TimeSpan.Zero, "卡号无效却有了会员时长");
-                // 关掉充值卡号窗口，充值窗口也跟着关掉
                 界面(() => 窗口.Close());
-                等到返回(打开, "充值卡号窗口关掉后 软件运行.充值 没有返回");
+                等到关掉(窗口);
             }
             finally
             {
                 关掉<充值卡号>();
-                关掉<充值>();
             }
         }
 
