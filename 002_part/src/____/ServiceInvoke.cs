@@ -66,29 +66,26 @@ namespace 收钱快报
         internal static T 调用<T>(Func<服务客户端, T> 操作)
         {
             lock (请求锁)
-                return 调用一次(操作);
-        }
-
-        static T 调用一次<T>(Func<服务客户端, T> 操作)
-        {
-            var c = 取客户端();
-            try
             {
-                var 结果 = 操作(c);
-                异常 = null;
-                return 结果;
-            }
-            catch (FaultException ex)
-            {
-                // 服务器处理出错，连接还能用
-                异常 = ex;
-                throw;
-            }
-            catch (Exception ex)
-            {
-                异常 = ex;
-                断开(c);
-                throw;
+                var c = 取客户端();
+                try
+                {
+                    var 结果 = 操作(c);
+                    异常 = null;
+                    return 结果;
+                }
+                catch (FaultException ex)
+                {
+                    // 服务器处理出错，连接还能用
+                    异常 = ex;
+                    throw;
+                }
+                catch (Exception ex)
+                {
+                    异常 = ex;
+                    断开(c);
+                    throw;
+                }
             }
         }
 
