@@ -171,7 +171,13 @@ namespace 收钱快报
 					}
 					else
 					{
-						Application.Run(消息上下文);
+						// Mono 的 ExitThread 把 WM_QUIT 投给别的线程的窗口，这个线程的 Application.Run 收不到、一直不结束：
+						// 在这里处理消息，窗口关掉（Dispose）后线程就结束
+						while (!启动加载窗口.IsDisposed)
+						{
+							Application.DoEvents();
+							Thread.Sleep(20);
+						}
 					}
 				}
 			}

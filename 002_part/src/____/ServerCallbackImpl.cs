@@ -30,7 +30,7 @@ namespace 收钱快报
             // Cleared first so loops that poll 正常运行, such as the Alipay heartbeat loop, stop.
             主窗口类.正常运行 = false;
             主窗口类.信息框("账号被强制挤出");
-            主窗口类.Def.退出软件();
+            主窗口类.Def.退出软件Invoke();
         }
 
         public void 收款码扫码通知(string 类型, float 金额, string 备注)

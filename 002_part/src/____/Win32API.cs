@@ -87,7 +87,7 @@ namespace 收钱快报
         [DllImport("user32", CharSet = CharSet.Unicode, ExactSpelling = true)] static extern IntPtr SendMessageW(IntPtr hWnd, uint msg, IntPtr wParam, ref COPYDATASTRUCT lParam);
         [DllImport("user32", CharSet = CharSet.Unicode, ExactSpelling = true)] static extern IntPtr SendMessageW(IntPtr hWnd, uint msg, IntPtr wParam, StringBuilder lParam);
         [DllImport("user32", CharSet = CharSet.Unicode, ExactSpelling = true, SetLastError = true)] static extern IntPtr SendMessageW(IntPtr hWnd, uint msg, IntPtr wParam, string lParam);
-        [DllImport("user32", ExactSpelling = true)] static extern bool PostMessageW(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+        [DllImport("user32", EntryPoint = "PostMessageW", ExactSpelling = true)] public static extern bool PostMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
         [DllImport("user32", ExactSpelling = true)] static extern int GetWindowTextLengthW(IntPtr hWnd);
         [DllImport("user32", CharSet = CharSet.Unicode, ExactSpelling = true)] static extern int GetWindowTextW(IntPtr hWnd, StringBuilder lpString, int nMaxCount);
         [DllImport("user32", CharSet = CharSet.Unicode, ExactSpelling = true)] static extern int GetClassNameW(IntPtr hWnd, StringBuilder lpClassName, int nMaxCount);
@@ -272,8 +272,8 @@ namespace 收钱快报
         {
             // lParam：重复次数 1，16-23 位为扫描码；松开时 30、31 位置 1
             uint 扫描码 = MapVirtualKeyW((uint)虚拟键, 0) & 0xFF;
-            PostMessageW(hWnd, WM_KEYDOWN, (IntPtr)虚拟键, (IntPtr)(int)(1u | (扫描码 << 16)));
-            PostMessageW(hWnd, WM_KEYUP, (IntPtr)虚拟键, (IntPtr)unchecked((int)(0xC0000001u | (扫描码 << 16))));
+            PostMessage(hWnd, WM_KEYDOWN, (IntPtr)虚拟键, (IntPtr)(int)(1u | (扫描码 << 16)));
+            PostMessage(hWnd, WM_KEYUP, (IntPtr)虚拟键, (IntPtr)unchecked((int)(0xC0000001u | (扫描码 << 16))));
         }
 
         /// <summary>模拟组合键：按下所选的 Ctrl/Alt/Shift，按下松开 键，再按相反顺序松开修饰键</summary>

@@ -477,6 +477,8 @@ namespace 收钱快报
                 // The delegate is stored in a static field so the garbage collector cannot collect
                 // it while native code still calls the window procedure.
                 var hwnd = Win32API.RegisterWindow(消息处理回调 = new Win32API.WNDPROC(WndProc), 收钱快报窗口类名);
+                // 进程退出时结束这个线程的消息循环（WM_DESTROY → PostQuitMessage）：Mono 的 Environment.Exit 一直等着停在本机代码里的线程
+                AppDomain.CurrentDomain.ProcessExit += (发送者, 事件) => Win32API.PostMessage(hwnd, Win32API.WM_DESTROY, IntPtr.Zero, IntPtr.Zero);
                 if (Settings.Default.进程守护) 开启进程守护();
                 Win32API.消息循环();
             }

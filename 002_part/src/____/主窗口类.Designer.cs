@@ -133,7 +133,7 @@ namespace 收钱快报
             SuspendLayout();
 
             // 托盘菜单
-            退出ToolStripMenuItem = 新菜单项("显示窗口", 退出ToolStripMenuItem_Click);
+            退出ToolStripMenuItem = 新菜单项("退出软件", 退出ToolStripMenuItem_Click);
             退出ToolStripMenuItem2 = 新菜单项("退出", 退出ToolStripMenuItem2_Click);
             退出 = new ContextMenuStrip(components);
             退出.Items.AddRange(new ToolStripItem[] { 退出ToolStripMenuItem, 退出ToolStripMenuItem2 });

@@ -120,7 +120,8 @@ namespace 收钱快报
         {
             var 文件 = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath;
             if (File.Exists(文件)) File.Delete(文件);
-            // Mono 的设置提供程序不用上面的路径，它的 user.config 路径在它自己的（内部）属性里；Windows 上没有这个类型
+            // Mono 的设置提供程序不用上面的路径，它的 user.config 路径在它自己的（内部）属性里，读过一次设置才算出来；Windows 上没有这个类型
+            _ = 微信支付宝收款语音播报.Properties.Settings.Default.进程守护;
             文件 = typeof(ApplicationSettingsBase).Assembly.GetType("System.Configuration.CustomizableFileSettingsProvider")?
                 .GetProperty("UserLocalFullPath", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)?.GetValue(null) as string;
             if (File.Exists(文件)) File.Delete(文件);

@@ -165,7 +165,8 @@ namespace 收钱快报
             while (!已退出)
             {
                 Thread.Sleep(Math.Max(t登陆值?.心跳时间间隔 ?? 0, 60000));
-                if (已退出 || id == null)
+                // 被挤出（主窗口类.正常运行 已清掉）后不再重新登录
+                if (已退出 || id == null || !主窗口类.正常运行)
                     continue;
                 try
                 {

@@ -521,7 +521,7 @@ namespace 收钱快报
 
         private void 退出软件ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            主窗口类.Def.退出软件();
+            主窗口类.Def.退出软件Invoke();
         }
 
         private void 查看记录ToolStripMenuItem_Click(object sender, EventArgs e)

@@ -70,6 +70,7 @@ namespace 收钱快报.弹窗
             this.Panel.Controls.Add(this.标签1);
             this.Panel.Controls.Add(this.flowLayoutPanel2);
             this.Panel.FlowDirection = System.Windows.Forms.FlowDirection.TopDown;
+            this.Panel.WrapContents = false;
             this.Panel.Location = new System.Drawing.Point(0, 0);
             this.Panel.Margin = new System.Windows.Forms.Padding(20);
             this.Panel.Name = "Panel";
@@ -83,6 +84,7 @@ namespace 收钱快报.弹窗
             this.flowLayoutPanel2.Controls.Add(this.复制按钮);
             this.flowLayoutPanel2.Controls.Add(this.否按钮);
             this.flowLayoutPanel2.Location = new System.Drawing.Point(3, 63);
+            this.flowLayoutPanel2.WrapContents = false;
             this.flowLayoutPanel2.Name = "flowLayoutPanel2";
             this.flowLayoutPanel2.Size = new System.Drawing.Size(237, 36);
             this.flowLayoutPanel2.TabIndex = 0;
