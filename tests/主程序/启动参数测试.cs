@@ -28,6 +28,8 @@ namespace 测试.主程序
         string 注册表文件 => Path.Combine(home, ".mono", "registry", "CurrentUser", "software", "ralvanex", "values.xml");
         readonly List<Process> 进程们 = new List<Process>();
         readonly ConcurrentQueue<string> 服务器日志 = new ConcurrentQueue<string>();
+        Process 厂商服务器;
+        readonly ConcurrentQueue<string> 程序输出 = new ConcurrentQueue<string>();
 
         public 启动参数测试()
         {
@@ -92,7 +94,7 @@ namespace 测试.主程序
             psi.EnvironmentVariables["MONO_CONFIG"] = Path.Combine(程序实例.bin, "mono-config");
             var p = Process.Start(psi);
             进程们.Add(p);
-            p.OutputDataReceived += (s, e) => { };
+            p.OutputDataReceived += (s, e) => { if (e.Data != null) 程序输出.Enqueue(e.Data); };
             p.BeginOutputReadLine();
             if (!读错误输出)
             {
@@ -108,7 +110,7 @@ namespace 测试.主程序
         string 开自己的厂商服务器()
         {
             var 端口 = 空闲端口();
-            进程们.Add(程序实例.启动进程("供应商服务器.exe", "--端口 " + 端口 + " --数据目录 \"" + Path.Combine(目录, "服务器") + "\"", 服务器日志.Enqueue));
+            进程们.Add(厂商服务器 = 程序实例.启动进程("供应商服务器.exe", "--端口 " + 端口 + " --数据目录 \"" + Path.Combine(目录, "服务器") + "\"", 服务器日志.Enqueue));
             程序实例.等到(() => !空闲(端口), 30, "厂商服务器替身没有监听 " + 端口);
 
             return 写服务器地址设置(home, 端口);
@@ -147,7 +149,9 @@ namespace 测试.主程序
             var 设置文件 = 开自己的厂商服务器();
             var 原有窗口 = new HashSet<string>(可见窗口());
 
-            运行("收钱快报.exe", "un");
+            var 卸载记录 = Path.Combine(程序实例.bin, "unins000.log");
+            File.Delete(卸载记录);
+            var 程序 = 运行("收钱快报.exe", "un");
             程序实例.等到(() => 服务器日志.Any(行 => 行.Contains(" 登录 ")), 90, "程序没有在自己的厂商服务器上登录");
             string 卸载窗口 = null;
             程序实例.等到(() => (卸载窗口 = 叫做("卸载收钱快报", 原有窗口).FirstOrDefault()) != null, 60, "登录后没有弹出卸载窗口");
@@ -171,6 +175,90 @@ namespace 测试.主程序
             程序实例.等到(() => !Directory.Exists(Path.Combine(工作文件夹, "数据库")), 10, "工作文件夹里的数据库没有删除");
             Assert.False(File.ReadAllText(注册表文件).Contains("工作文件夹"), "注册表里还记着工作文件夹");
             Assert.False(File.Exists(设置文件), "设置文件没有删除");
+            // 启动安装程序留下的卸载程序，然后退出
+            Assert.True(程序.WaitForExit(30000), "卸载后程序没有退出");
+            Assert.Contains("卸载程序运行", File.ReadAllText(卸载记录));
+        }
+
+        string 登录行(int 从) => 服务器日志.Skip(从).FirstOrDefault(行 => 行.Contains(" 登录 "));
+
+        /// <summary>
+        /// 启动子进程里的程序，等它在自己的厂商服务器上登录，返回它和登录那一行
+        /// </summary>
+        Process 启动并登录(out string 登录)
+        {
+            int 已有 = 服务器日志.Count;
+            var p = 运行("收钱快报.exe", "");
+            string 行 = null;
+            程序实例.等到(() => (行 = 登录行(已有)) != null, 90, "程序没有在自己的厂商服务器上登录");
+            登录 = 行;
+            return p;
+        }
+
+        int 账号行数(string 条件 = "1")
+        {
+            // 程序还没建表时算 -1
+            try
+            {
+                using (var 库 = new SQLite.SQLiteConnection(Path.Combine(工作文件夹, "数据库", "数据库.sqlite")))
+                    return 库.ExecuteScalar<int>("select count(*) from 微信账号 where " + 条件);
+            }
+            catch (SQLite.SQLiteException) { return -1; }
+        }
+
+        [Fact]
+        public void 重启不添加账号_微信登录后用它登录_被挤出后告诉用户并退出()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(注册表文件));
+            File.WriteAllText(注册表文件, "<values>\n<value name=\"工作文件夹\"\ntype=\"string\">" + 工作文件夹 + "</value>\n</values>\n", new UTF8Encoding(false));
+            开自己的厂商服务器();
+            string 登录;
+            // 没有微信登录过：软件账号是一个空账号，存一行；再启动不再添加
+            var 程序 = 启动并登录(out 登录);
+            程序实例.等到(() => 账号行数() == 1, 30, "没有存下软件账号");
+            结束(程序.Id);
+            程序 = 启动并登录(out 登录);
+            Thread.Sleep(12000);
+            Assert.Equal(1, 账号行数());
+            // 主窗口显示后加载窗口的线程已经结束（Mono 收到 SIGQUIT 时把所有线程打印到标准输出）
+            Process.Start("kill", "-QUIT " + 程序.Id).WaitForExit();
+            程序实例.等到(() => 程序输出.Any(行 => 行.Contains("\"Finalizer\"")), 30, "没有打印线程");
+            Assert.DoesNotContain(程序输出, 行 => 行.StartsWith("\"启动加载窗口\""));
+            // 微信登录后，下次启动用这个微信的 wxid 登录
+            Assert.True(运行("微信钩子.exe", "登录 wxid_restart01 restart01 重启小店").WaitForExit(30000));
+            程序实例.等到(() => 账号行数("wxid = 'wxid_restart01'") == 1, 30, "没有记下登录的微信");
+            结束(程序.Id);
+            程序 = 启动并登录(out 登录);
+            Assert.Contains("登录 wxid_restart01 ", 登录);
+
+            // 服务器要它退出：告诉用户理由和被挤出，然后退出，不再重新登录
+            var 原有窗口 = new HashSet<string>();
+            int 已有 = 服务器日志.Count;
+            厂商服务器.StandardInput.WriteLine("踢出 wxid_restart01 别处登录");
+            foreach (var 提示 in new[] { "别处登录", "账号被强制挤出" })
+            {
+                string 确认 = null;
+                程序实例.等到(() => 叫做(提示, 原有窗口).Any() && (确认 = 叫做("确认(&O)", 原有窗口).FirstOrDefault()) != null, 30, "没有提示" + 提示);
+                程序实例.等到(() =>
+                {
+                    点(确认);
+                    Thread.Sleep(500);
+                    return !叫做(提示, 原有窗口).Any();
+                }, 20, 提示 + " 的提示没有关");
+            }
+            Assert.True(程序.WaitForExit(20000), "被挤出后程序没有退出");
+            Assert.Null(登录行(已有));
+        }
+
+        [Fact]
+        public void 上次启动失败时删除设置文件()
+        {
+            // 注册表的 状态 还是 启动失败（上次启动没有走完）：这次启动先删除设置
+            Directory.CreateDirectory(Path.GetDirectoryName(注册表文件));
+            File.WriteAllText(注册表文件, "<values>\n<value name=\"工作文件夹\"\ntype=\"string\">" + 工作文件夹 + "</value>\n<value name=\"状态\"\ntype=\"string\">启动失败</value>\n</values>\n", new UTF8Encoding(false));
+            var 设置文件 = 写服务器地址设置(home, 空闲端口());
+            运行("收钱快报.exe", "");
+            程序实例.等到(() => !File.Exists(设置文件), 60, "设置文件没有删除");
         }
 
         [Fact]
