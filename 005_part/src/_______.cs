@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Pipes;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security.AccessControl;
 using System.Security.Cryptography;
@@ -144,7 +145,10 @@ namespace 收钱快报
             {
                 var 当前路径 = Path.GetFullPath(Application.ExecutablePath)
                     .ToUpperInvariant();
-                var 正文 = 身份.User.Value + "|" + 当前程序.SessionId + "|" +
+                String 用户;
+                try { 用户 = 身份.User.Value; }
+                catch (NotImplementedException) { 用户 = 身份.Name; } // Mono 没有用户的 SID，用用户名
+                var 正文 = 用户 + "|" + 当前程序.SessionId + "|" +
                     当前路径 + "|" + 路径.ToUpperInvariant();
                 return "SqkbDbRecovery_" + BitConverter.ToString(
                     哈希.ComputeHash(UTF8.GetBytes(正文)))
@@ -159,6 +163,8 @@ namespace 收钱快报
             {
                 throw new IOException("故障信息超过恢复窗口的接收长度。");
             }
+            // Mono 上一次交接（连上、双方核对对方进程、回执）要几百毫秒，程序正忙着启动时还要更久
+            if (Type.GetType("Mono.Runtime") != null) 毫秒 = Math.Max(毫秒, 3000);
             using (var 超时 = new CancellationTokenSource(毫秒))
             using (var 管道 = new NamedPipeClientStream(
                 ".", 名称, PipeDirection.InOut, PipeOptions.Asynchronous))
@@ -211,7 +217,11 @@ namespace 收钱快报
                 if (进程.Handle == IntPtr.Zero ||
                     !String.Equals(进程.MainModule.FileName,
                         Application.ExecutablePath,
-                        StringComparison.OrdinalIgnoreCase))
+                        StringComparison.OrdinalIgnoreCase) &&
+                    // Mono 上主模块是 mono 本身，程序是它映射进来的入口程序集
+                    !(Type.GetType("Mono.Runtime") != null && File.ReadLines(
+                        "/proc/" + 进程.Id + "/maps").Any(行 => 行.EndsWith(
+                        " " + Application.ExecutablePath, StringComparison.Ordinal))))
                 {
                     throw new IOException("恢复通信进程不属于当前程序版本。");
                 }
@@ -250,12 +260,17 @@ namespace 收钱快报
             var 安全 = new PipeSecurity();
             using (var 身份 = WindowsIdentity.GetCurrent())
             {
-                安全.SetAccessRuleProtection(true, false);
-                安全.AddAccessRule(new PipeAccessRule(
-                    new SecurityIdentifier(WellKnownSidType.NetworkSid, null),
-                    PipeAccessRights.FullControl, AccessControlType.Deny));
-                安全.AddAccessRule(new PipeAccessRule(身份.User,
-                    PipeAccessRights.FullControl, AccessControlType.Allow));
+                try
+                {
+                    安全.SetAccessRuleProtection(true, false);
+                    安全.AddAccessRule(new PipeAccessRule(
+                        new SecurityIdentifier(WellKnownSidType.NetworkSid, null),
+                        PipeAccessRights.FullControl, AccessControlType.Deny));
+                    安全.AddAccessRule(new PipeAccessRule(身份.User,
+                        PipeAccessRights.FullControl, AccessControlType.Allow));
+                }
+                // Mono 没有 SID 和管道的访问控制：它的命名管道是 unix 套接字，只有本用户能连，网络上连不到
+                catch (NotImplementedException) { 安全 = null; }
             }
             while (!取消.IsCancellationRequested)
             {

@@ -501,6 +501,20 @@ int32_t CloseHandle(事件 *e)
     return 1;
 }
 
+/* ---------- kernel32：命名管道的对端进程 ----------
+ * Mono 的 System.IO.Pipes 在 Linux 上的命名管道是 unix 套接字，SafePipeHandle 的句柄就是它的文件描述符；
+ * 对端的进程号由 SO_PEERCRED 给出（客户端连上时记下的对方：服务端得到客户端，客户端得到建立监听的服务端）。 */
+typedef struct { int32_t 进程号; uint32_t 用户, 组; } 对端凭据;
+static int32_t 对端进程号(intptr_t 管道, uint32_t *进程号)
+{
+    对端凭据 凭据; socklen_t 长度 = sizeof 凭据;
+    if (getsockopt((int)管道, SOL_SOCKET, SO_PEERCRED, &凭据, &长度) != 0) { 设错误(errno); return 0; }
+    *进程号 = (uint32_t)凭据.进程号;
+    return 1;
+}
+int32_t GetNamedPipeClientProcessId(intptr_t 管道, uint32_t *进程号) { return 对端进程号(管道, 进程号); }
+int32_t GetNamedPipeServerProcessId(intptr_t 管道, uint32_t *进程号) { return 对端进程号(管道, 进程号); }
+
 /* ---------- winmm：声卡替身 ----------
  * 没有声卡：每次 waveOutOpen 到 waveOutClose 之间写出的声音存成一个 WAV 文件，
  * 按顺序编号（00001.wav、00002.wav ...），放在环境变量 SQKB_AUDIO_OUT 指定的文件夹里；

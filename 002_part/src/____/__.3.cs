@@ -190,24 +190,16 @@ namespace 收钱快报
             }
             catch (DllNotFoundException)
             {
-                // Rethrown so that 运行 can run the module check rather than offer to delete the
-                // database.
+                // Rethrown so that 运行 can run the module check rather than hand the database to the
+                // recovery window.
                 throw;
             }
             catch (Exception ex)
             {
-                if (MessageBox.Show("初始化数据库失败是否删除数据库?", ex.Message, MessageBoxButtons.OKCancel) == DialogResult.OK)
-                {
-                    // The database is backed up first, and the file path returned by the backup is
-                    // what gets deleted. The message then points the user to the backup.
-                    string 新文件 = 数据库.默认.立即备份数据库();
-                    数据库.默认.Close();
-                    File.Delete(新文件);
-                    MessageBox.Show("数据库已部分,可以到软件设置>文件数据,找回");
-                    主窗口类.重启();
-                }
-                else
-                    throw;
+                // 工作库打不开：交给数据库恢复窗口（重试、从备份恢复、备份后修复、新建空库），本次启动到此结束；
+                // 恢复窗口等这个进程退出后才动工作库，处理完再打开收钱快报
+                数据库恢复交接.显示恢复窗口(数据库.默认.路径, ex.Message, true);
+                Environment.Exit(1);
             }
         }
         /// <summary>
