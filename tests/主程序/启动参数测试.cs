@@ -49,15 +49,15 @@ namespace 测试.主程序
                 return 输出;
             }
         }
-        static string[] 可见窗口() =>
+        internal static string[] 可见窗口() =>
             xdotool("search --onlyvisible --name .").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
         /// <summary>
         /// 名称是 名称 的可见窗口（Mono 的每个控件都是一个 X 窗口，名称是它的文字；xdotool 按中文名称搜不到，逐个取名称比较）
         /// </summary>
-        static string[] 叫做(string 名称, ICollection<string> 除去) =>
+        internal static string[] 叫做(string 名称, ICollection<string> 除去) =>
             可见窗口().Where(w => !除去.Contains(w) && xdotool("getwindowname " + w).TrimEnd('\n') == 名称).ToArray();
 
-        static void 点(string 窗口) => xdotool("mousemove --window " + 窗口 + " 5 5 click 1");
+        internal static void 点(string 窗口) => xdotool("mousemove --window " + 窗口 + " 5 5 click 1");
 
         internal static int 空闲端口()
         {
