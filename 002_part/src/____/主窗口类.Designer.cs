@@ -166,7 +166,7 @@ namespace 收钱快报
             // 选项卡
             选项卡 = new 选项卡 { Name = "选项卡", Dock = DockStyle.Fill, ImageList = new ImageList(components) };
             tabPage记录 = new TabPage("记录") { Name = "tabPage记录" };
-            tabPage账号充值 = new TabPage("账号充值") { Name = "tabPage账号充值" };
+            tabPage账号充值 = new TabPage("账号充值") { Name = "tabPage账号充值", AutoScroll = true };
             tabPage合并码 = new TabPage("合并码") { Name = "tabPage合并码" };
             tabPage语音 = new TabPage("语音") { Name = "tabPage语音" };
             tabPage设置 = new TabPage("设置") { Name = "tabPage设置", AutoScroll = true };
@@ -186,7 +186,7 @@ namespace 收钱快报
             记录页工具条Panel.MouseLeave += 记录页工具条Panel_MouseLeave;
             记录页工具条Panel.VisibleChanged += 记录页工具条Panel_VisibleChanged;
             查询工具条 = new FlowLayoutPanel { Name = "查询工具条", AutoSize = true, WrapContents = false };
-            扩展工具条 = new FlowLayoutPanel { Name = "扩展工具条", AutoSize = true, WrapContents = false };
+            扩展工具条 = new FlowLayoutPanel { Name = "扩展工具条", AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, WrapContents = false };
             button查询 = 新按钮("button查询", "查询", button查询_Click);
             收款记录按钮 = 新按钮("收款记录按钮", "收款记录", 收款记录按钮_Click);
             今日记录 = 新按钮("今日记录", "今日", 今日记录_Click);
@@ -253,8 +253,7 @@ namespace 收钱快报
             tabPage记录.Controls.Add(记录panel);
 
             // 账号充值页
-            软件运行容器 = 新容器("软件运行容器", DockStyle.Fill);
-            软件运行容器.AutoScroll = true;
+            软件运行容器 = 新容器("软件运行容器", DockStyle.Top);
             微信账号信息控件1 = new 收钱快报.微信窗口.图片加信息控件 { Name = "微信账号信息控件1" };
             label软件剩余时间 = new 标签("") { Name = "label软件剩余时间", AutoSize = true };
             label软件剩余时间.TextChanged += label软件剩余时间_TextChanged_1;
@@ -306,7 +305,7 @@ namespace 收钱快报
             版本按钮.Visible = true;
             button关闭广告 = 新按钮("button关闭广告", "关闭广告", (s, e) => { var 广告 = 功能函数.唯一控件<窗口.百度一下>(); 广告?.开始执行(广告.Close); button关闭广告.Hide(); });
             button关闭广告.Visible = false;
-            列表容器1 = new 窗口.控件.列表容器 { Name = "列表容器1" };
+            列表容器1 = new 窗口.控件.列表容器 { Name = "列表容器1", Size = new Size(200, 100) };
             窗口进程信息图片加信息控件1 = new 收钱快报.微信窗口.图片加信息控件 { Name = "窗口进程信息图片加信息控件1" };
             软件运行容器.Controls.AddRange(new Control[] { 升级控件, button关闭广告, 列表容器1, 窗口进程信息图片加信息控件1 });
             软件运行容器.Controls.AddRange(new Control[] { 微信账号信息控件1, label软件剩余时间, button10, button续费, Button29, Button7, 按钮1, 预充值按钮, 充值设置按钮, Button13分享, 按钮11,
