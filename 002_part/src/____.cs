@@ -186,6 +186,8 @@ public class 收款界面 : 控件列表
 
 		value.Disposed += (a, b) =>
 		{
+			// 先关闭再释放：模态窗口关闭时主窗口才重新能用（Mono 上只释放不会）
+			窗口.Close();
 			窗口.Dispose();
 		};
 
