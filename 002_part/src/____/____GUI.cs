@@ -487,13 +487,10 @@ namespace 收钱快报
 
 		Control GetFocusedControl()
 		{
-			Control focusedControl = null;
-			// To get hold of the focused control:
-			IntPtr focusedHandle = Win32API.GetFocus();
-			if (focusedHandle != IntPtr.Zero)
-				// Note that if the focused Handle is not a .Net control, then the FromChildHandle
-				// method will return null.
-				focusedControl = Control.FromChildHandle(focusedHandle);
+			// 窗口自己记着的焦点控件，嵌套的容器（用户控件）再往里找；不问 Win32 的 GetFocus（Mono 上没有它的焦点）
+			Control focusedControl = ActiveControl;
+			while (focusedControl is ContainerControl 容器 && 容器.ActiveControl != null)
+				focusedControl = 容器.ActiveControl;
 			return focusedControl;
 		}
 
