@@ -149,11 +149,7 @@ namespace 收钱快报
             CheckBox cb = sender as CheckBox;
             Control c = cb.Tag as Control;
 
-            // Only acts on user clicks. Programmatic Checked changes, such as loading settings,
-            // happen while the box is unfocused and are ignored.
-            if (!cb.Focused)
-                return;
-
+            // 点击和读出的设置（启动时绑定）都照着勾选添加或去掉选项卡
             if (cb.Checked)
             {
                 选项卡.Controls.Add(c);

@@ -1023,7 +1023,7 @@ namespace 收钱快报
 			if (文本.is非空(r))
 			{
 				Directory.CreateDirectory(@".\收款码");
-				var s = @".\收款码\原始" + 类型 + "收款码.jpeg";
+				var s = Path.Combine("收款码", "原始" + 类型 + "收款码.jpeg");
 				f.image.Save(s, System.Drawing.Imaging.ImageFormat.Jpeg);
 			}
 			else 提醒("未识别到二维码!");

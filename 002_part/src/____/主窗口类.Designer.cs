@@ -319,7 +319,7 @@ namespace 收钱快报
             var 收款码容器 = 新容器("收款码容器", DockStyle.Fill);
             pictureBox微信收款码 = new PictureBox { Name = "pictureBox微信收款码", Size = new Size(200, 200), SizeMode = PictureBoxSizeMode.Zoom };
             pictureBox支付宝收款码 = new PictureBox { Name = "pictureBox支付宝收款码", Size = new Size(200, 200), SizeMode = PictureBoxSizeMode.Zoom };
-            button微信收款码 = 新按钮("button微信收款码", "选择微信收钱码", Button17_Click);
+            button微信收款码 = 新按钮("button微信收款码", "选择微信收钱码", (s, e) => 选择微信收款码图片());
             button支付宝收款码 = 新按钮("button支付宝收款码", "选择支付宝收钱码", Button17_Click);
             pictureBox合并收款码 = new PictureBox { Name = "pictureBox合并收款码", Size = new Size(200, 200), SizeMode = PictureBoxSizeMode.Zoom };
             合并收款码说明TextBox = new TextBox { Name = "合并收款码说明TextBox", ReadOnly = true, Multiline = true, Size = new Size(420, 40), Text = "选择微信和支付宝的收钱码图片后，这里显示收款码" };
