@@ -30,6 +30,8 @@ namespace 收钱快报
             主窗口类.Def.显示记录页();
             撤销.Enabled = false;
             数据文件路径.Text = Directory.GetCurrentDirectory();
+            // 路径长了，框跟着变大，“更改路径”按钮不被挡住（Mono 不按 AutoSize 重排这个框）
+            flowLayoutPanel1.Size = flowLayoutPanel1.GetPreferredSize(System.Drawing.Size.Empty);
         }
 
         private void 数据库_Load(object sender, EventArgs e)
