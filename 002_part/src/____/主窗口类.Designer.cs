@@ -166,7 +166,7 @@ namespace 收钱快报
             // 选项卡
             选项卡 = new 选项卡 { Name = "选项卡", Dock = DockStyle.Fill, ImageList = new ImageList(components) };
             tabPage记录 = new TabPage("记录") { Name = "tabPage记录" };
-            tabPage账号充值 = new TabPage("账号充值") { Name = "tabPage账号充值" };
+            tabPage账号充值 = new TabPage("账号充值") { Name = "tabPage账号充值", AutoScroll = true };
             tabPage合并码 = new TabPage("合并码") { Name = "tabPage合并码" };
             tabPage语音 = new TabPage("语音") { Name = "tabPage语音" };
             tabPage设置 = new TabPage("设置") { Name = "tabPage设置", AutoScroll = true };
@@ -186,7 +186,7 @@ namespace 收钱快报
             记录页工具条Panel.MouseLeave += 记录页工具条Panel_MouseLeave;
             记录页工具条Panel.VisibleChanged += 记录页工具条Panel_VisibleChanged;
             查询工具条 = new FlowLayoutPanel { Name = "查询工具条", AutoSize = true, WrapContents = false };
-            扩展工具条 = new FlowLayoutPanel { Name = "扩展工具条", AutoSize = true, WrapContents = false };
+            扩展工具条 = new FlowLayoutPanel { Name = "扩展工具条", AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, WrapContents = false };
             button查询 = 新按钮("button查询", "查询", button查询_Click);
             收款记录按钮 = 新按钮("收款记录按钮", "收款记录", 收款记录按钮_Click);
             今日记录 = 新按钮("今日记录", "今日", 今日记录_Click);
@@ -253,8 +253,7 @@ namespace 收钱快报
             tabPage记录.Controls.Add(记录panel);
 
             // 账号充值页
-            软件运行容器 = 新容器("软件运行容器", DockStyle.Fill);
-            软件运行容器.AutoScroll = true;
+            软件运行容器 = 新容器("软件运行容器", DockStyle.Top);
             微信账号信息控件1 = new 收钱快报.微信窗口.图片加信息控件 { Name = "微信账号信息控件1" };
             label软件剩余时间 = new 标签("") { Name = "label软件剩余时间", AutoSize = true };
             label软件剩余时间.TextChanged += label软件剩余时间_TextChanged_1;
@@ -306,7 +305,7 @@ namespace 收钱快报
             版本按钮.Visible = true;
             button关闭广告 = 新按钮("button关闭广告", "关闭广告", (s, e) => { var 广告 = 功能函数.唯一控件<窗口.百度一下>(); 广告?.开始执行(广告.Close); button关闭广告.Hide(); });
             button关闭广告.Visible = false;
-            列表容器1 = new 窗口.控件.列表容器 { Name = "列表容器1" };
+            列表容器1 = new 窗口.控件.列表容器 { Name = "列表容器1", Size = new Size(200, 100) };
             窗口进程信息图片加信息控件1 = new 收钱快报.微信窗口.图片加信息控件 { Name = "窗口进程信息图片加信息控件1" };
             软件运行容器.Controls.AddRange(new Control[] { 升级控件, button关闭广告, 列表容器1, 窗口进程信息图片加信息控件1 });
             软件运行容器.Controls.AddRange(new Control[] { 微信账号信息控件1, label软件剩余时间, button10, button续费, Button29, Button7, 按钮1, 预充值按钮, 充值设置按钮, Button13分享, 按钮11,
@@ -320,7 +319,7 @@ namespace 收钱快报
             var 收款码容器 = 新容器("收款码容器", DockStyle.Fill);
             pictureBox微信收款码 = new PictureBox { Name = "pictureBox微信收款码", Size = new Size(200, 200), SizeMode = PictureBoxSizeMode.Zoom };
             pictureBox支付宝收款码 = new PictureBox { Name = "pictureBox支付宝收款码", Size = new Size(200, 200), SizeMode = PictureBoxSizeMode.Zoom };
-            button微信收款码 = 新按钮("button微信收款码", "选择微信收钱码", Button17_Click);
+            button微信收款码 = 新按钮("button微信收款码", "选择微信收钱码", (s, e) => 选择微信收款码图片());
             button支付宝收款码 = 新按钮("button支付宝收款码", "选择支付宝收钱码", Button17_Click);
             pictureBox合并收款码 = new PictureBox { Name = "pictureBox合并收款码", Size = new Size(200, 200), SizeMode = PictureBoxSizeMode.Zoom };
             合并收款码说明TextBox = new TextBox { Name = "合并收款码说明TextBox", ReadOnly = true, Multiline = true, Size = new Size(420, 40), Text = "选择微信和支付宝的收钱码图片后，这里显示收款码" };
@@ -412,10 +411,11 @@ namespace 收钱快报
             撤销设置更改按钮 = 新按钮("撤销设置更改按钮", "撤销更改", 撤销设置更改按钮_Click);
             保存设置button.Visible = 撤销设置更改按钮.Visible = false;
             更多设置按钮 = 新按钮("更多设置", "更多设置", 更多设置_Click);
+            var 文件数据按钮 = 新按钮("文件数据按钮", "文件数据", (s, e) => 切换窗口<数据库窗口>());
             设置容器.Controls.AddRange(new Control[] { 桌面提示checkBox, checkBox6, new 标签("透明度"), trackBar2, new 标签("显示时长"), 显示时长trackBar, new 标签("行数"), numericUpDown3,
                 new 标签("提示文字颜色"), comboBox提示文本颜色, new 标签("默认字体颜色"), color默认字体颜色, Button5, new 标签("字体大小"), 字体大小trackBar, 增大字体按钮, 无焦点按钮1,
                 窗头显示提示选择框, 催促付款选择框, 显示催促付款选择框2, checkBox23, 主窗口快捷键设置, checkBox42, 加强微信转账checkBox, new 标签("客显端口"), comboBox6, 客显测试checkBox,
-                按钮到账触发按键, 显示合并码选项卡checkBox, 保存设置button, 撤销设置更改按钮, 更多设置按钮 });
+                按钮到账触发按键, 显示合并码选项卡checkBox, 保存设置button, 撤销设置更改按钮, 更多设置按钮, 文件数据按钮 });
             tabPage设置.Controls.Add(设置容器);
 
             // 窗口
