@@ -94,19 +94,14 @@ public class 自动布局面板 : 控件容器框
                         var size = GetSize(c);
                         size.Height += c.Margin.Vertical;
                         #endregion
-                        if (c.Dock == DockStyle.Fill)
+                        // 横排时 Fill 子控件和别的子控件一样排（原来在这里 continue 而不前进 i，界面线程一直转）
+                        if (c.Dock == DockStyle.Fill && !horizontal)
                         {
-                            if (horizontal)
-                            {
-                            }
-                            else
-                            {
                                 // In column mode a Fill child takes the rest of the panel below
                                 // the current position. The i++ here stands in for the one skipped
                                 // by continue.
                                 c.SetBounds(displayRectangle.X + c.Margin.Left, 高度 + c.Margin.Top, pan.Width - c.Margin.Vertical, pan.Height - 高度 - c.Margin.Vertical);
                                 i++;
-                            }
                             continue;
                         }
                         if (horizontal)

@@ -37,6 +37,8 @@ namespace 收钱快报
         public static List<语音统计> 新的语音统计s = new List<语音统计>();
         internal static void 保存新的语音统计s()
         {
+            // 表不存在时先建上（没有别处建 语音统计 表）
+            数据库.默认.CreateTables<语音统计>();
             // The list is swapped before the loop, so phrases counted while saving go into the
             // fresh list and the list being enumerated never changes.
             var lists = 新的语音统计s;

@@ -29,12 +29,15 @@ namespace 收钱快报
 
          
         /// <summary>
-        /// The byte array is pinned only while AddMemoryFont copies it. The font collection is kept
-        /// alive only through the returned family.
+        /// 字体集合放在静态字段里，和它的字体族一样一直活着（只放在局部变量里会被回收，字体族随之失效）
+        /// </summary>
+        static PrivateFontCollection pfc;
+        /// <summary>
+        /// The byte array is pinned only while AddMemoryFont copies it.
         /// </summary>
         unsafe public static FontFamily ResoruceToFontFamily(byte[] bytes)
         {
-            PrivateFontCollection pfc = new PrivateFontCollection();
+            pfc = new PrivateFontCollection();
             fixed (byte* pFont = bytes)
             {
                 //第一个参数是byte * 所以需要强制转换

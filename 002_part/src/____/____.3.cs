@@ -140,6 +140,8 @@ namespace 收钱快报
                 //如果表不存在就创建
                 保存更改();
             }
+            // 存好再关窗口：按钮自带的 DialogResult 在 Mono 上先关窗口，FormClosed 重读规则时新规则还没存
+            DialogResult = DialogResult.OK;
         }
         private void 替换_FormClosed(object sender, FormClosedEventArgs e)
         {
@@ -319,7 +321,6 @@ namespace 收钱快报
             // 
             this.按钮2.AutoSize = true;
             this.按钮2.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
-            this.按钮2.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.按钮2.Location = new System.Drawing.Point(569, 3);
             this.按钮2.Margin = new System.Windows.Forms.Padding(30, 3, 50, 3);
             this.按钮2.Name = "按钮2";

@@ -380,13 +380,13 @@ namespace 收钱快报
         }
 
         /// <summary>
-        /// Matches by substring, so an existing name that contains 名称 blocks adding it. An existing
+        /// 名称完全相同才算已有。An existing
         /// entry is returned unchanged, and the given weight and statement are ignored.
         /// </summary>
         private sql查询类 如果不存在则添加(string 名称, string 语句, int 权重, bool 显示 = false)
         {
             foreach (var item in list)
-                if (item.名称.Contains(名称))
+                if (item.名称 == 名称)
                     return item;
             return 添加(new sql查询类(语句, 名称) { 显示权重=权重, 显示 = 显示 });
         }

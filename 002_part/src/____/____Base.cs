@@ -1810,7 +1810,7 @@ namespace 收钱快报
                             数据.Add(实例);
                         }
                         类信息.变动?.Invoke();
-                        Rows[e.RowIndex].HeaderCell.Value = e.RowIndex + 1;
+                        Rows[e.RowIndex].HeaderCell.Value = (e.RowIndex + 1).ToString();
                         return;
                     }
                     catch (SQLite.NotNullConstraintViolationException)
@@ -2043,7 +2043,7 @@ namespace 收钱快报
                     // background.
                     if (i % 2 == 1 && a数据表格.表格属性.间隔行背景色.A == 255)
                         r.DefaultCellStyle.BackColor = a数据表格.表格属性.间隔行背景色;
-                    r.HeaderCell.Value = i + 1;
+                    r.HeaderCell.Value = (i + 1).ToString();
                 }
                 catch (Exception ex)
 

@@ -287,7 +287,8 @@ namespace 收钱快报
             string sql = string.Format("select * from 收款记录类 where {0} between datetime('{1:yyyy-MM-dd HH:mm:ss}') and datetime('{2:yyyy-MM-dd HH:mm:ss}')", 字段, 起始时间, 结束时间);
             收钱快报窗口类.添加唯一空闲执行(() =>
             {
-                主窗口类.Def.视图列表.选择("", sql);
+                // 查询结果 是一个临时视图（不加时间段条件）；保存时用户在属性里改了名字，它就成了新视图
+                主窗口类.Def.视图列表.选择("查询结果", sql);
                 主窗口类.Def.显示收款记录.Show();
             });
 

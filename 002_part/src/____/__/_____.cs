@@ -170,6 +170,8 @@ namespace 收钱快报.窗口
             this.flowLayoutPanel2.Controls.Add(this.flowLayoutPanel1);
             this.flowLayoutPanel2.Controls.Add(this.label有效时间);
             this.flowLayoutPanel2.FlowDirection = FlowDirection.TopDown;
+            // 排成一列：倒计时排在二维码下面（Mono 上换列后它排到窗口外，看不见）
+            this.flowLayoutPanel2.WrapContents = false;
             this.flowLayoutPanel2.Location = new Point(0, 0);
             this.flowLayoutPanel2.Name = "flowLayoutPanel2";
             this.flowLayoutPanel2.Size = new Size(0x128, 0x17d);
