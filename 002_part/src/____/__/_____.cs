@@ -170,8 +170,6 @@ namespace 收钱快报.窗口
             this.flowLayoutPanel2.Controls.Add(this.flowLayoutPanel1);
             this.flowLayoutPanel2.Controls.Add(this.label有效时间);
             this.flowLayoutPanel2.FlowDirection = FlowDirection.TopDown;
-            // 排成一列：倒计时排在二维码下面（Mono 上换列后它排到窗口外，看不见）
-            this.flowLayoutPanel2.WrapContents = false;
             this.flowLayoutPanel2.Location = new Point(0, 0);
             this.flowLayoutPanel2.Name = "flowLayoutPanel2";
             this.flowLayoutPanel2.Size = new Size(0x128, 0x17d);
@@ -191,6 +189,8 @@ namespace 收钱快报.窗口
             this.flowLayoutPanel1.Controls.Add(this.label标题);
             this.flowLayoutPanel1.Controls.Add(this.panel1);
             this.flowLayoutPanel1.FlowDirection = FlowDirection.TopDown;
+            // 标题和二维码排成一列：Mono 按换列算它的大小，窗口就小了，倒计时排到窗口外看不见
+            this.flowLayoutPanel1.WrapContents = false;
             this.flowLayoutPanel1.Location = new Point(30, 0x39);
             this.flowLayoutPanel1.Margin = new Padding(30, 3, 30, 3);
             this.flowLayoutPanel1.Name = "flowLayoutPanel1";

@@ -268,8 +268,8 @@ namespace 收钱快报.窗口
             this.端口框.Margin = new System.Windows.Forms.Padding(4);
             this.端口框.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
             this.端口框.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
-            // 最小宽度：Mono 的表格布局把它缩到几个像素宽，看不见也输不进端口号
-            this.端口框.MinimumSize = new System.Drawing.Size(160, 0);
+            // 占满这一格（和上面几个框一样）：Mono 的表格布局把没有停靠的它缩到几个像素宽，看不见也输不进端口号
+            this.端口框.Dock = System.Windows.Forms.DockStyle.Fill;
             this.端口框.Name = "端口框";
             this.端口框.Size = new System.Drawing.Size(160, 34);
             this.端口框.TabIndex = 11;
