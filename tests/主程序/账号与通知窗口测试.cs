@@ -210,6 +210,7 @@ namespace 测试.主程序
                 {
                     Assert.Equal(原.目标网址 ?? "", 控件<TextBox>(窗口, "目标网址框").Text);
                     Assert.Equal(原.接收端口号, (int)控件<NumericUpDown>(窗口, "端口框").Value);
+                    Assert.True(控件<NumericUpDown>(窗口, "端口框").Width >= 60, "端口框太窄，看不见端口号");
                     控件<TextBox>(窗口, "目标网址框").Text = " http://127.0.0.1:18093/ ";
                     控件<TextBox>(窗口, "密钥框").Text = "开放接口密钥";
                     控件<TextBox>(窗口, "成功返回值框").Text = "收到";
