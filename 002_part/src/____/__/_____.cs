@@ -189,6 +189,8 @@ namespace 收钱快报.窗口
             this.flowLayoutPanel1.Controls.Add(this.label标题);
             this.flowLayoutPanel1.Controls.Add(this.panel1);
             this.flowLayoutPanel1.FlowDirection = FlowDirection.TopDown;
+            // 标题和二维码排成一列：Mono 按换列算它的大小，窗口就小了，倒计时排到窗口外看不见
+            this.flowLayoutPanel1.WrapContents = false;
             this.flowLayoutPanel1.Location = new Point(30, 0x39);
             this.flowLayoutPanel1.Margin = new Padding(30, 3, 30, 3);
             this.flowLayoutPanel1.Name = "flowLayoutPanel1";
