@@ -1764,7 +1764,6 @@ namespace 收钱快报
 			{
 				try
 				{
-					接收到的数据 = 接收到的数据.Replace('+', ' ');
 					int last = 接收到的数据.IndexOf("&MD5=");
 					var md5 = 接收到的数据.Substring(last + 5);
 					var str = 接收到的数据.Substring(0, last);
@@ -1779,6 +1778,8 @@ namespace 收钱快报
 
 			public static string 反发送(string 数据)
 			{
+				// 发送端把空格换成了 +（见 发送），有没有密钥都要换回来
+				数据 = 数据.Replace('+', ' ');
 				if(文本.is非空(global::收款通知配置.one.密钥))
 				{
 					数据 = 验证(数据, global::收款通知配置.one.密钥);
