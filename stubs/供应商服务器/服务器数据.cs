@@ -331,12 +331,19 @@ namespace 供应商服务器
 
         public static string 本地路径(string 相对路径) => Path.Combine(文件目录, 相对路径.Replace('/', Path.DirectorySeparatorChar));
 
+        /// <summary>
+        /// 发给客户端的安装包：数据目录里没有放这个文件时，给替身旁边（构建输出里）的主程序 收钱快报.exe
+        /// </summary>
+        public const string 安装包 = "安装包/收钱快报.exe";
+
         public static byte[] 读文件(string 路径)
         {
             var 相对路径 = 规范路径(路径);
             if (相对路径 == null)
                 return null;
             var 文件 = 本地路径(相对路径);
+            if (相对路径 == 安装包 && !File.Exists(文件))
+                文件 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "收钱快报.exe");
             return File.Exists(文件) ? File.ReadAllBytes(文件) : null;
         }
 

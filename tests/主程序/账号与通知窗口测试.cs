@@ -353,17 +353,14 @@ namespace 测试.主程序
         {
             var 原推荐数据 = 自推广操作窗口.推荐数据;
             var 数据 = ServiceInvoke.Invoke(c => c.取推荐人数据(在线服务.id));
-            // 已经下载过的安装包（文件名带着自己的微信号）
+            // 安装包（文件名带着自己的微信号）还没有下载过：分享时从厂商服务器给的安装包路径下载
             var 版本 = (软件运行.最新版本信息 ?? 在线服务.取最新版本信息()).版本号;
             var 安装包 = Path.Combine(Directory.GetCurrentDirectory(), "软件安装包", "收钱快报安装包" + 在线服务.版本号tostring(版本) + "[" + 微信.微信号 + "].exe");
-            bool 新建了 = !File.Exists(安装包), 新建了目录 = !Directory.Exists(Path.GetDirectoryName(安装包));
+            bool 新建了目录 = !Directory.Exists(Path.GetDirectoryName(安装包));
+            if (File.Exists(安装包))
+                File.Delete(安装包);
             try
             {
-                if (新建了)
-                {
-                    Directory.CreateDirectory(Path.GetDirectoryName(安装包));
-                    File.WriteAllBytes(安装包, new byte[] { 0x4d, 0x5a });
-                }
                 // 主窗口“免费获得会员”：向厂商服务器取推荐人数据，再打开软件推广窗口（不是模态）
                 自推广操作窗口.推荐数据 = null;
                 界面(() => 点击(主.Button13分享));
@@ -377,6 +374,7 @@ namespace 测试.主程序
                     var 文件s = Clipboard.GetFileDropList();
                     Assert.Single(文件s);
                     Assert.Equal(Path.GetFullPath(安装包), Path.GetFullPath(文件s[0]));
+                    Assert.Equal(File.ReadAllBytes(Path.Combine(程序实例.bin, "收钱快报.exe")), File.ReadAllBytes(安装包));
 
                     点击(控件<Button>(窗口, "复制链接按钮"));
                     Assert.Equal(分享.取分享地址(), Clipboard.GetText());
@@ -387,10 +385,10 @@ namespace 测试.主程序
             {
                 关掉<自推广操作窗口>();
                 自推广操作窗口.推荐数据 = 原推荐数据;
-                if (新建了)
+                if (File.Exists(安装包))
                     File.Delete(安装包);
                 if (新建了目录)
-                    Directory.Delete(Path.GetDirectoryName(安装包));
+                    Directory.Delete(Path.GetDirectoryName(安装包), true);
             }
         }
     }
