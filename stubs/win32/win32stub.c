@@ -584,3 +584,44 @@ uint32_t waveOutClose(设备 *d)
 }
 uint32_t waveOutSetVolume(设备 *d, uint32_t 音量) { if (d) d->音量 = 音量; return 0; }
 uint32_t waveOutGetVolume(设备 *d, uint32_t *音量) { *音量 = d ? d->音量 : 0xFFFFFFFF; return 0; }
+
+/* ---------- sensapi / wininet：网络连接状态 ----------
+ * 按本机的网络接口如实回答：路由表（/proc/net/route）里有一条经过非回环、已启用且在运行的接口的路由时算连着网，
+ * 连接方式按网卡（LAN）。没有这样的接口（如只有 lo 的网络命名空间）时答没有网络。 */
+#include <net/if.h>
+#include <sys/ioctl.h>
+static int 有网络(void)
+{
+    FILE *f = fopen("/proc/net/route", "r");
+    if (!f) return 0;
+    char 行[512], 接口[IFNAMSIZ];
+    unsigned 目的, 网关, 标志;
+    int 有 = 0, s = socket(AF_INET, SOCK_DGRAM, 0);
+    while (!有 && fgets(行, sizeof 行, f)) {
+        if (sscanf(行, "%15s %x %x %x", 接口, &目的, &网关, &标志) != 4 || !(标志 & 1 /* RTF_UP */)) continue;
+        struct ifreq 请求;
+        memset(&请求, 0, sizeof 请求);
+        strcpy(请求.ifr_name, 接口);
+        if (s >= 0 && ioctl(s, SIOCGIFFLAGS, &请求) == 0)
+            有 = (请求.ifr_flags & IFF_UP) && (请求.ifr_flags & IFF_RUNNING) && !(请求.ifr_flags & IFF_LOOPBACK);
+    }
+    if (s >= 0) close(s);
+    fclose(f);
+    return 有;
+}
+/* sensapi：连着网时答 TRUE 和 NETWORK_ALIVE_LAN(1)；没有网络时答 FALSE，最后错误为 0（不是出错） */
+int32_t IsNetworkAlive(uint32_t *方式)
+{
+    int 有 = 有网络();
+    if (方式) *方式 = 有 ? 1 : 0;
+    设错误(0);
+    return 有;
+}
+/* wininet：连着网时答 TRUE 和 INTERNET_CONNECTION_LAN(2) */
+int32_t InternetGetConnectedState(uint32_t *方式, uint32_t 保留)
+{
+    (void)保留;
+    int 有 = 有网络();
+    if (方式) *方式 = 有 ? 2 : 0;
+    return 有;
+}
