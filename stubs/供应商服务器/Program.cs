@@ -144,6 +144,8 @@ namespace 供应商服务器
                         var p = 其余.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
                         if (p.Length < 2)
                             throw new ArgumentException("用法：扫码 <wxid> <类型>");
+                        if (p[0] == "-")
+                            p[0] = "";
                         if (推送服务.发送扫码提示(p[0], p[1]) > 0)
                             服务器数据.日志("扫码通知已推送给 " + p[0]);
                         else if (服务器数据.找会话(p[0]) is 会话 h)
@@ -153,6 +155,19 @@ namespace 供应商服务器
                         }
                         else
                             服务器数据.日志("账号 " + p[0] + " 不在线");
+                        break;
+                    }
+                case "关联":
+                    {
+                        // 关联 <wxid> <商户编号>：商户用支付宝扫了客户端 关联支付宝 窗口的二维码（二维码里是 wxid），授权后关联到这个账号
+                        var p = 其余.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+                        if (p.Length < 2)
+                            throw new ArgumentException("用法：关联 <wxid> <商户编号>");
+                        if (p[0] == "-")
+                            p[0] = "";
+                        lock (服务器数据.锁)
+                            服务器数据.商家支付宝s[p[0]] = p[1];
+                        服务器数据.日志("商家支付宝 " + p[1] + " 已关联到账号 " + p[0]);
                         break;
                     }
                 case "扫码上传":
@@ -201,7 +216,8 @@ namespace 供应商服务器
                     return false;
                 case "帮助":
                     Console.WriteLine("收入 <wxid> <类型> <流水号> <付款者id> [备注]   推送一笔收入消息（wxid 为 - 时发给没有登记账号的连接）");
-                    Console.WriteLine("扫码 <wxid> <类型>                              推送收款码扫码通知");
+                    Console.WriteLine("扫码 <wxid> <类型>                              推送收款码扫码通知（wxid 为 - 时给没有绑定微信的账号）");
+                    Console.WriteLine("关联 <wxid> <商户编号>                          商户用支付宝扫了关联二维码：把商家支付宝关联到账号（wxid 为 - 同上）");
                     Console.WriteLine("扫码上传 <扫码id> <文件>                        把文件当作手机扫码上传的文件发给客户端");
                     Console.WriteLine("踢出 <wxid> [理由]                              要求客户端退出");
                     Console.WriteLine("用户                                            列出用户与连接");

@@ -101,6 +101,10 @@ namespace 供应商服务器
         public static readonly Dictionary<int, 充值订单> 充值订单s = new Dictionary<int, 充值订单>();
         public static readonly Dictionary<int, 扫码请求> 扫码请求s = new Dictionary<int, 扫码请求>();
         public static readonly Dictionary<string, decimal> 授权统计金额s = new Dictionary<string, decimal>();
+        /// <summary>
+        /// 账号（wxid）关联的商家支付宝的商户编号
+        /// </summary>
+        public static readonly Dictionary<string, string> 商家支付宝s = new Dictionary<string, string>();
         static int 上个订单号 = 10000, 上个扫码id = 1000;
 
         /// <summary>

@@ -283,9 +283,14 @@ namespace 供应商服务器
         }
 
         /// <summary>
-        /// 商家支付宝是在支付宝的授权页面上关联的，这个替身没有那个页面，所以没有关联的商家
+        /// 商家支付宝是商户用支付宝扫了 关联支付宝 窗口的二维码、在授权页面上关联的；这个替身没有那个页面，
+        /// 由控制台命令“关联”扮演商户扫码（见 Program）。没有关联时返回 null
         /// </summary>
-        public string 取商家收款接口信息(string id) => null;
+        public string 取商家收款接口信息(string id)
+        {
+            lock (服务器数据.锁)
+                return 服务器数据.商家支付宝s.TryGetValue(id ?? "", out var 商户编号) ? 商户编号 : null;
+        }
         #endregion
 
         #region 文件

@@ -30,7 +30,8 @@ namespace 收钱快报
                     ErrorCorrection = 图标 == null ? ErrorCorrectionLevel.M : ErrorCorrectionLevel.H
                 }
             };
-            Bitmap 图 = 生成器.Write(文本);
+            // Mono 上 PictureBox 画不出 ZXing 直接给的（24 位）位图，屏幕上一片空白；复制成普通的 32 位位图再用
+            Bitmap 图 = new Bitmap(生成器.Write(文本));
             if (图标 != null)
             {
                 using (var g = Graphics.FromImage(图))
