@@ -77,14 +77,17 @@ namespace 测试.主程序
         }
 
         /// <summary>
-        /// 在子进程里运行 bin 里的 程序，HOME 和窗口登记目录是自己的
+        /// 在子进程里运行 bin 里的 程序，HOME 和窗口登记目录是自己的；先在新网络命名空间里 不为 null 时，
+        /// 程序在一个只有 lo 的新网络命名空间（断网）里运行，先在那里执行这段 shell
         /// </summary>
-        Process 运行(string 程序, string 参数, bool 读错误输出 = false)
+        Process 运行(string 程序, string 参数, bool 读错误输出 = false, string 先在新网络命名空间里 = null)
         {
             var 当前目录 = Path.Combine(目录, "当前目录");
             Directory.CreateDirectory(当前目录);
             Directory.CreateDirectory(Path.Combine(目录, "win32stub"));
-            var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(程序实例.bin, 程序) + "\" " + 参数)
+            var 命令 = "\"" + Path.Combine(程序实例.bin, 程序) + "\" " + 参数;
+            var psi = new ProcessStartInfo(先在新网络命名空间里 == null ? "mono" : "unshare",
+                先在新网络命名空间里 == null ? 命令 : "-n bash -c 'ip link set lo up; " + 先在新网络命名空间里 + "; exec mono " + 命令 + "'")
             { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = 当前目录 };
             psi.EnvironmentVariables["HOME"] = home;
             psi.EnvironmentVariables["WIN32STUB_DIR"] = Path.Combine(目录, "win32stub");
@@ -115,10 +118,10 @@ namespace 测试.主程序
         }
 
         /// <summary>
-        /// 写子进程（HOME 是 home）的 user.config，让程序连 127.0.0.1:端口 的厂商服务器。
+        /// 写子进程（HOME 是 home）的 user.config，让程序连 127.0.0.1:端口 的厂商服务器，其它设置 是成对的名称和值。
         /// Mono 的设置提供程序把 user.config 放在 本地应用数据/入口类的命名空间/程序名_Url_代码库地址的SHA1/ 下
         /// </summary>
-        internal static string 写服务器地址设置(string home, int 端口)
+        internal static string 写服务器地址设置(string home, int 端口, params string[] 其它设置)
         {
             var 程序集 = typeof(收钱快报.主窗口类).Assembly;
             string 哈希;
@@ -134,6 +137,7 @@ namespace 测试.主程序
                 "      <section name=\"" + 节 + "\" type=\"System.Configuration.ClientSettingsSection, System, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089\" allowExeDefinition=\"MachineToLocalUser\" requirePermission=\"false\" />\n" +
                 "    </sectionGroup>\n  </configSections>\n  <userSettings>\n    <" + 节 + ">\n" +
                 "      <setting name=\"服务器地址\" serializeAs=\"String\">\n        <value>127.0.0.1:" + 端口 + "</value>\n      </setting>\n" +
+                string.Concat(Enumerable.Range(0, 其它设置.Length / 2).Select(i => "      <setting name=\"" + 其它设置[2 * i] + "\" serializeAs=\"String\">\n        <value>" + 其它设置[2 * i + 1] + "</value>\n      </setting>\n")) +
                 "    </" + 节 + ">\n  </userSettings>\n</configuration>\n", new UTF8Encoding(false));
             return 设置文件;
         }
@@ -171,6 +175,28 @@ namespace 测试.主程序
             程序实例.等到(() => !Directory.Exists(Path.Combine(工作文件夹, "数据库")), 10, "工作文件夹里的数据库没有删除");
             Assert.False(File.ReadAllText(注册表文件).Contains("工作文件夹"), "注册表里还记着工作文件夹");
             Assert.False(File.Exists(设置文件), "设置文件没有删除");
+        }
+
+        [Fact]
+        public void 断网时说没有网络_网络回来后说已连接网络()
+        {
+            // 开着断网通知的程序和它的厂商服务器替身在只有 lo 的网络命名空间里：本机没有别的网络，就是断网
+            写服务器地址设置(home, 8733, "断网通知", "True");
+            var 原有窗口 = new HashSet<string>(可见窗口());
+            var 服务器日志文件 = Path.Combine(目录, "服务器.log");
+            var p = 运行("收钱快报.exe", "", false, "mono \"" + Path.Combine(程序实例.bin, "供应商服务器.exe") + "\" --数据目录 \"" + Path.Combine(目录, "服务器")
+                + "\" > \"" + 服务器日志文件 + "\" 2>&1 & for i in $(seq 150); do (exec 3<>/dev/tcp/127.0.0.1/8733) 2>/dev/null && break; sleep 0.2; done");
+            Func<string, bool> 说了 = 话 => File.Exists(服务器日志文件) && File.ReadAllLines(服务器日志文件).Any(行 => 行.EndsWith("语音合成 " + 话));
+            // 断网时一遍遍说“没有网络”，主窗口上显示“关闭断网通知”
+            程序实例.等到(() => 叫做("关闭断网通知", 原有窗口).Any(), 90, "断网时没有提醒（没有显示“关闭断网通知”）");
+            Assert.True(说了("没有网络"));
+            Assert.False(说了("已连接网络"));
+
+            // 网络回来：命名空间里有了一块启用的网卡和默认路由（不往外发任何东西）
+            var 接网 = Process.Start(new ProcessStartInfo("nsenter", "-t " + p.Id + " -n sh -c \"ip link add v0 type veth peer name v1 && ip link set v0 up && ip link set v1 up"
+                + " && ip addr add 10.99.0.1/24 dev v0 && ip route add default dev v0\"") { UseShellExecute = false });
+            Assert.True(接网.WaitForExit(10000) && 接网.ExitCode == 0, "没能在命名空间里接上网");
+            程序实例.等到(() => 说了("已连接网络") && !叫做("关闭断网通知", 原有窗口).Any(), 60, "网络回来后没有说“已连接网络”并停下提醒");
         }
 
         [Fact]
