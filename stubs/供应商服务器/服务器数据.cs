@@ -101,6 +101,10 @@ namespace 供应商服务器
         public static readonly Dictionary<int, 充值订单> 充值订单s = new Dictionary<int, 充值订单>();
         public static readonly Dictionary<int, 扫码请求> 扫码请求s = new Dictionary<int, 扫码请求>();
         public static readonly Dictionary<string, decimal> 授权统计金额s = new Dictionary<string, decimal>();
+        /// <summary>
+        /// 账号（wxid）关联的商家支付宝的商户编号
+        /// </summary>
+        public static readonly Dictionary<string, string> 商家支付宝s = new Dictionary<string, string>();
         static int 上个订单号 = 10000, 上个扫码id = 1000;
 
         /// <summary>
@@ -331,12 +335,19 @@ namespace 供应商服务器
 
         public static string 本地路径(string 相对路径) => Path.Combine(文件目录, 相对路径.Replace('/', Path.DirectorySeparatorChar));
 
+        /// <summary>
+        /// 发给客户端的安装包：数据目录里没有放这个文件时，给替身旁边（构建输出里）的主程序 收钱快报.exe
+        /// </summary>
+        public const string 安装包 = "安装包/收钱快报.exe";
+
         public static byte[] 读文件(string 路径)
         {
             var 相对路径 = 规范路径(路径);
             if (相对路径 == null)
                 return null;
             var 文件 = 本地路径(相对路径);
+            if (相对路径 == 安装包 && !File.Exists(文件))
+                文件 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "收钱快报.exe");
             return File.Exists(文件) ? File.ReadAllBytes(文件) : null;
         }
 
