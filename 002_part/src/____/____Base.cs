@@ -2044,6 +2044,8 @@ namespace 收钱快报
                     if (i % 2 == 1 && a数据表格.表格属性.间隔行背景色.A == 255)
                         r.DefaultCellStyle.BackColor = a数据表格.表格属性.间隔行背景色;
                     r.HeaderCell.Value = (i + 1).ToString();
+                    // Mono 设行头的值时不重画这一行，空闲时才设上的行号要重画才看得见
+                    a数据表格.InvalidateRow(i);
                 }
                 catch (Exception ex)
 
