@@ -1,11 +1,12 @@
 #!/usr/bin/env bash
-# 在 Mono 下用 xunit 控制台运行器跑 bin/Tests.dll（xvfb 提供显示，HOME 用临时目录，注册表和设置不碰用户自己的）。
+# 在 Mono 下用 xunit 控制台运行器跑 bin/Tests.dll（xvfb 提供显示，HOME 用临时目录，注册表和设置不碰用户自己的；
+# 窗口登记目录也用新的，不会碰到以前被结束的进程留下的窗口登记）。
 # 测试在本进程里启动了主程序，它留下的前台线程会让 Mono 在运行器结束后不退出，
 # 所以看到运行器的总结行就结束它，按总结行判断成败；40 分钟还没有总结行（挂住了）也结束它，算失败。
 # MONO_CONFIG：构建生成的 mono-config，让 SerialPort 能打开 socat 建的 pty（见 stubs/串口/serialstub.c）。
 cd "$(dirname "$0")/../bin" || exit 1
 log=$(mktemp)
-HOME=$(mktemp -d) MONO_IOMAP=all MONO_CONFIG="$PWD/mono-config" setsid xvfb-run -a mono xunit.console.exe Tests.dll -noshadow -noappdomain -parallel none "$@" > "$log" 2>&1 &
+HOME=$(mktemp -d) WIN32STUB_DIR=$(mktemp -d) MONO_IOMAP=all MONO_CONFIG="$PWD/mono-config" setsid xvfb-run -a mono xunit.console.exe Tests.dll -noshadow -noappdomain -parallel none "$@" > "$log" 2>&1 &
 pid=$!
 tail -f "$log" --pid=$pid &
 deadline=$((SECONDS + 2400))
