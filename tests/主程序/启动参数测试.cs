@@ -110,13 +110,13 @@ namespace 测试.主程序
         /// <summary>
         /// 自己的厂商服务器替身（另找端口），并写子进程的 user.config 让程序连它
         /// </summary>
-        string 开自己的厂商服务器()
+        string 开自己的厂商服务器(params string[] 其它设置)
         {
             var 端口 = 空闲端口();
             进程们.Add(厂商服务器 = 程序实例.启动进程("供应商服务器.exe", "--端口 " + 端口 + " --数据目录 \"" + Path.Combine(目录, "服务器") + "\"", 服务器日志.Enqueue));
             程序实例.等到(() => !空闲(端口), 30, "厂商服务器替身没有监听 " + 端口);
 
-            return 写服务器地址设置(home, 端口);
+            return 写服务器地址设置(home, 端口, 其它设置);
         }
 
         /// <summary>
@@ -215,7 +215,8 @@ namespace 测试.主程序
         {
             Directory.CreateDirectory(Path.GetDirectoryName(注册表文件));
             File.WriteAllText(注册表文件, "<values>\n<value name=\"工作文件夹\"\ntype=\"string\">" + 工作文件夹 + "</value>\n</values>\n", new UTF8Encoding(false));
-            开自己的厂商服务器();
+            // 像看过启动询问和微信引导提示的店（它们是模式窗口，挤出的提示会叠在它们上面）
+            开自己的厂商服务器("自动运行微信程序", "True", "微信引导提示", "False");
             string 登录;
             // 没有微信登录过：软件账号是一个空账号，存一行；再启动不再添加
             var 程序 = 启动并登录(out 登录);
