@@ -112,10 +112,18 @@ namespace 测试.主程序
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
             }
-            using (var 字体 = new Font(字体族, 15f, FontStyle.Bold))
-            using (var 图 = new Bitmap(120, 40))
-            using (var g = Graphics.FromImage(图))
-                g.DrawString("29秒", 字体, Brushes.Black, 0, 0);
+            // 数码管的 8 亮七段、1 只亮两段：画成方框或别的字体时两者的墨点差不多
+            int 墨点(string 字)
+            {
+                using (var 字体 = new Font(字体族, 15f, FontStyle.Bold))
+                using (var 图 = new Bitmap(60, 40))
+                {
+                    using (var g = Graphics.FromImage(图))
+                        g.DrawString(字, 字体, Brushes.Black, 0, 0);
+                    return Enumerable.Range(0, 60 * 40).Count(i => 图.GetPixel(i % 60, i / 60).A > 128);
+                }
+            }
+            Assert.True(墨点("8") > 3 * 墨点("1"), $"LED 字体没有画出数码管的字：8 有 {墨点("8")} 点，1 有 {墨点("1")} 点");
             Assert.Equal("DSEG7 Classic", 字体族.Name);
         }
 

@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.Drawing.Text;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using 微信支付宝收款语音播报.Properties;
 
 namespace 收钱快报
@@ -32,6 +34,8 @@ namespace 收钱快报
         /// 字体集合放在静态字段里，和它的字体族一样一直活着（只放在局部变量里会被回收，字体族随之失效）
         /// </summary>
         static PrivateFontCollection pfc;
+        [DllImport("libpangoft2-1.0.so.0")]
+        static extern void pango_fc_font_map_config_changed(IntPtr 字体映射);
         /// <summary>
         /// The byte array is pinned only while AddMemoryFont copies it.
         /// </summary>
@@ -44,6 +48,11 @@ namespace 收钱快报
                 //第二个参数指定字体文件长度
                 pfc.AddMemoryFont((IntPtr)pFont, bytes.Length);
             }
+            // Mono 的 libgdiplus 在建字体集合时就把它的 pango 字体映射定下来，之后加进来的字体 pango 看不见，字都画成方框；
+            // 加完字体后告诉这个映射字体配置变了（libgdiplus 的字体集合依次是 fontset、config、pango_font_map）
+            if (Type.GetType("Mono.Runtime") != null)
+                pango_fc_font_map_config_changed(Marshal.ReadIntPtr((IntPtr)typeof(FontCollection).GetField("_nativeFontCollection",
+                    BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pfc), 2 * IntPtr.Size));
             // Assumes the resource holds at least one font family, since index 0 throws on an
             // empty collection.
             return pfc.Families[0];
