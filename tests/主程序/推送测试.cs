@@ -27,17 +27,7 @@ namespace 测试.主程序
                 稍后(() => 点击(主.关联支付宝按钮));
                 var 窗口 = 等到窗口<关联支付宝>();
                 // 屏幕上显示的二维码扫出来是带着本账号的关联网址
-                程序实例.等到(() => 程序实例.界面(() =>
-                {
-                    var 二维码 = 控件<PictureBox>(窗口, "pictureBox1");
-                    var 范围 = 二维码.RectangleToScreen(二维码.ClientRectangle);
-                    using (var 画面 = new System.Drawing.Bitmap(范围.Width, 范围.Height))
-                    {
-                        using (var g = System.Drawing.Graphics.FromImage(画面))
-                            g.CopyFromScreen(范围.Location, System.Drawing.Point.Empty, 范围.Size);
-                        return BarQrCodeHelper.DecodeBarQrCode(画面);
-                    }
-                })?.EndsWith("AssociateAlipay.aspx?wxid=" + 账号) == true, 20, "关联支付宝窗口上没有显示关联二维码");
+                程序实例.等到(() => 程序实例.界面(() => 屏幕上的码(控件<PictureBox>(窗口, "pictureBox1")))?.EndsWith("AssociateAlipay.aspx?wxid=" + 账号) == true, 20, "关联支付宝窗口上没有显示关联二维码");
                 程序.厂商服务器.StandardInput.WriteLine($"关联 {(账号 == "" ? "-" : 账号)} 2088000000000099");
                 程序实例.等到(() => 程序.服务器日志.Any(l => l.Contains("商家支付宝 2088000000000099 已关联")), 30, "替身没有关联商家支付宝");
                 界面(() => 窗口.Close());

@@ -86,6 +86,20 @@ namespace 测试.主程序
         internal static T 控件<T>(Control 窗口, string 名称) where T : Control => (T)窗口.Controls.Find(名称, true).Single();
 
         /// <summary>
+        /// 屏幕上控件那块地方画着的二维码扫出来的文本（界面线程上调用）
+        /// </summary>
+        internal static string 屏幕上的码(Control 控件)
+        {
+            var 范围 = 控件.RectangleToScreen(控件.ClientRectangle);
+            using (var 画面 = new System.Drawing.Bitmap(范围.Width, 范围.Height))
+            {
+                using (var g = System.Drawing.Graphics.FromImage(画面))
+                    g.CopyFromScreen(范围.Location, System.Drawing.Point.Empty, 范围.Size);
+                return BarQrCodeHelper.DecodeBarQrCode(画面);
+            }
+        }
+
+        /// <summary>
         /// 在框里按下一个键（带修饰键），走控件的 KeyDown
         /// </summary>
         internal static void 按键(Control 框, Keys 键) =>
