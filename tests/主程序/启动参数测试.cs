@@ -235,17 +235,21 @@ namespace 测试.主程序
             结束(程序.Id);
             程序 = 启动并登录(out 登录);
             Assert.Contains("登录 wxid_restart01 ", 登录);
+            int 登录后 = 服务器日志.Count;
+            程序实例.等到(() => 服务器日志.Skip(登录后).Any(行 => 行.Contains("语音合成 免费版")), 60, "登录后没有播报免费版");
 
             // 服务器要它退出：告诉用户理由和被挤出，然后退出，不再重新登录
-            var 原有窗口 = new HashSet<string>();
+            var 原有窗口 = new HashSet<string>(可见窗口());
             int 已有 = 服务器日志.Count;
             厂商服务器.StandardInput.WriteLine("踢出 wxid_restart01 别处登录");
             foreach (var 提示 in new[] { "别处登录", "账号被强制挤出" })
             {
                 string 确认 = null;
-                程序实例.等到(() => 叫做(提示, 原有窗口).Any() && (确认 = 叫做("确认(&O)", 原有窗口).FirstOrDefault()) != null, 30, "没有提示" + 提示);
+                程序实例.等到(() => 叫做(提示, 原有窗口).Any() && (确认 = 叫做("确认(&O)", 原有窗口).OrderBy(long.Parse).LastOrDefault()) != null, 30, "没有提示" + 提示);
                 程序实例.等到(() =>
                 {
+                    // 本进程里运行的程序的窗口也在这个显示上，可能盖在提示上面：先把提示升到最上面
+                    foreach (var 窗口 in 叫做(提示, 原有窗口)) xdotool("windowraise " + 窗口);
                     点(确认);
                     Thread.Sleep(500);
                     return !叫做(提示, 原有窗口).Any();
