@@ -14,6 +14,9 @@ namespace 收钱快报
         {
             if (数据库恢复交接.处理恢复入口(args)) return;
             启动器健康报告.初始化(args);
+            // 界面线程的同步上下文先在这个线程上建好：Mono 的 WindowsFormsSynchronizationContext 全进程只有一个投递用的控件，
+            // 建在第一个建窗口的线程上；让加载窗口的线程先建，它结束后投递（异步下载的后续等）就都没人处理了
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             // 等加载窗口在它自己的线程上建好、显示出来，再在这个线程上建窗口：
             // 两个线程同时建窗口时 Mono 的 libgdiplus（pango）会崩溃
             启动加载窗口服务.显示并等待就绪(10000);
