@@ -14,7 +14,7 @@ using Xunit.Abstractions;
 namespace 测试.主程序
 {
     /// <summary>
-    /// 按 README 的启动方式运行：先开厂商服务器替身，再在本进程的 STA 线程里走 启动.运行（和 Program.Main 一样），
+    /// 按 README 的启动方式运行：先开厂商服务器替身，再在本进程的 STA 线程里走 Program.Main，
     /// 等主窗口登录完成。声卡替身把播放的声音写到 声音目录。
     /// </summary>
     public sealed class 程序实例 : IDisposable
@@ -39,7 +39,8 @@ namespace 测试.主程序
             // 也看过了微信的引导提示（否则它作为模式窗口挡住主窗口）
             微信支付宝收款语音播报.Properties.Settings.Default.微信引导提示 = false;
             var 原输出 = Console.Out;
-            界面线程 = new Thread(() => 启动.运行(new string[0]));
+            // 走 Program.Main（程序集的入口）：先开启动加载窗口，再 启动.运行
+            界面线程 = new Thread(() => typeof(启动).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] }));
             界面线程.SetApartmentState(ApartmentState.STA);
             界面线程.IsBackground = true;
             界面线程.Start();
