@@ -235,8 +235,8 @@ namespace 测试.主程序
             结束(程序.Id);
             程序 = 启动并登录(out 登录);
             Assert.Contains("登录 wxid_restart01 ", 登录);
-            int 登录后 = 服务器日志.Count;
-            程序实例.等到(() => 服务器日志.Skip(登录后).Any(行 => 行.Contains("语音合成 免费版")), 60, "登录后没有播报免费版");
+            // 登录后的窗口初始化做完：标题换成带微信号的分享地址
+            程序实例.等到(() => 可见窗口().Any(w => xdotool("getwindowname " + w).StartsWith("收钱快报:http://restart01.")), 60, "登录后标题没有换成分享地址");
 
             // 服务器要它退出：告诉用户理由和被挤出，然后退出，不再重新登录
             var 原有窗口 = new HashSet<string>(可见窗口());
