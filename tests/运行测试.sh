@@ -17,6 +17,8 @@ while kill -0 $pid 2>/dev/null; do
 done
 kill -- -$pid 2>/dev/null; wait $pid 2>/dev/null
 summary=$(grep "Tests  Total:" "$log")
+# 前面的输出很长：失败的测试在最后再列一次
+grep -A 3 "\[FAIL\]" "$log" | grep -v "No such process"
 rm -f "$log"
 [ -n "$summary" ] || { echo "测试运行器没有给出总结"; exit 1; }
 total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")

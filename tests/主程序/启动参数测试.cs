@@ -225,9 +225,15 @@ namespace 测试.主程序
             程序 = 启动并登录(out 登录);
             Thread.Sleep(12000);
             Assert.Equal(1, 账号行数());
-            // 主窗口显示后加载窗口的线程已经结束（Mono 收到 SIGQUIT 时把所有线程打印到标准输出）
-            Process.Start("kill", "-QUIT " + 程序.Id).WaitForExit();
-            程序实例.等到(() => 程序输出.Any(行 => 行.Contains("\"Finalizer\"")), 30, "没有打印线程");
+            // 主窗口显示后加载窗口的线程已经结束（Mono 收到 SIGQUIT 时把所有线程打印到标准输出；
+            // 输出有缓冲，不一定马上送到：没看到就再要一次，后一次把前一次的推出来）
+            程序实例.等到(() =>
+            {
+                if (程序输出.Any(行 => 行.Contains("\"Finalizer\""))) return true;
+                Process.Start("kill", "-QUIT " + 程序.Id).WaitForExit();
+                Thread.Sleep(2000);
+                return false;
+            }, 30, "没有打印线程");
             Assert.DoesNotContain(程序输出, 行 => 行.StartsWith("\"启动加载窗口\""));
             // 微信登录后，下次启动用这个微信的 wxid 登录
             Assert.True(运行("微信钩子.exe", "登录 wxid_restart01 restart01 重启小店").WaitForExit(30000));

@@ -27,6 +27,13 @@ namespace 收钱快报
 
         public void 挤出()
         {
+            // The prompts wait for the user on a thread of their own: on Mono the duplex channel reads no
+            // further message, not even the reply to a call the UI thread waits for, until a callback returns.
+            功能函数.后台线程(被挤出);
+        }
+
+        static void 被挤出()
+        {
             // Cleared first so loops that poll 正常运行, such as the Alipay heartbeat loop, stop.
             主窗口类.正常运行 = false;
             主窗口类.信息框("账号被强制挤出");
@@ -45,9 +52,8 @@ namespace 收钱快报
 
         public void 退出软件(string 理由)
         {
-            主窗口类.信息框(理由);
             // Shows the reason, then takes the same exit path as a forced logout.
-            挤出();
+            功能函数.后台线程(() => { 主窗口类.信息框(理由); 被挤出(); });
         }
 
         public void 处理扫码获取文件(int id, byte[] bs)
