@@ -155,6 +155,8 @@ namespace 测试.主程序
 
             var 卸载记录 = Path.Combine(程序实例.bin, "unins000.log");
             File.Delete(卸载记录);
+            // 桌面有系统托盘（trayer）时托盘图标才真的放上去：退出前不收起它，Mono 结束时的终结器会让进程崩溃
+            进程们.Add(Process.Start(new ProcessStartInfo("trayer", "--edge bottom") { UseShellExecute = false }));
             var 程序 = 运行("收钱快报.exe", "un");
             程序实例.等到(() => 服务器日志.Any(行 => 行.Contains(" 登录 ")), 90, "程序没有在自己的厂商服务器上登录");
             string 卸载窗口 = null;
@@ -180,7 +182,8 @@ namespace 测试.主程序
             Assert.False(File.ReadAllText(注册表文件).Contains("工作文件夹"), "注册表里还记着工作文件夹");
             Assert.False(File.Exists(设置文件), "设置文件没有删除");
             // 启动安装程序留下的卸载程序，然后退出
-            Assert.True(程序.WaitForExit(30000), "卸载后程序没有退出");
+            Assert.True(程序.WaitForExit(10000), "卸载后程序没有在几秒内退出");
+            Assert.Equal(0, 程序.ExitCode);
             Assert.Contains("卸载程序运行", File.ReadAllText(卸载记录));
         }
 

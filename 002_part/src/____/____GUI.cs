@@ -682,11 +682,12 @@ namespace 收钱快报
 			try
 			{
 				// The uninstaller is started before the process exits. Environment.Exit ends
-				// everything, so nothing after it runs.
+				// everything, so nothing after it runs; the tray icon goes first, as on a normal exit.
 				Process.Start(卸载软件文件路径);
 				收款播报.退出();
 				正常运行 = false;
 				微信.退出所有微信(true);
+				Def.执行(() => Def.收款语音托盘?.Dispose());
 				Environment.Exit(0);
 			}
 			catch (Exception ex)

@@ -175,14 +175,14 @@ namespace 收钱快报.窗口
 
     private void button29_Click(object sender, EventArgs e)
     {
-      // Hidden first, then disposed after switching, so this window is gone once the card-code
-      // window takes over.
+      // Closed and hidden first, so this window is gone once the card-code window takes over;
+      // its modal loop ends after this handler and the caller's 切换窗口<充值> disposes it.
+      DialogResult = DialogResult.Cancel;
       Visible = false;
      var 卡号= new 收钱快报.窗口.充值卡号();
 
       卡号.tabControl1.SelectedIndex = 1;
       this.切换窗口(卡号);
-      this.Dispose();
      
     }
 
