@@ -123,14 +123,17 @@ namespace 收钱快报
             {
                 return;
             }
+            // 主窗口刚显示时程序最忙：Mono 上连管道、读写都在线程池上做，线程池的线程被登录的等待与 WCF 的监听占着，
+            // 要等两三秒才加出新线程，一次交接常常超过 3 秒，通知丢了恢复窗口就一直等着
+            var 毫秒 = Type.GetType("Mono.Runtime") != null ? 10000 : 1000;
             _ = Task.Run(async () =>
             {
                 try
                 {
                     var 通知 = new Byte[] { 82 };
                     await Task.WhenAll(
-                        发送(管道名称(路径), 通知, 1000),
-                        发送(管道名称(String.Empty), 通知, 1000)
+                        发送(管道名称(路径), 通知, 毫秒),
+                        发送(管道名称(String.Empty), 通知, 毫秒)
                     ).ConfigureAwait(false);
                 }
                 catch (Exception) { }
