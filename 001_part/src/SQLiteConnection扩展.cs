@@ -13,12 +13,20 @@ namespace 数据库 {
         public static int DropTable(this SQLiteConnection c, string 表名) => c.Execute("drop table if exists " + 名(表名));
         public static int DropTable(this SQLiteConnection c, Type 类型) => c.DropTable(c.GetMapping(类型));
         /// <summary>
-        /// 逐条插入，主键冲突的跳过（OR IGNORE），返回插入的行数
+        /// 逐条插入，主键冲突的跳过（OR IGNORE），返回插入的行数。
+        /// 自增主键已有值的行带着主键插入（sqlite-net 的 Insert 只在 OR REPLACE 时才写自增主键，否则每行都成了新行）
         /// </summary>
         public static int TryInsertAll(this SQLiteConnection c, IEnumerable objects) {
             int n = 0;
-            c.RunInTransaction(() => { foreach (var o in objects) if (o != null) n += c.Insert(o, "OR IGNORE"); });
+            c.RunInTransaction(() => { foreach (var o in objects) if (o != null) n += 插入或跳过(c, o); });
             return n;
+        }
+        static int 插入或跳过(SQLiteConnection c, object o) {
+            var map = c.GetMapping(o.GetType());
+            if (map.PK == null || !map.PK.IsAutoInc || Convert.ToInt64(map.PK.GetValue(o)) == 0) return c.Insert(o, "OR IGNORE");
+            var 列s = map.InsertOrReplaceColumns;
+            return c.Execute("insert or ignore into " + 名(map.TableName) + " (" + string.Join(",", 列s.Select(x => 名(x.Name))) + ") values (" +
+                string.Join(",", 列s.Select(x => "?")) + ")", 列s.Select(x => x.GetValue(o)).ToArray());
         }
         public static bool ValidateSQL(this SQLiteConnection c, string sql) {
             try { SQLite3.Finalize(SQLite3.Prepare2(c.Handle, sql)); return true; }

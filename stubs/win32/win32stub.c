@@ -314,6 +314,17 @@ uintptr_t GetFocus(void) { return 0; }
 uintptr_t GetParent(uintptr_t h) { (void)h; return 0; }
 int32_t GetWindowLongA(uintptr_t h, int32_t i) { (void)h; (void)i; return 0; }
 int32_t ChangeWindowMessageFilter(uint32_t msg, int32_t 标志) { (void)msg; (void)标志; return 1; }
+/* 桌面窗口：登记的窗口都是它的子窗口（句柄的低 12 位不是 0，不会和登记的窗口相同）；登记的窗口自己没有子窗口。
+ * 调用者的父窗口参数有 int 的，只比较低 32 位 */
+#define 桌面句柄 ((uintptr_t)0x10000)
+uintptr_t GetDesktopWindow(void) { return 桌面句柄; }
+int32_t EnumChildWindows(uintptr_t 父, int32_t (*回调)(uintptr_t, intptr_t), intptr_t 参数)
+{
+    if ((uint32_t)父 && (uint32_t)父 != 桌面句柄) return 0;
+    for (uintptr_t h = 找窗口(0, NULL, NULL); h; h = 找窗口(h, NULL, NULL))
+        if (!回调(h, 参数)) break;
+    return 1;
+}
 /* 热键照常登记；这里没有键盘事件会触发它们 */
 int32_t RegisterHotKey(uintptr_t h, int32_t id, uint32_t 修饰, uint32_t 键) { (void)h; (void)id; (void)修饰; (void)键; return 1; }
 int32_t UnregisterHotKey(uintptr_t h, int32_t id) { (void)h; (void)id; return 1; }

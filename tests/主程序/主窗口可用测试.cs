@@ -143,6 +143,37 @@ namespace 测试.主程序
         }
 
         [Fact]
+        public void 合并码页选了没有二维码的图片_说未识别后照常返回()
+        {
+            var 设置 = 主窗口类.软件设置;
+            var (原显示, 原微信) = (设置.显示合并码选项卡, 设置.微信收款码文本);
+            try
+            {
+                界面(() => { 主.显示合并码选项卡checkBox.Checked = true; 主.选项卡.SelectedTab = 主.tabPage合并码; });
+                var 点了 = new TaskCompletionSource<bool>();
+                稍后(() => { try { 点击(主.button微信收款码); } finally { 点了.SetResult(true); } });
+                var 窗口 = 等到窗口<选择文件>();
+                byte[] 图片;
+                using (var 白图 = new System.Drawing.Bitmap(200, 200))
+                using (var m = new MemoryStream())
+                {
+                    using (var g = System.Drawing.Graphics.FromImage(白图)) g.Clear(System.Drawing.Color.White);
+                    白图.Save(m, System.Drawing.Imaging.ImageFormat.Png);
+                    图片 = m.ToArray();
+                }
+                界面(() => 窗口.接收图片(图片));
+                等到返回(点了.Task, "选了图片后“选择微信收钱码”没有做完");
+                Assert.Null(界面异常);
+            }
+            finally
+            {
+                关掉<选择文件>();
+                界面(() => { 主.显示合并码选项卡checkBox.Checked = 原显示; 主.选项卡.SelectedTab = 主.tabPage记录; });
+                设置.微信收款码文本 = 原微信;
+            }
+        }
+
+        [Fact]
         public void 设置页文件数据_打开数据库窗口_备份数据库()
         {
             var 文件夹 = Path.GetDirectoryName(Path.GetFullPath(数据库.默认.路径));

@@ -117,6 +117,32 @@ namespace 测试.主程序
         }
 
         [Fact]
+        public void 设置页勾选到账时按键_到账时按下配置的键_取消勾选就不按()
+        {
+            配置.def.物理顾显端口 = 监听端;
+            配置.def.到账触发程序_必须与应收金额相同才执行 = false;
+            var 框 = 程序实例.界面(() => (CheckBox)主窗口类.Def.Controls.Find("到账触发按键选择框", true).Single());
+            Assert.DoesNotContain(到账触发按键配置.按键s, a => a.按键 == Keys.F8);
+            var 键 = 到账触发按键配置.添加按键(Keys.F8, 0);
+            try
+            {
+                // 在设置页上勾选
+                程序实例.界面(() => 主窗口类.Def.选项卡.SelectedTab = 主窗口类.Def.tabPage设置);
+                程序实例.界面(() => 框.Checked = true);
+                Assert.True(设置.到账触发按键);
+                Assert.Contains(日志(() => 自动收银.到账处理(null, "微信收款到账", 3m)), l => l.EndsWith("按下F8"));
+                程序实例.界面(() => 框.Checked = false);
+                Assert.False(设置.到账触发按键);
+                Assert.DoesNotContain(日志(() => 自动收银.到账处理(null, "微信收款到账", 3m)), l => l.Contains("按下"));
+            }
+            finally
+            {
+                到账触发按键配置.删除按键(键);
+                程序实例.界面(() => 主窗口类.Def.选项卡.SelectedTab = 主窗口类.Def.tabPage记录);
+            }
+        }
+
+        [Fact]
         public void 要求与客显应收金额相同时_金额不同不按键_相同且是合计才按键()
         {
             配置.def.到账触发程序_必须与应收金额相同才执行 = true;

@@ -1,7 +1,10 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using 收钱快报;
 using Xunit;
+using static 测试.主程序.窗口操作;
 
 namespace 测试.主程序
 {
@@ -31,6 +34,48 @@ namespace 测试.主程序
             记录.状态 = "已确认";
             记录.保存();
             Assert.Equal("已确认", 数据库.默认.查找<收款记录类>("id", 记录.id.ToString()).状态);
+        }
+
+        [Fact]
+        public void 表格右键添加_确定后存下选中行的副本并显示_取消不存()
+        {
+            var 备注 = "添加测试" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var 记录 = 收款记录类.创建();
+            记录.类型 = "现金收款";
+            记录.金额 = 6.6m;
+            记录.状态 = "成功";
+            记录.备注 = 备注;
+            记录.创建时间 = 记录.到账时间 = DateTime.Now;
+            数据库.默认.Insert(记录);
+            var 原视图 = 程序实例.界面(() => 主.视图列表.SelectedItem);
+            var 添加 = (ToolStripMenuItem)typeof(主窗口类).GetField("添加ToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(主);
+            int 笔数() => 数据库.默认.To<int>("select count(*) from 收款记录类 where 备注 = '" + 备注 + "'");
+            try
+            {
+                foreach (var 按钮 in new[] { "取消", "确定" })
+                {
+                    // 收款记录视图里选中这一行，右键菜单“添加”：属性窗口里是它的副本
+                    界面(() =>
+                    {
+                        主.视图列表.SelectedItem = "收款记录";
+                        主.主数据表格.重载数据();
+                        var 表格 = 主.主数据表格;
+                        表格.CurrentCell = 表格.Rows[Enumerable.Range(0, 表格.RowCount).First(i => 表格.数据[i] is 收款记录类 r && r.id == 记录.id)].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+                    });
+                    稍后(() => 添加.PerformClick());
+                    var 属性 = 等到窗口<对象属性>();
+                    界面(() => 属性.对象属性1.自动排列容器1.Controls.OfType<Button>().Single(b => b.Text == 按钮).PerformClick());
+                    等到关掉(属性);
+                    Assert.Equal(按钮 == "确定" ? 2 : 1, 笔数());
+                }
+                程序实例.等到(() => 程序实例.界面(() => Enumerable.Range(0, 主.主数据表格.RowCount).Count(i => 主.主数据表格.数据[i] is 收款记录类 r && r.备注 == 备注)) == 2, 30, "表格里没有添加的一行");
+            }
+            finally
+            {
+                关掉<对象属性>();
+                数据库.默认.Execute("delete from 收款记录类 where 备注 = '" + 备注 + "'");
+                界面(() => 主.视图列表.SelectedItem = 原视图);
+            }
         }
     }
 }

@@ -319,6 +319,21 @@ namespace 测试.主程序
         }
 
         [Fact]
+        public void 切换登录微信后用刚登录的微信在厂商服务器上登录()
+        {
+            Assert.Equal(0, 程序实例.运行("微信钩子.exe", "登录 wxid_switch01 switch01 切换小店"));
+            程序实例.等到(() => 微信.微信账号信息s.Any(a => a.wxid == "wxid_switch01" && a.已连接微信), 30, "没有记下登录的微信");
+            var 日志条数 = 程序.服务器日志.Count;
+            // 账号充值页“切换登录微信”打开微信管理（模态），关掉后用最后登录的微信重新登录
+            稍后(() => 点击(主.button切换当前微信号登陆));
+            var 窗口 = 等到窗口<微信列表窗口>();
+            界面(() => 窗口.Close());
+            程序实例.等到(() => 程序.服务器日志.Skip(日志条数).Any(l => l.Contains("登录 wxid_switch01 ")), 60, "没有用切换的微信登录");
+            Assert.Equal("wxid_switch01", 在线服务.id);
+            Assert.True(主窗口类.正常运行, "重新登录后程序被挤出");
+        }
+
+        [Fact]
         public void 主窗口打开充值卡号_厂商服务器说卡号无效_会员照旧到期()
         {
             var 卡号 = "KH" + Guid.NewGuid().ToString("N").Substring(0, 10);

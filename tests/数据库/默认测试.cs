@@ -40,5 +40,20 @@ namespace 测试.数据库测试
             Assert.Equal("李四", 备份.Query<测试记录>("select * from 测试记录").Single().名称);
             备份.Close();
         }
+
+        [Fact]
+        public void 导入时主键已有的行跳过_新行带着主键加进来()
+        {
+            默认.工作文件夹 = Path.Combine(Path.GetTempPath(), "数据库测试" + Guid.NewGuid().ToString("N"));
+            默认.打开数据库();
+            默认.CreateTables<测试记录>();
+            var 原有 = new[] { new 测试记录 { 名称 = "甲" }, new 测试记录 { 名称 = "乙" } };
+            默认.InsertAll(原有);
+            // 另一份库读出的行：原有的两行（同样的编号）和两行新的
+            var 读出 = 原有.Concat(new[] { new 测试记录 { 编号 = 原有[1].编号 + 5, 名称 = "丙" }, new 测试记录 { 编号 = 原有[1].编号 + 6, 名称 = "丁" } }).ToList();
+            Assert.Equal(2, 默认.TryInsertAll(读出));
+            Assert.Equal(4, 默认.To<int>("select count(*) from 测试记录"));
+            Assert.Equal("丙", 默认.查找<测试记录>("编号", (原有[1].编号 + 5).ToString()).名称);
+        }
     }
 }

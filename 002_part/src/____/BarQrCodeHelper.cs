@@ -48,7 +48,7 @@ namespace 收钱快报
         }
 
         /// <summary>
-        /// 识别图片里的条码或二维码，返回其文本；没有识别到返回 null
+        /// 识别图片里的条码或二维码，返回其文本；没有识别到返回空串（调用者按空串判断）
         /// </summary>
         public static string DecodeBarQrCode(Bitmap 图片)
         {
@@ -57,7 +57,7 @@ namespace 收钱快报
                 AutoRotate = true,
                 Options = new DecodingOptions { TryHarder = true, CharacterSet = "UTF-8" }
             };
-            return 识别器.Decode(图片)?.Text;
+            return 识别器.Decode(图片)?.Text ?? "";
         }
     }
 }

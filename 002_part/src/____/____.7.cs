@@ -67,6 +67,9 @@ namespace 收钱快报
             // Nothing is sent to the online service when no current WeChat account can be used as
             // the software account.
             if (微信.取当前微信账号为软件账号() == null) return;
+            // 和启动时一样，换成的微信就是服务器上的账号
+            在线服务.id = 微信.wxid;
+            收钱快报服务.SetWxid(微信.wxid);
             Def.处理登陆结果(在线服务.登陆(微信.微信号, 微信.微信昵称, 微信.手机号));
         }
 

@@ -1133,6 +1133,7 @@ namespace 收钱快报
             f.SetInternalFieldEditable();
             if (f.ShowDialog(主窗口类.Def) == DialogResult.OK)
             {
+                数据库.默认.Insert(o1);
                 重载数据();
             }
         }

@@ -405,6 +405,7 @@ namespace 收钱快报
             comboBox6.SelectedIndexChanged += ComboBox6_SelectedIndexChanged;
             客显测试checkBox = 新选择框("CheckBox11", "顾客显示器", "POS顾客显示器", CheckBox11_CheckedChanged);
             按钮到账触发按键 = 新按钮("按钮到账触发按键", "到账触发按键", 按钮到账触发按键_Click);
+            var 到账触发按键选择框 = 新选择框("到账触发按键选择框", "到账时按键", "到账触发按键", null);
             显示合并码选项卡checkBox = 新选择框("checkBox显示选项卡", "显示合并码选项卡", "显示合并码选项卡", checkBox显示选项卡_CheckedChanged);
             显示合并码选项卡checkBox.Tag = tabPage合并码;
             保存设置button = 新按钮("保存设置button", "保存设置", button3_Click);
@@ -415,7 +416,7 @@ namespace 收钱快报
             设置容器.Controls.AddRange(new Control[] { 桌面提示checkBox, checkBox6, new 标签("透明度"), trackBar2, new 标签("显示时长"), 显示时长trackBar, new 标签("行数"), numericUpDown3,
                 new 标签("提示文字颜色"), comboBox提示文本颜色, new 标签("默认字体颜色"), color默认字体颜色, Button5, new 标签("字体大小"), 字体大小trackBar, 增大字体按钮, 无焦点按钮1,
                 窗头显示提示选择框, 催促付款选择框, 显示催促付款选择框2, checkBox23, 主窗口快捷键设置, checkBox42, 加强微信转账checkBox, new 标签("客显端口"), comboBox6, 客显测试checkBox,
-                按钮到账触发按键, 显示合并码选项卡checkBox, 保存设置button, 撤销设置更改按钮, 更多设置按钮, 文件数据按钮 });
+                到账触发按键选择框, 按钮到账触发按键, 显示合并码选项卡checkBox, 保存设置button, 撤销设置更改按钮, 更多设置按钮, 文件数据按钮 });
             tabPage设置.Controls.Add(设置容器);
 
             // 窗口
