@@ -100,7 +100,7 @@ namespace 数据库 {
             // For example 数据库 backed up at 14:05:09 on 3 March 2024 becomes
             // 数据库24年3月3日14时5分9秒.sqlite.
             var p = string.Format(@".\数据库\{0}{1:yy年M月d日H时m分s秒}.sqlite", Path.GetFileNameWithoutExtension(路径), DateTime.Now);
-            主.Backup(p);
+            Backup(p);
             return p;
         }
         internal SQLiteConnection cnn = null;
@@ -258,19 +258,20 @@ namespace 数据库 {
             internal List<字段值> 字段值List = new List<字段值>(3);
             internal void Update()
             {
-                // Builds "update T set a=? b=? where K=?"; the placeholders bind in field order,
+                // Builds "update T set a=?, b=? where K=?"; the placeholders bind in field order,
                 // then key.
                 var q = "update " + 表名 + " set ";
                 var vals = new List<object>(字段值List.Count + 1);
                 foreach (var o in 字段值List)
                 {
-                    q += o.字段 + "=? ";
+                    q += (vals.Count == 0 ? "" : ",") + o.字段 + "=? ";
                     vals.Add(o.val);
                 }
-                // The key value is formatted into the clause as the column name, while vals
-                // carries no key argument.
-                q += string.Format("where {0}=?", key);
-                主.Execute(q, vals);
+                // The key column is the mapped primary key of the table, and the key value is
+                // bound last.
+                q += string.Format("where {0}=?", 主.cnn.GetMapping(GetTypeByTableName(表名), CreateFlags.None).PK.Name);
+                vals.Add(key);
+                主.Execute(q, vals.ToArray());
             }
         }
         /// <summary>
@@ -289,6 +290,7 @@ namespace 数据库 {
             {
                 lt = new 记录() { key = key, 表名 = 表名 };
                 lt.字段值List.Add(new 记录.字段值() { val = val, 字段 = 字段 });
+                记录.list.Add(lt);
             }
             else
             {
