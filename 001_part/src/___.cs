@@ -103,6 +103,7 @@ namespace 数据库 {
 
         static List<object> 需要添加List = new List<object>(5);
         static List<object> 需要保存List = new List<object>(5);
+        private static readonly object 保存锁 = new object();
         static Thread 保存工作进行时Thread;
         /// <summary>
         /// 需要Insert的数据，会自动按指定秒数后添加到数据库，不会重复保存
@@ -110,42 +111,55 @@ namespace 数据库 {
         /// <param name="data">需要保存的实体对象，主键自增字段不能有值</param>
         /// <param name="创建">true=新增，false=更新</param>
         public static void 添加到保存组(object data, bool 创建 = true) {
-            List<object> objs;
-            if (创建) objs = 需要添加List;
-            else objs = 需要保存List;
+            lock (保存锁) {
+                List<object> objs;
+                if (创建) objs = 需要添加List;
+                else objs = 需要保存List;
 
-            if (!objs.Contains(data)) {
-                objs.Add(data);
-                // Only one worker runs; it ends when both queues are empty and is restarted by the
-                // next queued item.
-                if (保存工作进行时Thread == null) {
-                    保存工作进行时Thread = new Thread(保存工作进行时);
-                    保存工作进行时Thread.Start();
+                if (!objs.Contains(data)) {
+                    objs.Add(data);
+                    // Only one worker runs; it ends when both queues are empty and is restarted by the
+                    // next queued item.
+                    if (保存工作进行时Thread == null) {
+                        保存工作进行时Thread = new Thread(保存工作进行时);
+                        保存工作进行时Thread.Start();
+                    }
                 }
             }
         }
         public static void 保存工作进行时() {
             // Items queued during the ten-second wait are picked up in the same pass.
-            while (需要添加List.Count > 0 || 需要保存List.Count > 0) {
+            while (true) {
+                lock (保存锁) {
+                    if (需要添加List.Count == 0 && 需要保存List.Count == 0) {
+                        保存工作进行时Thread = null;
+                        return;
+                    }
+                }
                 Thread.Sleep(1000 * 10);
                 if (需要添加List.Count > 0) {
                     // Swaps in a fresh list so new items queue while the old batch is written.
-                    var lt = 需要添加List;
-                    需要添加List = new List<object>(5);
+                    List<object> lt;
+                    lock (保存锁) {
+                        lt = 需要添加List;
+                        需要添加List = new List<object>(5);
+                    }
                     foreach (var item in lt) {
                         Insert(item);
                     }
                 }
 
                 if (需要保存List.Count > 0) {
-                    var lt = 需要保存List;
-                    需要保存List = new List<object>(5);
+                    List<object> lt;
+                    lock (保存锁) {
+                        lt = 需要保存List;
+                        需要保存List = new List<object>(5);
+                    }
                     foreach (var item in lt) {
                         Update(item);
                     }
                 }
             }
-            保存工作进行时Thread = null;
         }
         public static int Insert(object data) {
             return SQLiteHelper.主.Insert(data);
