@@ -120,11 +120,20 @@ namespace 控件
             {
                 // Amounts are rounded to 2 decimals and spoken in cents, e.g. 12.345 becomes 12.35
                 // and is spoken as 1235.
-                this_金额 = TextTo金额(Text);
+                try
+                {
+                    this_金额 = TextTo金额(Text);
+                }
+                catch (FormatException)
+                {
+                    收钱快报.主窗口类.提示("输入的金额有误!");
+                    e.Handled = true;
+                    return;
+                }
                 收钱快报.主窗口类.提示($"一共:{this_金额}元");
 
                 收钱快报.主窗口类.a语音.添加短语("一共");
-                收钱快报.语音.播放金额((long)(this_金额 * 100));
+                收钱快报.语音.播放金额((long)Math.Round(this_金额 * 100));
 
                 Text = this_金额.ToString();
 
