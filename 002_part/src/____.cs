@@ -75,9 +75,10 @@ public class 收款界面 : 控件列表
 			{
 				var p = 创建挂单或更新("扣款", "成功");
 				// The record is returned before disposal, and the payment method is set after the
-				// save inside it, so this assignment stays in memory only.
+				// save inside it, so the record is saved again here.
 				base.Dispose();
 				p.付款方式 = "余额";
+				p.保存();
 			};
 
 		}
@@ -96,6 +97,7 @@ public class 收款界面 : 控件列表
 				var p = 创建挂单或更新("现金收款", "成功");
 				base.Dispose();
 				p.付款方式 = "现金";
+				p.保存();
 			};
 		}
 		Controls.Add(现金按钮);
@@ -305,12 +307,16 @@ public class 收款界面 : 控件列表
 		{
 			// Runs for both the open-screen match and a pending-order match: the order's note is
 			// appended after the payment's own note, the order is removed from the cached list and
-			// deleted, and the payment is saved with the merged note.
+			// deleted, and the payment is saved with the merged note. When the order is the payment
+			// itself, it is only removed from the list and saved.
 			if (那个带旧备注的挂单 != null)
 			{
 				挂单列表.Remove(那个带旧备注的挂单);
-				收款记录.备注 = 收款记录.备注 + 那个带旧备注的挂单.备注;
-				那个带旧备注的挂单.删除();
+				if (那个带旧备注的挂单 != 收款记录)
+				{
+					收款记录.备注 = 收款记录.备注 + 那个带旧备注的挂单.备注;
+					那个带旧备注的挂单.删除();
+				}
 				收款记录.保存();
 			}
 		}
