@@ -26,10 +26,11 @@ namespace 收钱快报
                 颜色编辑控件 editor = this.DataGridView.EditingControl as 颜色编辑控件;
                 // SelectedItem only selects an entry already in the list, so the cell's value is
                 // added first when missing; otherwise the editor would open with nothing selected.
-                if (editor.Items.Contains(this.Value) == false)
-                    editor.Items.Add(this.Value);
+                object value = this.Value ?? this.DefaultNewRowValue;
+                if (editor.Items.Contains(value) == false)
+                    editor.Items.Add(value);
                 //将该单元格的 Value 属性值作为颜色编辑控件中已选定的一项默认颜色 
-                editor.SelectedItem = this.Value;
+                editor.SelectedItem = value;
             }
             //获得用于编辑此单元格的编辑控件类型 
             public override Type EditType
