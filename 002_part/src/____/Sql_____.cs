@@ -68,11 +68,17 @@ namespace 收钱快报
                 Multiline = true;
                 ScrollBars = ScrollBars.Vertical;
             }
+            private string 已载入语句;
             protected override void OnEnter(EventArgs e)
             {
-                // Reloads the current query on every entry, so unsaved edits are replaced when the
-                // box gets focus again.
-                Text = 数据表格主.def.sql查询.语句;
+                // Reloads the current query only when it differs from the one last loaded, so unsaved
+                // edits are kept when the box gets focus again.
+                string 当前语句 = 数据表格主.def.sql查询.语句;
+                if (当前语句 != 已载入语句)
+                {
+                    Text = 当前语句;
+                    已载入语句 = 当前语句;
+                }
                 base.OnEnter(e);
             }
         }
