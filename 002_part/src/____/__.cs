@@ -437,8 +437,9 @@ namespace 收钱快报
 
             #region //生成会员账户
             /// <summary>
-            /// If the account list fails to load, 删除数据main库文件 is called, the store is reopened and
-            /// the list starts empty. 数据 is set afterwards so it points at the reopened store.
+            /// If the account list fails to load, the exception is logged, the store is reopened (a
+            /// corrupt file was already deleted by 恢复ListAll) and the list starts empty. 数据 is set
+            /// afterwards so it points at the reopened store.
             /// </summary>
             static 账户类()
             {
@@ -451,7 +452,7 @@ namespace 收钱快报
                 }
                 catch (Exception e)
                 {
-                    SQLiteHelper.重要.删除数据main库文件();
+                    公共功能.记录异常(e);
                     SQLiteHelper.重要 = SQLiteHelper.打开数据库( "重要数据库", "YOUR_DATABASE_PASSWORD");
                     List = new List<账户类>();
                 }
