@@ -173,7 +173,7 @@ namespace 收钱快报.窗口.控件
                 DrawTabPage(g, SelectedIndex);
                 DrawTabPage(g, 鼠标项);
                 buffered.Render(e.Graphics);
-                buffered.Render(CreateGraphics());
+                using (var cg = CreateGraphics()) buffered.Render(cg);
             }
         }
         #region 画标签产生平行四边形
