@@ -266,6 +266,7 @@ namespace 收钱快报.窗口
             // The text before the first "；" is the duty person only when one was given; otherwise
             // it is the "时间：" field, which holds a "：" and is cleared below. A summary with no "；"
             // would make IndexOf return -1 and Substring throw.
+            值班人.DataBindings["Text"].DataSourceUpdateMode = DataSourceUpdateMode.Never;
             值班人.Text = 汇总.Substring(0, 汇总.IndexOf('；'));
             if (值班人.Text.Contains("："))
                 值班人.Text = null;
