@@ -213,7 +213,7 @@ namespace 收钱快报.窗口
 
 			for (int i = 0; i < listView1.Items.Count; i++)
 			{
-				if (((收钱快报.顾客)listView1.Items[i].Tag).id.Equals(s))
+				if (string.Equals(((收钱快报.顾客)listView1.Items[i].Tag).id, s))
 				{
 					listView1.Items[i].Selected = true;
 					listView1.EnsureVisible(i);
@@ -420,6 +420,9 @@ namespace 收钱快报.窗口
 
 					收钱快报.收款播报.店铺.店铺顾客.顾客s.Remove(d);
 					收钱快报.收款播报.店铺.店铺顾客.顾客s.Add(c);
+					var litem = NewItem(c);
+					listView1.Items[item.Index] = litem;
+					litem.Selected = true;
 				}
 
 
