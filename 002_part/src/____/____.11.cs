@@ -80,6 +80,8 @@ namespace 收钱快报
 				}
 				catch (Exception ex)
 				{
+					公共功能.记录异常(ex);
+					Thread.Sleep(TimeSpan.FromMinutes(1));
 				}
 			}
 		}
@@ -192,10 +194,10 @@ namespace 收钱快报
 			public static bool 启动升级(bool 自动更新)
 			{
 				String 安装状态 = 读配置项("安装状态") as String;
-				if (安装状态.Equals("启动升级"))
+				if ("启动升级".Equals(安装状态))
 				{
 					写配置项("安装状态", "");
-					if (当前安装包路径!="")
+					if (!String.IsNullOrEmpty(当前安装包路径))
 					File.Delete(当前安装包路径);
 				}
 				else if (File.Exists(当前安装包路径) && (自动更新 || 到期()))
