@@ -41,7 +41,7 @@ namespace 收钱快报
                 }
                 else
                 {
-                    if (a字体属性.背景色.ToArgb() == Color.White.ToArgb())
+                    if (a字体属性.前景色.ToArgb() == Color.White.ToArgb() && a字体属性.背景色.ToArgb() == Color.White.ToArgb())
                         a字体属性.背景色 = Color.Black;
                 }
             }
@@ -120,7 +120,7 @@ namespace 收钱快报
         public bool 可编辑 { get; set; } = true;
 
         /// <summary>
-        /// Loaded once and cached. It is ordered by priority plus id, so for equal priority newer
+        /// Loaded once and cached. It is ordered by priority and then by id, so for equal priority newer
         /// rows come first.
         /// </summary>
         internal static List<表格列属性类> 恢复ListAll()
@@ -128,7 +128,7 @@ namespace 收钱快报
             if (数据表格Base0.表格列属性s == null)
             {
                 数据表格Base0.表格列属性s = 数据库.默认.恢复ListAll<表格列属性类>(数据显示.列属性默认值);
-                数据表格Base0.表格列属性s = 数据表格Base0.表格列属性s.OrderByDescending(i => i.优先级 + i.id).ToList();
+                数据表格Base0.表格列属性s = 数据表格Base0.表格列属性s.OrderByDescending(i => i.优先级).ThenByDescending(i => i.id).ToList();
             }
             return 数据表格Base0.表格列属性s;
         }
@@ -202,7 +202,7 @@ namespace 收钱快报
             if (数据表格Base0.表格行属性s == null)
             {
                 数据表格Base0.表格行属性s = 数据库.默认.恢复ListAll<表格行属性类>(数据显示.行属性默认值);
-                数据表格Base0.表格行属性s = 数据表格Base0.表格行属性s.OrderByDescending(i => i.优先级 + i.id).ToList();
+                数据表格Base0.表格行属性s = 数据表格Base0.表格行属性s.OrderByDescending(i => i.优先级).ThenByDescending(i => i.id).ToList();
             }
             return 数据表格Base0.表格行属性s;
         }
