@@ -302,7 +302,7 @@ namespace 收钱快报
                     if (Focused) {
                         sql查询类 sql = new sql查询类(sql语句, null, null);
                         string typeCondition = "";
-                        foreach (DataGridViewRow item in SelectedRows) {
+                        foreach (DataGridViewRow item in new DataGridViewRow[] { Rows[e.RowIndex] }) {
                             object obj = item.Cells[0].Value;
                             if (obj != null) {
                                 // Each selected group adds " or field=value". The leading " or" is
