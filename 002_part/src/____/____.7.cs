@@ -213,7 +213,7 @@ namespace 收钱快报
         {
             if (@checked)
             {
-                var bs = button显示汇总金额.DataBindings.Cast<Binding>();
+                var bs = button显示汇总金额.DataBindings.Cast<Binding>().ToList();
                 this.button显示汇总金额.DataBindings.Clear();
                 foreach (var b in bs)
                     this.button显示汇总金额.DataBindings.Add(b);
