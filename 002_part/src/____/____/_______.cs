@@ -26,6 +26,7 @@ namespace 收钱快报.微信窗口
 		public 图片加信息控件(Image 图片, String 文本, String 描述)
 		{
 			InitializeComponent();
+			pictureBox图片.SizeMode = PictureBoxSizeMode.Zoom;
 			set(图片, 文本, 描述);
 		}
 
