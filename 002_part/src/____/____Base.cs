@@ -1704,8 +1704,7 @@ namespace 收钱快报
                     }
                     string 语句;
                     // Cuts the old order by and keeps the text after its asc or desc. With no
-                    // direction found, the position stays at the order-by index and that text is
-                    // kept.
+                    // direction found, the old order by and the text after it are dropped.
                     int 位置 = sql查询.sql语句.IndexOf(" order by", StringComparison.OrdinalIgnoreCase);
                     string 排序 = " order by " + 列.Name + " " + 方向;
                     if (位置 > 0)
@@ -1719,6 +1718,8 @@ namespace 收钱快报
                             位置 = sql查询.sql语句.IndexOf(" asc", StringComparison.OrdinalIgnoreCase);
                             if (位置 > 0)
                                 位置 += 4;
+                            else
+                                位置 = sql查询.sql语句.Length;
                         }
                         语句 = 语句 + 排序 + sql查询.sql语句.Substring(位置);
                     }
