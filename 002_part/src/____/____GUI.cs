@@ -351,7 +351,7 @@ namespace 收钱快报
 		{
 			try
 			{
-				label软件剩余时间.Text = "正在查询...";
+				this.执行(new Action(() => label软件剩余时间.Text = "正在查询..."));
 				在线服务.同步会员时长();
 				微信.用于登录的微信.更新会员到期日期();
 				this.执行(new Action(() => { if (tabPage账号充值 == 选项卡.SelectedTab) 显示时长(); }));
@@ -995,8 +995,8 @@ namespace 收钱快报
 			var 支付宝收款码文本 = 取支付宝收款码文本();
 			if (文本.is空(支付宝收款码文本))
 				return null;
-			// If 信息框 returns true, nothing is returned for upload.
-			if (信息框("是否上传当前支付宝收款码,用于扫码提示?"))
+			// If 信息框 returns false, nothing is returned for upload.
+			if (!信息框("是否上传当前支付宝收款码,用于扫码提示?"))
 				return null;
 			return 支付宝收款码文本;
 		}
