@@ -45,8 +45,9 @@ namespace 收钱快报 {
 				if (qx.Checked) this.主数据表格.SelectAll();
 				else this.主数据表格.MultiSelect = false;
 				this.主数据表格.MultiSelect = true;
-				// Throws if 选择的行i is out of range, for example when the grid has no rows.
-				this.主数据表格.Rows[this.主数据表格.选择的行i].Selected = true;
+				// Skipped when 选择的行i is out of range, for example when the grid has no rows.
+				if (this.主数据表格.选择的行i >= 0 && this.主数据表格.选择的行i < this.主数据表格.Rows.Count)
+					this.主数据表格.Rows[this.主数据表格.选择的行i].Selected = true;
 				this.主数据表格.选择改变了();
 			};
 			var 保存 = new 按钮 { Text = "保存", Enabled = false };
@@ -174,9 +175,10 @@ namespace 收钱快报 {
 				主数据表格.刷新选择列列表(搜索选择列列表);
 		}
 		private void button_Click(object sender, System.EventArgs e) {
+			if (搜索选择列列表.SelectedItem == null) return;
 			主数据表格.sql查询 = new sql查询类(主数据表格.sql查询);
 			// Quotes in the search text are doubled. The column name from the list goes into the
-			// SQL unescaped, and with no column selected the condition starts with an empty name.
+			// SQL unescaped, and nothing is searched until a column is selected.
 			主数据表格.sql查询.添加条件(string.Format("{0} like'%{1}%'", 搜索选择列列表.SelectedItem, (textBox搜索内容框.Text ?? "").Replace("'", "''")), "and");
 			主数据表格.初始化表(主数据表格.sql查询);
 		}
