@@ -30,6 +30,13 @@ namespace 收钱快报
             base.OnLeave(e);
         }
 
+        protected override void OnDeactivate(EventArgs e)
+        {
+            // Hides when another window is activated, like a drop-down list.
+            this.Visible = false;
+            base.OnDeactivate(e);
+        }
+
         private void flowLayoutPanel1_Paint(object sender, PaintEventArgs e)
         {
 
