@@ -118,8 +118,15 @@ namespace 收钱快报
 			{
 				p += 6;
 				// Example: "select * from t where a=1" with "b=2" gives "select * from t where b=2
-				// and a=1".
-				return sql语句.Substring(0, p) + 语句 + " " + 连接词 + " " + sql语句.Substring(p);
+				// and (a=1)".
+				String 原条件 = sql语句.Substring(p);
+				Int32 e = 原条件.Length;
+				foreach (var 尾 in new[] { " group by", " order by", " limit" })
+				{
+					var k = 原条件.IndexOf(尾);
+					if (k >= 0 && k < e) e = k;
+				}
+				return sql语句.Substring(0, p) + 语句 + " " + 连接词 + " (" + 原条件.Substring(0, e) + ")" + 原条件.Substring(e);
 			}
 			else
 			{
@@ -171,10 +178,10 @@ namespace 收钱快报
 					{
 						var key_value = r0[i].Split(new string[] { " as " }, 2, StringSplitOptions.None);
 						var item = r[i] = new 类成员属性();
-						if (key_value.Length == 2)
+						if (key_value.Length >= 1)
 						{
 							var 来源表达式 = key_value[0].Trim();
-							item.name = key_value[1].Trim();
+							item.name = key_value[key_value.Length - 1].Trim();
 							//判断表达式
 							item.Type = 判断类型(来源表达式);
 							// Not an aggregate: take the property type from the source table's
@@ -263,7 +270,7 @@ namespace 收钱快报
 		{
 			// Only an order by ending in " desc" or " asc" is recognised; otherwise null.
 			var 语句 = 文本.取中间字段容或右空(this.sql语句, " order by ", " desc");
-			if (语句 != "")
+			if (语句 != "" && this.sql语句.Contains(" desc"))
 				return " order by " + 语句 + " desc";
 			else
 			{
