@@ -147,7 +147,7 @@ namespace 收钱快报
                 this.开始 = DateTime.Now;
             }
             else
-            if (DateTime.Now > this.开始.AddSeconds(0.5))
+            if (this.a目标控件 != null && DateTime.Now > this.开始.AddSeconds(0.5))
             {
                 if (this.选择窗口按钮.IsDisposed)
                     创建按钮窗口();
@@ -159,10 +159,9 @@ namespace 收钱快报
 
             }
 
-            this.FromPoint(鼠标位置);
-
             try
             {
+                this.FromPoint(鼠标位置);
                 this.On更改目标(); 
                 var o = a目标控件.Current.BoundingRectangle;
  
