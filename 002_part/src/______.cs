@@ -100,7 +100,7 @@ public partial class 选择文件 : 子窗口类
         IDataObject iData = Clipboard.GetDataObject();
         // Checked before FileDrop and Text, so bitmap data wins when the clipboard holds several
         // formats.
-        if (iData.GetDataPresent(DataFormats.MetafilePict))
+        if (iData.GetDataPresent(DataFormats.Bitmap))
         {
             image = Clipboard.GetImage();
             Close();
@@ -112,8 +112,7 @@ public partial class 选择文件 : 子窗口类
             {
                 return;
             }
-            image = Image.FromFile(files[0]);
-            Close();
+            判断是否是图片(files[0]);
         }
         else if (iData.GetDataPresent(DataFormats.Text))
         {
