@@ -498,16 +498,16 @@ namespace 收钱快报
         private void 计算停靠方位()
         {
             sc = Screen.GetWorkingArea(this);
-            if (Top <= 8)   // 状态 0：窗口已经在桌面 上面 准备隐藏
+            if (Top <= sc.Top + 8)   // 状态 0：窗口已经在桌面 上面 准备隐藏
             {
                 停靠方位 = 悬浮窗口类.停靠方位Enum.top;
             }
-            else if (Left <= 8)   // 状态 1：准备隐藏到左侧
+            else if (Left <= sc.Left + 8)   // 状态 1：准备隐藏到左侧
             {
                 停靠方位 = 悬浮窗口类.停靠方位Enum.left;
 
             }
-            else if (Left >= sc.Width - Width - 8)  // 状态 3：准备隐藏到右侧
+            else if (Left >= sc.Right - Width - 8)  // 状态 3：准备隐藏到右侧
             {
                 停靠方位 = 悬浮窗口类.停靠方位Enum.right;
 
@@ -914,7 +914,7 @@ namespace 收钱快报
                 else if (Settings.Default.悬浮字体.Size + s < 10) return;
                 vx = (float)e.X / (float)this.Width;
                 vy = (float)e.Y / (float)this.Height;
-                主窗口类.悬浮窗.应用字体(Settings.Default.LED数字效果, Settings.Default.悬浮字体.Size + s);
+                (FindForm() as 悬浮窗口).应用字体(Settings.Default.LED数字效果, Settings.Default.悬浮字体.Size + s);
                 b缩放 = true;
             }
 
