@@ -160,7 +160,7 @@ namespace renvonix
 
         sql查询类 如果不存在则添加(String 名称, String 语句, int 权重)
         {
-            foreach (var item in list) if (item.名称.Contains(名称)) return item;
+            foreach (var item in list) if (item.名称 == 名称) return item;
             return 添加(new sql查询类(语句, 名称, null) { 显示权重 = 权重 });
         }
 
