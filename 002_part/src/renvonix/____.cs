@@ -421,6 +421,8 @@ namespace 收钱快报
 
 		private void 计算尺寸()
 		{
+			if(单位字体==null)
+				单位字体=new Font(Font.FontFamily, Font.Size/2.16f);
 			Size s=TextRenderer.MeasureText(Text, Font, Size.Empty, TextFormatFlags.NoPadding);
 			金额宽度=s.Width;
 			// The width also leaves room for the smaller unit font, one unit-font height wide.
