@@ -76,8 +76,9 @@ namespace 收钱快报
             }
             // The server name keeps the original extension, e.g. "a.png" becomes "广告图片.png".
             string wjkzm = "广告图片" + Path.GetExtension(ofd.FileName);
-            va.广告图片链接 = 在线服务.上传文件(b, wjkzm);
-            if (va.广告图片链接 == null) return;
+            string 链接 = 在线服务.上传文件(b, wjkzm);
+            if (链接 == null) return;
+            va.广告图片链接 = 链接;
             刷新图片();
             需要保存 = true;
             保存.Text = "保存";
