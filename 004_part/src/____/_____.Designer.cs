@@ -215,7 +215,9 @@ namespace 收钱快报
                 get => base.Text;
                 set
                 {
-                    输入(value);
+                    选择(0, base.Text.Length);
+                    输入(value ?? "");
+                    SLen = 0;
                 }
             }
 
