@@ -78,8 +78,8 @@ namespace 收钱快报
         //反色
         public static Color 反色(this Color color)
         {
-            int intcolor = color.ToArgb() | 0xffffff;
-            return Color.FromArgb(0xffffff - intcolor);
+            int intcolor = color.ToArgb() & 0xffffff;
+            return Color.FromArgb(color.A, Color.FromArgb(0xffffff - intcolor));
         }
 
         //互补色
