@@ -63,9 +63,9 @@ public class 时间段
                     l.Max = l.Min.AddDays(1);
                     break;
                 case 时间段枚举.本周:
-                    // On a Wednesday (DayOfWeek 3) this goes 9 days back; on a Sunday (0) it goes
+                    // On a Wednesday (DayOfWeek 3) this goes 2 days back; on a Sunday (0) it goes
                     // 6 days back, to the Monday of the same week.
-                    DateTime l第一天 = l本日.AddDays(1 - (int)(l本日.DayOfWeek) - 7);
+                    DateTime l第一天 = l本日.AddDays(-(((int)(l本日.DayOfWeek) + 6) % 7));
                     l.Min = l第一天.AddDays(第几 * 7);
                     l.Max = l.Min.AddDays(7);
                     break;
