@@ -515,7 +515,7 @@ namespace 收钱快报
 
         /// <summary>
         /// Replaces the stored row style named mc with its default, puts it first, and copies the
-        /// default priorities onto existing styles before re-sorting by priority plus id.
+        /// default priorities onto existing styles before re-sorting by priority and then by id.
         /// </summary>
         internal static void iq(string mc)
         {
@@ -536,7 +536,7 @@ namespace 收钱快报
                 if (sp1 != null) sp1.优先级 = item.优先级;
             }
             数据库.默认.UpdateAll(数据表格Base0.表格行属性s);
-            数据表格Base0.表格行属性s = 数据表格Base0.表格行属性s.OrderByDescending(i => i.优先级 + i.id).ToList();
+            数据表格Base0.表格行属性s = 数据表格Base0.表格行属性s.OrderByDescending(i => i.优先级).ThenByDescending(i => i.id).ToList();
         }
     }
 }
