@@ -79,12 +79,46 @@ namespace 测试.主程序
                 程序实例.等到(() => (记录 = 表格里的收款记录().FirstOrDefault(r => r.金额 == 73m && r.类型 == "现金收款")) != null, 30, "主表格里没有这笔现金收款");
                 Assert.True(记录.is成功, 记录.状态);
                 Assert.NotNull(数据库.默认.查找<收款记录类>("id", 记录.id.ToString()));
+                Assert.Equal("现金", 数据库.默认.查找<收款记录类>("id", 记录.id.ToString()).付款方式);
             }
             finally
             {
                 if (窗口 != null)
                     程序实例.界面(() => { if (!窗口.IsDisposed) 窗口.Close(); return 0; });
                 按键.AsyncWaitHandle.WaitOne(10000);
+            }
+        }
+
+        [Fact]
+        public void 点开挂单按现金收款_还是这一笔_备注不重复()
+        {
+            // 表格里左键点挂单行打开的收款界面：金额已有，直接按现金收款
+            var 记录 = 收款记录类.创建();
+            记录.类型 = 记录.状态 = "挂单";
+            记录.金额 = 8.83m;
+            记录.备注 = "挂单备注";
+            数据库.默认.Insert(记录);
+            var 打开 = 主窗口.BeginInvoke(new Action(() => 收款界面.Show(记录)));
+            Form 窗口 = null;
+            try
+            {
+                窗口 = 等到窗口("收款");
+                程序实例.界面(() => { 所有子控件(窗口).OfType<Button>().First(b => b.Text.StartsWith("现金收款")).PerformClick(); return 0; });
+                Assert.True(打开.AsyncWaitHandle.WaitOne(30000), "收款后收款界面没有关闭");
+                var 存的 = 数据库.默认.查找<收款记录类>("id", 记录.id.ToString());
+                Assert.NotNull(存的);
+                Assert.Equal("成功", 存的.状态);
+                Assert.Equal("挂单备注", 存的.备注);
+                // 等这笔的到账播报放完，不留给后面的测试
+                程序实例.等到(() => 记录.状态 == "已播报", 30, "没有播报");
+                Thread.Sleep(500);
+                程序实例.等到(() => 主窗口类.a语音.Queue.IsEmpty && !主窗口类.a语音.正在播放, 60, "播报没有放完");
+            }
+            finally
+            {
+                if (窗口 != null)
+                    程序实例.界面(() => { if (!窗口.IsDisposed) 窗口.Close(); return 0; });
+                打开.AsyncWaitHandle.WaitOne(10000);
             }
         }
 

@@ -34,6 +34,19 @@ namespace 测试.主程序
             记录.状态 = "已确认";
             记录.保存();
             Assert.Equal("已确认", 数据库.默认.查找<收款记录类>("id", 记录.id.ToString()).状态);
+
+            // 视图的条件带 or：运行时加上的“不列删除的”要管住整个条件
+            var 删除的 = 收款记录类.创建();
+            删除的.类型 = "或条件乙";
+            删除的.状态 = "删除";
+            数据库.默认.Insert(删除的);
+            var 视图 = new 收钱快报.sql查询类("select * from 收款记录类 where 类型 = '或条件甲' or 类型 = '或条件乙'");
+            Assert.DoesNotContain(数据库.默认.ToList<收款记录类>(视图.语句), x => x.id == 删除的.id);
+
+            // 时间段“本周”：星期三查本周，从这个星期一开始七天
+            var 本周 = 时间段.From时间段枚举(new DateTime(2026, 12, 16, 10, 0, 0), 时间段.时间段枚举.本周, 0);
+            Assert.Equal(new DateTime(2026, 12, 14), 本周.Min);
+            Assert.Equal(new DateTime(2026, 12, 21), 本周.Max);
         }
 
         [Fact]
