@@ -1,4 +1,4 @@
-// 厂商云服务器的替身：推送连接（TCP，格式见 002_part/src/____/BSocket.cs）。
+// 厂商云服务器的替身：推送连接（TCP，格式见 收钱快报/BSocket.cs）。
 // 客户端（收钱快报服务）连上后先发 登记(wxid)，之后服务器按账号把消息推过去。
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// 厂商云服务器的替身：WCF 服务 服务客户端 的实现（协定在 002_part/src/____/ServiceReference2.cs）。
+// 厂商云服务器的替身：WCF 服务 服务客户端 的实现（协定在 收钱快报/ServiceReference2/ServiceReference2.cs）。
 // 登录总是答“没有付费时长”（使用期为负，客户端按免费版运行）；充值只给二维码，不会到账；没有本地或离线的加时长办法。
 using System;
 using System.Linq;

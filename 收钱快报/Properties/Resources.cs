@@ -7,7 +7,7 @@ namespace 微信支付宝收款语音播报.Properties
     /// <summary>
     /// 程序资源：从本程序集的嵌入资源读取。
     /// 嵌入资源名 = "微信支付宝收款语音播报.Properties.Resources." + 文件名（含扩展名），
-    /// 文件在 src/Properties/Resources/ 下。
+    /// 文件在 Properties/Resources/ 下。
     /// </summary>
     internal class Resources
     {
@@ -114,7 +114,7 @@ namespace windows.Properties
 {
     /// <summary>
     /// 窗口用的资源：嵌入资源名 = "windows.Properties.Resources." + 文件名，
-    /// 文件在 src/Properties/Resources/windows/ 下。
+    /// 文件在 Properties/Resources/windows/ 下。
     /// </summary>
     internal class Resources
     {
