@@ -17,7 +17,7 @@ namespace 收钱快报
 
 		internal static 微信支付宝收款语音播报.Properties.Settings 软件设置 = 微信支付宝收款语音播报.Properties.Settings.Default;
 
-		private void jr()
+		private void 等微信连接后打开收款管理器()
 		{
 			do
 			{

@@ -337,7 +337,7 @@ namespace 收钱快报
             // Re-seeds the "付款超时" row style from the defaults for databases older than 27.
             if (收钱快报数据库.数据库旧版本号 < 27)
             {
-                iq("付款超时");
+                换回默认行属性("付款超时");
             }
             收款记录类.创建数据库索引();
             已初始化 = true;
@@ -514,15 +514,15 @@ namespace 收钱快报
         }
 
         /// <summary>
-        /// Replaces the stored row style named mc with its default, puts it first, and copies the
+        /// Replaces the stored row style named 名称 with its default, puts it first, and copies the
         /// default priorities onto existing styles before re-sorting by priority and then by id.
         /// </summary>
-        internal static void iq(string mc)
+        internal static void 换回默认行属性(string 名称)
         {
             var list = 数据显示.行属性默认值();
-            var sp = list.Find(i => (i as 表格行属性类).名称 == mc) as 表格行属性类;
+            var sp = list.Find(i => (i as 表格行属性类).名称 == 名称) as 表格行属性类;
             表格行属性类.恢复ListAll();
-            var sp1 = 数据表格Base0.表格行属性s.Find(i => i.名称 == mc);
+            var sp1 = 数据表格Base0.表格行属性s.Find(i => i.名称 == 名称);
             if (sp1 != null)
             {
                 数据表格Base0.表格行属性s.Remove(sp1);

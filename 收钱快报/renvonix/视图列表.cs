@@ -252,9 +252,9 @@ namespace renvonix
             if (!Items.Contains(v)) Items.Add(v); SelectedItem = v; 主窗口类.Def.显示记录页();
         }
 
-        internal static void hn(string mc)
+        internal static void 重新添加行属性(string 名称)
         {
-            var v = 数据表格Base0.表格行属性s.Find(i => i.名称 == mc);
+            var v = 数据表格Base0.表格行属性s.Find(i => i.名称 == 名称);
             if (v == null) return;
             数据库.默认.Delete(v);
             v.id = 0;
