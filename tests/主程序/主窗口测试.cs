@@ -107,7 +107,7 @@ namespace 测试.主程序
                 Assert.True(打开.AsyncWaitHandle.WaitOne(30000), "收款后收款界面没有关闭");
                 var 存的 = 数据库.默认.查找<收款记录类>("id", 记录.id.ToString());
                 Assert.NotNull(存的);
-                Assert.Equal("成功", 存的.状态);
+                Assert.True(存的.is成功, 存的.状态);
                 Assert.Equal("挂单备注", 存的.备注);
                 // 等这笔的到账播报放完，不留给后面的测试
                 程序实例.等到(() => 记录.状态 == "已播报", 30, "没有播报");
