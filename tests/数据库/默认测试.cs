@@ -13,6 +13,11 @@ namespace 测试.数据库测试
         public decimal 金额 { get; set; }
     }
 
+    public class 没建表的记录 : SQLiteHelper.存储类型
+    {
+        public string 名称 { get; set; }
+    }
+
     [Collection("数据库")]
     public class 默认测试
     {
@@ -54,6 +59,28 @@ namespace 测试.数据库测试
             Assert.Equal(2, 默认.TryInsertAll(读出));
             Assert.Equal(4, 默认.To<int>("select count(*) from 测试记录"));
             Assert.Equal("丙", 默认.查找<测试记录>("编号", (原有[1].编号 + 5).ToString()).名称);
+        }
+
+        [Fact]
+        public void 另一个连接锁着库时查没有的表_报错而库里的数据还在()
+        {
+            默认.工作文件夹 = Path.Combine(Path.GetTempPath(), "数据库测试" + Guid.NewGuid().ToString("N"));
+            默认.打开数据库();
+            默认.CreateTables<测试记录>();
+            默认.保存(new 测试记录 { 名称 = "甲" });
+            var 另一个 = new SQLiteConnection(Path.Combine(默认.工作文件夹, "数据库", "数据库.sqlite"));
+            另一个.Execute("begin exclusive");
+            try
+            {
+                // 查没有的表时要建表，库被锁着建不了：报错，不删库
+                Assert.Throws<SQLiteException>(() => 默认.ToList<没建表的记录>("select * from 没建表的记录"));
+            }
+            finally
+            {
+                另一个.Execute("rollback");
+                另一个.Close();
+            }
+            Assert.Equal("甲", 默认.查找<测试记录>("名称", "甲").名称);
         }
     }
 }

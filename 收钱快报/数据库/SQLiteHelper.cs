@@ -139,12 +139,12 @@ namespace 数据库 {
             {
                 return (int)cnn.CreateTable(type, CreateFlags.None);
             }
-            catch (SQLiteException)
+            catch (SQLiteException e) when (e.Result == SQLite3.Result.Corrupt || e.Result == SQLite3.Result.NonDBFile)
             {
             }
 
-            // A SQLite failure to create the table deletes the whole database file and recreates
-            // it empty; other failures (such as an unsupported column type) are thrown.
+            // A damaged database file deletes the whole file and recreates it empty; other failures
+            // (such as a locked database or an unsupported column type) are thrown.
             重置数据库();
             return (int)cnn.CreateTable(type, CreateFlags.None);
         }
