@@ -109,7 +109,7 @@ namespace 收钱快报
                 }
             }
             var 失败次数 = 0;
-            while (true)
+            while (失败次数 < 3)
             {
                 try
                 {
@@ -123,6 +123,7 @@ namespace 收钱快报
                     Thread.Sleep(3000 * 失败次数);
                 }
             }
+            return false;
         }
         public void _登录成功窗口初始化()
         {
