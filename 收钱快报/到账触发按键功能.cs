@@ -11,6 +11,10 @@ class 到账触发按键功能
     public static 指示灯状态 指示灯状态;
     public static float 金额;
     static ulong 浏览统计;
+    /// <summary>
+    /// 上次读到末尾还没收全的 ESC 序列（串口数据常分几次读到），接在下次读到的数据前面解析
+    /// </summary>
+    static byte[] 没收全的 = new byte[0];
 
     public static void 应用开关()
     {
@@ -235,6 +239,9 @@ class 到账触发按键功能
             {
             }
 
+            buf = 没收全的.Concat(buf).ToArray();
+            size = buf.Length;
+            没收全的 = new byte[0];
             for (; i < size; i++)
             {
                 if (buf[i] == 12) //      顾客屏的清屏和回待机状态
@@ -245,6 +252,8 @@ class 到账触发按键功能
                 }
                 else if (buf[i] == 0x1b)
                 {
+                    if (i + 2 >= size) { 没收全的 = buf.Skip(i).ToArray(); break; }
+                    int 序列开始 = i;
                     i++;
                     if (buf[i] == 's')//弹出机器会发 Esc s 1
                     {
@@ -258,6 +267,7 @@ class 到账触发按键功能
                         while(++i < size)
                             if (buf[i] == '\r')
                                 break;
+                        if (i >= size) { 没收全的 = buf.Skip(序列开始).ToArray(); break; }
                         String s = comm.Encoding.GetString(buf, 金额开始, i - 金额开始);
                         金额 = float.Parse(s);
 

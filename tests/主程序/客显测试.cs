@@ -165,6 +165,16 @@ namespace 测试.主程序
                 Assert.DoesNotContain(不同, l => l.Contains("按下"));
 
                 Assert.Contains(日志(() => 自动收银.到账处理(null, "微信收款到账", 25m)), l => l.EndsWith("按下F9"));
+
+                // 串口数据分几次读到：ESC 单独一次，金额分在两次里
+                using (var 收银软件 = new FileStream(客显端, FileMode.Open, FileAccess.Write))
+                    foreach (var 段 in new[] { "\u001b", "QA3", "0.00\r" })
+                    {
+                        收银软件.Write(Encoding.ASCII.GetBytes(段), 0, 段.Length);
+                        收银软件.Flush();
+                        System.Threading.Thread.Sleep(300);
+                    }
+                程序实例.等到(() => 到账触发按键功能.金额 == 30f, 10, "没有读到分几次送来的客显金额");
             }
             finally
             {
