@@ -304,7 +304,7 @@ namespace 收钱快报
                 //删除记录
                 if (i > 1)
                 {
-                    历史.RemoveRange(历史i, i - 1);
+                    历史.RemoveRange(历史i + 1, i - 1);
                 }
 
                 历史.Add(new sql查询类(sql查询));
@@ -530,7 +530,7 @@ namespace 收钱快报
                 }
 
                 起始行号++;
-                if (起始行号 > Rows.Count)
+                if (起始行号 >= Rows.Count)
                 {
                     int idx = 数据.Add(Activator.CreateInstance(类信息.类型));
                     Rows[idx].DefaultCellStyle.ForeColor = Color.Red;
@@ -1197,7 +1197,7 @@ namespace 收钱快报
                         名称 = sql查询.名称 + Rows[选择的行i].Cells[选择的列i].Value?.ToString(),
                         表名 = sql查询.类名称,
                         列名 = 列类型信息s[选择的列i].Name,
-                        关键词 = Rows[选择的行i].Cells[选择的列i].Value.ToString()
+                        关键词 = Rows[选择的行i].Cells[选择的列i].Value?.ToString()
                     };
                     表格行属性s.Add(行属性);
                     数据库.默认.Add(行属性);

@@ -90,5 +90,43 @@ namespace 测试.主程序
                 界面(() => 主.视图列表.SelectedItem = 原视图);
             }
         }
+
+        [Fact]
+        public void 选中空格子按右键菜单行样式_打开行样式的属性窗口()
+        {
+            var 记录 = 收款记录类.创建();
+            记录.类型 = "现金收款";
+            记录.金额 = 1.2m;
+            记录.状态 = "成功";
+            记录.创建时间 = 记录.到账时间 = DateTime.Now;
+            数据库.默认.Insert(记录);
+            程序实例.等到(() => 程序实例.界面(() => 主.视图列表 != null), 60, "主窗口没有做完登录后的初始化");
+            var 原视图 = 程序实例.界面(() => 主.视图列表.SelectedItem);
+            var 行样式 = (ToolStripMenuItem)typeof(主窗口类).GetField("行ToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(主);
+            try
+            {
+                // 这一行里没有值的格子（如备注）
+                界面(() =>
+                {
+                    主.视图列表.SelectedItem = "收款记录";
+                    主.主数据表格.重载数据();
+                    var 表格 = 主.主数据表格;
+                    表格.CurrentCell = 表格.Rows[Enumerable.Range(0, 表格.RowCount).First(i => 表格.数据[i] is 收款记录类 r && r.id == 记录.id)].Cells.Cast<DataGridViewCell>().First(c => c.Visible && c.Value == null);
+                });
+                稍后(() => 行样式.PerformClick());
+                var 属性 = 等到窗口<对象属性>();
+                var 行属性 = 程序实例.界面(() => 属性.对象属性1.propertyGrid1.SelectedObject);
+                界面(() => 属性.对象属性1.自动排列容器1.Controls.OfType<Button>().Single(b => b.Text == "取消").PerformClick());
+                等到关掉(属性);
+                数据库.默认.Delete(行属性);
+                数据表格Base0.表格行属性s.Remove((表格行属性类)行属性);
+            }
+            finally
+            {
+                关掉<对象属性>();
+                数据库.默认.Delete(记录);
+                界面(() => 主.视图列表.SelectedItem = 原视图);
+            }
+        }
     }
 }
