@@ -27,11 +27,9 @@ public class adb
         p.OutputDataReceived += new DataReceivedEventHandler(P_OutputDataReceived);
         p.ErrorDataReceived += new DataReceivedEventHandler(P_OutputDataReceived);
         p.Start();
-        p.StandardOutput.ReadLine();
+        p.BeginOutputReadLine();
+        p.BeginErrorReadLine();
         p.StandardInput.WriteLine(path+ "-i 0 adb \"input text \"1\"\"");
-        string outstr = p.StandardOutput.ReadToEnd();
-        p.StandardInput.Close();
-        string strError = p.StandardError.ReadToEnd();
         打开支付宝();
         new adb窗口().ShowDialog();
     }
@@ -62,7 +60,7 @@ public class adb
 
     static private string 读()
     {
-        if (adb.Queue.Count == 0) adb.Event.WaitOne();
+        while (adb.Queue.Count == 0) adb.Event.WaitOne();
         return Queue.Dequeue();
     }
 
